@@ -12,7 +12,8 @@ namespace _meldaLor
     /// </summary>
     class WeaponGunB : Weapon
     {
-        static Texture2D[] texturasArma;
+        // 18 slots, one per frame index 0 to 17 (maxAnimacion).
+        static Texture2D[] texturasArma = new Texture2D[18];
 
         public int movimientoArmar = 0;
         public float acumuladoRetroceso = 0;
@@ -38,10 +39,6 @@ namespace _meldaLor
             retroceso = (float)0.5;
             vibracion = 0f;
             vibracionDefaul = 0.5f;
-            // The array is static but allocated here, so Load must run after at least one instance
-            // exists. Its length, maxAnimacion + 1, is 18, which matches the highest frame index
-            // of 17.
-            texturasArma = new Texture2D[maxAnimacion + 1];
             Distancia = 9.5f;
 
         }

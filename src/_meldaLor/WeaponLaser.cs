@@ -13,12 +13,11 @@ namespace _meldaLor
     internal class WeaponLaser : Weapon
     {
         /// <summary>
-        /// Both texture arrays are static and are created in the constructor, so Load only works
-        /// after a WeaponLaser has been constructed. Building another one replaces them with empty
-        /// arrays that need loading again.
+        /// Both texture arrays are static: four slots each, indices 0 to 3, matching the four
+        /// textures Load puts in each array and the frame counters, which wrap after 3.
         /// </summary>
-        static Texture2D[] texturasArma;
-        static Texture2D[] texturasAnimacion; // lo animaremos cuando deje de andar
+        static Texture2D[] texturasArma = new Texture2D[4];
+        static Texture2D[] texturasAnimacion = new Texture2D[4]; // lo animaremos cuando deje de andar
 
         public int movimientoArmar;
         public float acumuladoRetroceso;
@@ -50,10 +49,6 @@ namespace _meldaLor
             acumuladoRetroceso = 0;
             vibracion = 0.0f;
             vibracionDefaul = 0.5f;
-            // Each array holds maxAnimacion + 1 = 4 slots, indices 0 to 3. These match the four
-            // textures Load puts in each array and the frame counters, which wrap after 3.
-            texturasArma = new Texture2D[maxAnimacion + 1];
-            texturasAnimacion = new Texture2D[_maximoFramesAnimacion + 1];
             animacionArmaActiva = true;
         }
 

@@ -1,0 +1,235 @@
+using System;
+using System.Linq;
+using _meldaLor;
+using DigitalRune.Mathematics.Algebra;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using NetworkStateManagement;
+using Xunit;
+
+namespace ZSurvivals.Tests
+{
+    [Collection("Game")]
+    public class GameplayTests
+    {
+        const float suelo = -14.6f;
+        readonly GameHarness h;
+
+        public GameplayTests(GameHarness harness) { h = harness; }
+
+        /// <summary>A new game on the map, started as MapMenuSelect starts it, stepped until it plays.</summary>
+        ZSurvivalsGame Partida(int mapa)
+        {
+            h.Hold();
+            h.Do(() =>
+            {
+                DatoGeneralesStaticos.numeroMapa = mapa;
+                MapMenuSelect.reiniciaPartida();
+                LoadingScreen.Load(h.ScreenManager, true, PlayerIndex.One, new ZSurvivalsGame());
+            });
+            Assert.True(h.Until(() => h.ScreenManager.GetScreens().LastOrDefault() is ZSurvivalsGame juego && juego.ScreenState == ScreenState.Active));
+            ZSurvivalsGame partida = h.Top<ZSurvivalsGame>();
+            h.Do(() => partida.tiempoOleada = 1000);
+            return partida;
+        }
+
+        /// <summary>A pad button down for one frame (the keyboard has no key for X, Back and Start).</summary>
+        void Boton(Buttons boton)
+        {
+            h.Do(() => Input.Lee(new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, boton), new KeyboardState()));
+            h.Frames(1);
+            h.Frames(1);
+        }
+
+        /// <summary>A zombie of slot id standing full height at (x, z), still coming out of the ground.</summary>
+        Zombi Zombi(ZSurvivalsGame juego, int id, float x, float z, int dureza)
+        {
+            return h.Do(() =>
+            {
+                juego.manager.PreparaNuevoZombi(id, new Vector3(x, suelo, z), new Vector3(x, suelo, z), new Vector3(x, suelo, z), 1, dureza);
+                juego.manager.zombis[id].CharacterController.Height = 3.1f;
+                return juego.manager.zombis[id];
+            });
+        }
+
+        [Fact]
+        public void StartGameChoosesTheMapResetsTheGameAndPlays()
+        {
+            h.ToMainMenu();
+            h.Do(() => { DatoGeneralesStaticos.dineroJugador = 7; DatoGeneralesStaticos.numeroOleadaFinal = 9; });
+            h.Choose("Start Game");
+            Assert.True(h.Until(() => h.ScreenManager.GetScreens().LastOrDefault() is MapMenuSelect));
+            h.Frames(10);
+            h.Choose("Map 2");
+            Assert.True(h.Until(() => h.ScreenManager.GetScreens().LastOrDefault() is ZSurvivalsGame juego && juego.ScreenState == ScreenState.Active));
+            Assert.Equal(2, DatoGeneralesStaticos.numeroMapa);
+            Assert.Equal(500, DatoGeneralesStaticos.dineroJugador);
+            Assert.False(h.Do(() => PressStart.musicStart.IsPlaying));
+            Assert.IsType<WeaponColt>(h.Top<ZSurvivalsGame>().player.armaJugador);
+        }
+
+        [Fact]
+        public void ShotKillsTheZombieInFrontAndPaysTheKillBonus()
+        {
+            ZSurvivalsGame juego = Partida(1);
+            Zombi zombi = Zombi(juego, 0, 0, -6, 1);
+            int score = DatoGeneralesStaticos.scoreJugador, dinero = DatoGeneralesStaticos.dineroJugador;
+
+            h.Press(Keys.Space);
+
+            Assert.True(zombi.muerto);
+            Assert.Equal(59, h.Do(() => juego.player.armaJugador.Balas));
+            Assert.Equal(1, DatoGeneralesStaticos.zombisMuertosTotalPartida);
+            Assert.True(DatoGeneralesStaticos.scoreJugador - score >= 525);
+            Assert.True(DatoGeneralesStaticos.dineroJugador - dinero >= 45);
+            Assert.Null(h.Do(() => juego.player.GetObjectColisionDisparo));
+        }
+
+        [Fact]
+        public void WaveEndsWhenItsZombiesAreDeadAndTheNextOneStarts()
+        {
+            ZSurvivalsGame juego = Partida(2);
+            h.Do(() => juego.tiempoOleada = 0);
+            Assert.True(h.Until(() => { juego.tiempoSalida = 0; return DatoGeneralesStaticos.numeroOleadaFinal == 1 && juego.zombisPorSalir == 0; }));
+            Assert.Equal(4, h.Do(() => juego.manager.zombis.Count(z => z.zombiActivo)));
+            Assert.False(h.Do(() => juego.manager.todosMuertos()));
+
+            h.Do(() => juego.manager.mataTodosLosZombis());
+            Assert.True(h.Until(() => { juego.tiempoOleada = 0; return DatoGeneralesStaticos.numeroOleadaFinal == 2; }));
+
+            Assert.Equal(typeZombiStyle.invisible, h.Do(() => juego.manager.TipoZombi));
+            Assert.Equal(6, h.Do(() => juego.zombisPorSalir));
+        }
+
+        [Fact]
+        public void GrenadeKillsInsideSixUnitsAndHurtsUpToTwelve()
+        {
+            ZSurvivalsGame juego = Partida(1);
+            h.Hold(Keys.G);
+            h.Frames(5);
+            h.Hold();
+            h.Frames(2);
+            Assert.True(h.Do(() => juego.granada.GetActiva));
+            h.Do(() => juego.granada.tiempo = 100000);
+            h.Frames(120);
+            Assert.Equal(2, DatoGeneralesStaticos.numeroGranadas);
+            Vector3F punto = h.Do(() => juego.granada.GetPosition);
+            Zombi cerca = Zombi(juego, 0, punto.X + 4, punto.Z, 30);
+            Zombi lejos = Zombi(juego, 1, punto.X, punto.Z + 9, 30);
+            h.Do(() => juego.granada.tiempo = 0);
+            h.Frames(2);
+
+            Assert.False(h.Do(() => juego.granada.GetActiva));
+            Assert.True(cerca.muerto);
+            Assert.False(lejos.muerto);
+            Assert.Equal(10, lejos.durezaZombi);
+        }
+
+        [Fact]
+        public void BombKillsEveryZombie()
+        {
+            ZSurvivalsGame juego = Partida(3);
+            Zombi(juego, 0, 6, 6, 50);
+            Zombi(juego, 1, -6, -6, 50);
+            h.Do(() => DatoGeneralesStaticos.bombaEspecial = 1);
+
+            h.Press(Keys.C);
+
+            Assert.Equal(0, DatoGeneralesStaticos.bombaEspecial);
+            Assert.True(DatoGeneralesStaticos.activaExplosionBomba);
+            Assert.True(h.Do(() => juego.manager.zombis[0].muerto && juego.manager.zombis[1].muerto));
+            Assert.Equal(1000, DatoGeneralesStaticos.scoreJugador);
+            Assert.True(h.Until(() => !DatoGeneralesStaticos.activaExplosionBomba, 300));
+        }
+
+        [Fact]
+        public void SwapTakesTheSecondaryWeaponWithItsAmmo()
+        {
+            ZSurvivalsGame juego = Partida(1);
+            h.Do(() => { DatoGeneralesStaticos.ArmaSecundaria = tiposArmasGenerales.Thompson; DatoGeneralesStaticos.municionArmaSecundaria = 300; });
+
+            h.Press(Keys.Q);
+            Assert.True(h.Until(() => juego.player.armaJugador is WeaponThompson, 120));
+            Assert.False(DatoGeneralesStaticos.llevaArmaPrincipal);
+            Assert.Equal(300, h.Do(() => juego.player.armaJugador.Balas));
+            Assert.True(h.Until(() => juego.player.armaJugador.Position.Y == juego.player.armaJugador.armaPosicionYDefaul, 120));
+        }
+
+        [Fact]
+        public void ShootingTheCruzUnlocksTheMapsSpecialWeapon()
+        {
+            ZSurvivalsGame juego = Partida(3);
+            h.Do(() =>
+            {
+                DatoGeneralesStaticos.armasBloqueadas[2] = 1;
+                juego.player.CambiaPosicionJugador(new Vector3(-0.5f, suelo, 17.5f));
+            });
+            h.Frames(3);
+
+            h.Press(Keys.Space);
+
+            Assert.Equal(0, DatoGeneralesStaticos.armasBloqueadas[2]);
+            Assert.True(DatoGeneralesStaticos.armamentoExpecialActivo);
+        }
+
+        [Fact]
+        public void ShopOpenedFromPlaySellsAndReloadsTheWeapon()
+        {
+            ZSurvivalsGame juego = Partida(1);
+            h.Do(() => { DatoGeneralesStaticos.municionArmaPrincipal = 10; juego.player.armaJugador.Balas = 10; });
+
+            Boton(Buttons.X);
+            Assert.IsType<MenuCompraArmas>(h.Top<GameScreen>());
+            h.Press(Keys.E);
+
+            Assert.Equal(450, DatoGeneralesStaticos.dineroJugador);
+            Assert.Equal(60, DatoGeneralesStaticos.municionArmaPrincipal);
+            Assert.Equal(60, h.Do(() => juego.player.armaJugador.Balas));
+
+            h.Press(Keys.Escape);
+            Assert.IsType<ZSurvivalsGame>(h.Top<GameScreen>());
+        }
+
+        [Fact]
+        public void PauseStopsTheGameUntilResumeAndQuitGoesBackToTheMenu()
+        {
+            ZSurvivalsGame juego = Partida(1);
+            Boton(Buttons.Start);
+            Assert.IsType<PauseMenuScreen>(h.Top<GameScreen>());
+            Assert.True(DatoGeneralesStaticos.gameInPaused);
+
+            Vector3F antes = h.Do(() => juego.player.Pose.Position);
+            h.Hold(Keys.W);
+            h.Frames(20);
+            h.Hold();
+            Assert.Equal(antes, h.Do(() => juego.player.Pose.Position));
+
+            var campo = typeof(MenuScreen).GetField("menuActivo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            string a1 = (string)campo.GetValue(h.Screens.Last());
+            h.Press(Keys.Enter);
+            string a2 = DatoGeneralesStaticos.gameInPaused + " " + h.Do(() => h.Game.IsActive) + (string)campo.GetValue(h.Screens.Last());
+            System.IO.File.WriteAllText("/tmp/pausa0.txt", a1 + "|" + a2);
+            h.Until(() => h.ScreenManager.GetScreens().Last() is ZSurvivalsGame);
+            System.IO.File.WriteAllText("/tmp/pausa.txt", string.Join(",", h.Screens.Select(s => s.GetType().Name + s.ScreenState + s.IsExiting)) + " " + DatoGeneralesStaticos.gameInPaused);
+            Assert.False(DatoGeneralesStaticos.gameInPaused);
+
+            Boton(Buttons.Start);
+            h.Frames(10);
+            h.Choose("Quit");
+            Assert.True(h.Until(() => h.ScreenManager.GetScreens().Last() is MessageBoxScreen));
+            h.Press(Keys.Enter);
+            Assert.True(h.Until(() => h.ScreenManager.GetScreens().Last() is MainMenuScreen));
+        }
+
+        [Fact]
+        public void DeathShowsTheFinalScoreWithTheWave()
+        {
+            ZSurvivalsGame juego = Partida(2);
+            h.Do(() => { DatoGeneralesStaticos.numeroOleadaFinal = 4; DatoGeneralesStaticos.scoreJugador = 1000; juego.player.salud = 0; });
+
+            Assert.True(h.Until(() => h.ScreenManager.GetScreens().Last() is ScoreFinalMenuScreen, 120));
+            Assert.True(DatoGeneralesStaticos.gameOver);
+            Assert.Equal(1000 + 500 + 4, DatoGeneralesStaticos.totalScoreJugador);
+        }
+    }
+}
