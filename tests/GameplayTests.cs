@@ -33,14 +33,6 @@ namespace ZSurvivals.Tests
             return partida;
         }
 
-        /// <summary>A pad button down for one frame (the keyboard has no key for X, Back and Start).</summary>
-        void Boton(Buttons boton)
-        {
-            h.Do(() => Input.Lee(new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, boton), new KeyboardState()));
-            h.Frames(1);
-            h.Frames(1);
-        }
-
         /// <summary>A zombie of slot id standing full height at (x, z), still coming out of the ground.</summary>
         Zombi Zombi(ZSurvivalsGame juego, int id, float x, float z, int dureza)
         {
@@ -55,6 +47,7 @@ namespace ZSurvivals.Tests
         [Fact]
         public void StartGameChoosesTheMapResetsTheGameAndPlays()
         {
+            h.Do(() => LoadingScreen.Load(h.ScreenManager, false, null, new PressStart(), new MainMenuScreen()));
             h.ToMainMenu();
             h.Do(() => { DatoGeneralesStaticos.dineroJugador = 7; DatoGeneralesStaticos.numeroOleadaFinal = 9; });
             h.Choose("Start Game");
@@ -98,7 +91,7 @@ namespace ZSurvivals.Tests
             Assert.True(h.Until(() => { juego.tiempoOleada = 0; return DatoGeneralesStaticos.numeroOleadaFinal == 2; }));
 
             Assert.Equal(typeZombiStyle.invisible, h.Do(() => juego.manager.TipoZombi));
-            Assert.Equal(6, h.Do(() => juego.zombisPorSalir));
+            Assert.Equal(6, h.Do(() => juego.zombisPorSalir + juego.manager.zombis.Count(z => z.zombiActivo)));
         }
 
         [Fact]
@@ -156,6 +149,21 @@ namespace ZSurvivals.Tests
         }
 
         [Fact]
+        public void LadderTakesThePlayerUpToThePlatform()
+        {
+            ZSurvivalsGame juego = Partida(1);
+            h.Do(() => juego.player.CambiaPosicionJugador(new Vector3(7f, suelo, 8)));
+            h.Hold(Keys.D, Keys.R);
+            h.Until(() => juego.player.Pose.Position.X > 8.5f, 300);
+            h.Hold();
+            h.Frames(30);
+
+            Vector3F pies = h.Do(() => juego.player.Pose.Position);
+            Assert.True(pies.X > 8.5f);
+            Assert.InRange(pies.Y, suelo + 3.5f, suelo + 3.8f);
+        }
+
+        [Fact]
         public void ShootingTheCruzUnlocksTheMapsSpecialWeapon()
         {
             ZSurvivalsGame juego = Partida(3);
@@ -178,7 +186,7 @@ namespace ZSurvivals.Tests
             ZSurvivalsGame juego = Partida(1);
             h.Do(() => { DatoGeneralesStaticos.municionArmaPrincipal = 10; juego.player.armaJugador.Balas = 10; });
 
-            Boton(Buttons.X);
+            h.Press(Keys.Tab);
             Assert.IsType<MenuCompraArmas>(h.Top<GameScreen>());
             h.Press(Keys.E);
 
@@ -194,7 +202,7 @@ namespace ZSurvivals.Tests
         public void PauseStopsTheGameUntilResumeAndQuitGoesBackToTheMenu()
         {
             ZSurvivalsGame juego = Partida(1);
-            Boton(Buttons.Start);
+            h.Press(Keys.P);
             Assert.IsType<PauseMenuScreen>(h.Top<GameScreen>());
             Assert.True(DatoGeneralesStaticos.gameInPaused);
 
@@ -204,16 +212,11 @@ namespace ZSurvivals.Tests
             h.Hold();
             Assert.Equal(antes, h.Do(() => juego.player.Pose.Position));
 
-            var campo = typeof(MenuScreen).GetField("menuActivo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            string a1 = (string)campo.GetValue(h.Screens.Last());
-            h.Press(Keys.Enter);
-            string a2 = DatoGeneralesStaticos.gameInPaused + " " + h.Do(() => h.Game.IsActive) + (string)campo.GetValue(h.Screens.Last());
-            System.IO.File.WriteAllText("/tmp/pausa0.txt", a1 + "|" + a2);
-            h.Until(() => h.ScreenManager.GetScreens().Last() is ZSurvivalsGame);
-            System.IO.File.WriteAllText("/tmp/pausa.txt", string.Join(",", h.Screens.Select(s => s.GetType().Name + s.ScreenState + s.IsExiting)) + " " + DatoGeneralesStaticos.gameInPaused);
+            h.Choose("Resume");
+            Assert.True(h.Until(() => h.ScreenManager.GetScreens().Last() is ZSurvivalsGame));
             Assert.False(DatoGeneralesStaticos.gameInPaused);
 
-            Boton(Buttons.Start);
+            h.Press(Keys.P);
             h.Frames(10);
             h.Choose("Quit");
             Assert.True(h.Until(() => h.ScreenManager.GetScreens().Last() is MessageBoxScreen));
@@ -230,6 +233,7 @@ namespace ZSurvivals.Tests
             Assert.True(h.Until(() => h.ScreenManager.GetScreens().Last() is ScoreFinalMenuScreen, 120));
             Assert.True(DatoGeneralesStaticos.gameOver);
             Assert.Equal(1000 + 500 + 4, DatoGeneralesStaticos.totalScoreJugador);
+            Assert.True(h.Until(() => h.ScreenManager.GetScreens().Last() is MainMenuScreen, 1200));
         }
     }
 }

@@ -104,11 +104,6 @@ namespace NetworkStateManagement
             ExitScreen();
         }
 
-        protected void OnCancel(object sender, PlayerIndexEventArgs e)
-        {
-            OnCancel(e.PlayerIndex);
-        }
-
         #endregion
 
         #region Update and Draw

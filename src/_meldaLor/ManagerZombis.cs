@@ -616,7 +616,7 @@ namespace _meldaLor
 
             for (int i = 0; i < maximosZombis; i++)
             {
-                if (!zombis[i].muerto)
+                if (!zombis[i].muerto && zombis[i].zombiActivo)
                 {
                     zombis[i].CharacterController.Body.CollisionResponseEnabled = true;
                     zombis[i].posicionMuerte = zombis[i].Pose.Position;

@@ -114,6 +114,8 @@ namespace _meldaLor
 
             player = new Player();
             player.Initialize(simulation);
+            // RigidBodyRenderer draws the bodies without UserData; the camera is inside this one.
+            player.CharacterController.Body.UserData = "Jugador";
             player.loadContent(game, device, content);
 
             WeaponColt.Load(content, soundBank);
@@ -156,17 +158,11 @@ namespace _meldaLor
 
         public override void UnloadContent()
         {
-            if (manager != null)
-                manager.clear();
-            if (particulas != null)
-            {
-                particulas.ParticleSystems.Clear();
-                ScreenManager.Game.Services.RemoveService(typeof(IParticleSystemService));
-            }
-            if (sceneInterface != null)
-                sceneInterface.Unload();
-            if (billboardResource != null)
-                billboardResource.Dispose();
+            manager.clear();
+            particulas.ParticleSystems.Clear();
+            ScreenManager.Game.Services.RemoveService(typeof(IParticleSystemService));
+            sceneInterface.Unload();
+            billboardResource.Dispose();
             GamePad.SetVibration(DatoGeneralesStaticos.mandoJugador, 0f, 0f);
             content.Unload();
         }

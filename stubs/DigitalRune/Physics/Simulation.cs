@@ -158,7 +158,7 @@ namespace DigitalRune.Physics
                             : body.MotionType == MotionType.Kinematic ? Jitter2.Dynamics.MotionType.Kinematic
                             : Jitter2.Dynamics.MotionType.Dynamic;
       if (!body.CanSleep)
-        jitterBody.DeactivationTime = TimeSpan.MaxValue;
+        jitterBody.DeactivationTime = TimeSpan.FromHours(1000);
       body.JitterBody = jitterBody;
       // Push the current state through the body's own setters.
       body.Pose = body.Pose;
