@@ -102,6 +102,15 @@ namespace _meldaLor
 
         }
 
+        protected override void Update(GameTime gameTime)
+        {
+            // XACT needs one engine update a frame, in the menus as in play.
+            if (ZSurvivalsGame.engine != null)
+                ZSurvivalsGame.engine.Update();
+
+            base.Update(gameTime);
+        }
+
         public static void SelectStorage()
         {
            sharedSaveDevice.PromptForDevice();
