@@ -95,6 +95,68 @@ namespace ZSurvivals.Tests
         }
 
         [Fact]
+        public void FirstWaveZombieComesThroughItsWindowAndHurtsThePlayer()
+        {
+            ZSurvivalsGame juego = Partida(1);
+            h.Do(() => { juego.player.CambiaPosicionJugador(new Vector3(0, suelo, -14)); juego.tiempoOleada = 0; });
+            Zombi zombi = h.Do(() => juego.manager.zombis[0]);
+
+            Assert.True(h.Until(() => zombi.zombiActivo && zombi.GetEstado == estadoActualRuta.nodo, 300));
+            Assert.True(h.Until(() => zombi.GetEstado == estadoActualRuta.entrada, 1200));
+            Assert.Equal(10, h.Do(() => juego.player.salud));
+            Assert.True(h.Until(() => zombi.GetEstado == estadoActualRuta.jugador, 600));
+            Assert.True(h.Do(() => zombi.Pose.Position.Z) > -21);
+            Assert.True(h.Until(() => juego.player.salud < 10, 600));
+        }
+
+        [Fact]
+        public void MonkBulletTakesTwoHealthPoints()
+        {
+            ZSurvivalsGame juego = Partida(1);
+            h.Do(() => { juego.manager.TipoZombi = typeZombiStyle.monje; juego.manager.CambiaZombiMonje(); });
+            Zombi monje = Zombi(juego, 0, 0, -12, 50);
+            Assert.True(h.Until(() => monje.GetEstado == estadoActualRuta.jugador, 300));
+
+            h.Do(() => monje.EfectuaDisparo());
+
+            Assert.True(h.Until(() => juego.player.salud < 10, 120));
+            Assert.Equal(8, h.Do(() => juego.player.salud));
+            Assert.False(h.Do(() => juego.manager.DañoBalaMonje));
+        }
+
+        [Fact]
+        public void RadioactiveCloudHurtsOnlyWithoutTheGasMask()
+        {
+            ZSurvivalsGame juego = Partida(1);
+            h.Do(() => { juego.manager.TipoZombi = typeZombiStyle.radiactivo; juego.manager.CambiaZombiRadiactivo(); });
+            Zombi zombi = Zombi(juego, 0, 0, -8, 1);
+            h.Do(() => { DatoGeneralesStaticos.mascaraPuesta = true; juego.manager.compruebaDañoGranadaZombis(zombi.Pose.Position); });
+            Assert.True(h.Until(() => DatoGeneralesStaticos.radioactividadActiva, 60));
+
+            h.Frames(30);
+            Assert.Equal(10, h.Do(() => juego.player.salud));
+
+            h.Do(() => DatoGeneralesStaticos.mascaraPuesta = false);
+            Assert.True(h.Until(() => juego.player.salud < 10, 60));
+        }
+
+        [Fact]
+        public void GasMaskButtonFadesToPutTheMaskOnAndOff()
+        {
+            Partida(1);
+            h.Do(() => DatoGeneralesStaticos.mascaraGas = true);
+
+            h.Press(Keys.E);
+            Assert.True(DatoGeneralesStaticos.ponerseMascara);
+            Assert.True(h.Until(() => !DatoGeneralesStaticos.ponerseMascara, 120));
+            Assert.True(DatoGeneralesStaticos.mascaraPuesta);
+
+            h.Press(Keys.E);
+            Assert.True(h.Until(() => !DatoGeneralesStaticos.ponerseMascara, 120));
+            Assert.False(DatoGeneralesStaticos.mascaraPuesta);
+        }
+
+        [Fact]
         public void GrenadeKillsInsideSixUnitsAndHurtsUpToTwelve()
         {
             ZSurvivalsGame juego = Partida(1);

@@ -531,9 +531,9 @@ namespace _meldaLor
                     move = orientation.Rotate(move);
                     move.TryNormalize();
 
-                    // Within 3 units of the player a chasing zombie stops. Near the entrance it
-                    // keeps the jump speed, so the jump carries it through the window.
-                    if (distancia < 3.0f && rutaZombi.estado == estadoActualRuta.jugador)
+                    // Within 3 units of the current target the horizontal speed drops to zero.
+                    // This applies after any speed chosen above.
+                    if (distancia < 3.0f)
                     {
                         LinearVelocityMagnitude = 0;
                     }

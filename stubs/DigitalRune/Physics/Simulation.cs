@@ -147,7 +147,8 @@ namespace DigitalRune.Physics
       jitterBody.Restitution = Math.Min(1, Math.Max(0, body.Material.Restitution));
       jitterBody.Damping = (0, 0);
       jitterBody.AffectedByGravity = false;
-      jitterBody.EnableCcd = body.CcdEnabled;
+      // CcdEnabled is not handed on: Jitter2's continuous detection stops a body just short of
+      // what it hits, and the contact queries below only report shapes that touch.
       var motion = Jitter2.Dynamics.MotionAxes.All;
       if (body.LockRotationX) motion &= ~Jitter2.Dynamics.MotionAxes.AngularX;
       if (body.LockRotationY) motion &= ~Jitter2.Dynamics.MotionAxes.AngularY;
