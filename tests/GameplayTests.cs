@@ -261,6 +261,26 @@ namespace ZSurvivals.Tests
         }
 
         [Fact]
+        public void SpecialShopSellsOnlyAnUnlockedWeapon()
+        {
+            ZSurvivalsGame juego = Partida(1);
+            h.Do(() => { DatoGeneralesStaticos.dineroJugador = 20000; DatoGeneralesStaticos.armasBloqueadas[0] = 1; });
+
+            h.Press(Keys.Back);
+            Assert.IsType<MenuCompraArmasExpecial>(h.Top<GameScreen>());
+            h.Press(Keys.E);
+            Assert.Equal(20000, DatoGeneralesStaticos.dineroJugador);
+
+            h.Do(() => DatoGeneralesStaticos.armasBloqueadas[0] = 0);
+            h.Press(Keys.E);
+            Assert.Equal(tiposArmasGenerales.GunB, DatoGeneralesStaticos.ArmaSecundaria);
+            Assert.Equal(20000 - DatoGeneralesStaticos.PrecioArmasGenerales[6], DatoGeneralesStaticos.dineroJugador);
+
+            h.Press(Keys.Escape);
+            Assert.IsType<ZSurvivalsGame>(h.Top<GameScreen>());
+        }
+
+        [Fact]
         public void PauseStopsTheGameUntilResumeAndQuitGoesBackToTheMenu()
         {
             ZSurvivalsGame juego = Partida(1);
