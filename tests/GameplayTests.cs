@@ -73,8 +73,9 @@ namespace ZSurvivals.Tests
             Assert.True(zombi.muerto);
             Assert.Equal(59, h.Do(() => juego.player.armaJugador.Balas));
             Assert.Equal(1, DatoGeneralesStaticos.zombisMuertosTotalPartida);
-            Assert.True(DatoGeneralesStaticos.scoreJugador - score >= 525);
-            Assert.True(DatoGeneralesStaticos.dineroJugador - dinero >= 45);
+            // A zombie still coming out of the ground takes every hit as a head shot: 50 + 500, 10 + 40.
+            Assert.Equal(score + 550, DatoGeneralesStaticos.scoreJugador);
+            Assert.Equal(dinero + 50, DatoGeneralesStaticos.dineroJugador);
             Assert.Null(h.Do(() => juego.player.GetObjectColisionDisparo));
         }
 
@@ -164,20 +165,37 @@ namespace ZSurvivals.Tests
             h.Frames(5);
             h.Hold();
             h.Frames(2);
-            Assert.True(h.Do(() => juego.granada.GetActiva));
-            h.Do(() => juego.granada.tiempo = 100000);
+            Granada granada = h.Do(() => juego.granadas.Single(g => g.GetActiva));
+            h.Do(() => granada.tiempo = 100000);
             h.Frames(120);
             Assert.Equal(2, DatoGeneralesStaticos.numeroGranadas);
-            Vector3F punto = h.Do(() => juego.granada.GetPosition);
+            Vector3F punto = h.Do(() => granada.GetPosition);
             Zombi cerca = Zombi(juego, 0, punto.X + 4, punto.Z, 30);
             Zombi lejos = Zombi(juego, 1, punto.X, punto.Z + 9, 30);
-            h.Do(() => juego.granada.tiempo = 0);
+            h.Do(() => granada.tiempo = 0);
             h.Frames(2);
 
-            Assert.False(h.Do(() => juego.granada.GetActiva));
+            Assert.False(h.Do(() => granada.GetActiva));
             Assert.True(cerca.muerto);
             Assert.False(lejos.muerto);
             Assert.Equal(10, lejos.durezaZombi);
+        }
+
+        [Fact]
+        public void ThreeQuickThrowsPutThreeGrenadesInTheAirAndAllExplode()
+        {
+            ZSurvivalsGame juego = Partida(1);
+            for (int i = 0; i < 3; i++)
+            {
+                h.Hold(Keys.G);
+                h.Frames(2);
+                h.Hold();
+                h.Frames(2);
+            }
+
+            Assert.Equal(0, DatoGeneralesStaticos.numeroGranadas);
+            Assert.True(h.Do(() => juego.granadas.All(g => g.GetActiva)));
+            Assert.True(h.Until(() => juego.granadas.All(g => !g.GetActiva), 240));
         }
 
         [Fact]
@@ -307,14 +325,19 @@ namespace ZSurvivals.Tests
         }
 
         [Fact]
-        public void DeathShowsTheFinalScoreWithTheWave()
+        public void DeathSinksTheViewUnderTheFinalScoreThenGoesBackToTheTitle()
         {
             ZSurvivalsGame juego = Partida(2);
-            h.Do(() => { DatoGeneralesStaticos.numeroOleadaFinal = 4; DatoGeneralesStaticos.scoreJugador = 1000; juego.player.salud = 0; });
+            float ojo = h.Do(() => Matrix.Invert(ZSurvivalsGame.Vista).Translation.Y);
+            h.Do(() => juego.player.salud = 0);
 
             Assert.True(h.Until(() => h.ScreenManager.GetScreens().Last() is ScoreFinalMenuScreen, 120));
             Assert.True(DatoGeneralesStaticos.gameOver);
-            Assert.Equal(1000 + 500 + 4, DatoGeneralesStaticos.totalScoreJugador);
+            Assert.True(h.Until(() => juego.player.CharacterController.Height == 0.3f, 60));
+            h.Frames(2);
+            // The eye stays 0.2 below the top of the dead capsule, which keeps its centre and shrinks from 2 to 0.3.
+            Assert.Equal(ojo - 0.88f, h.Do(() => Matrix.Invert(ZSurvivalsGame.Vista).Translation.Y), 1);
+            Assert.False(h.Do(() => juego.simulation.RigidBodies.Contains(juego.player.CharacterController.Body)));
             Assert.True(h.Until(() => h.ScreenManager.GetScreens().Last() is MainMenuScreen, 1200));
         }
     }

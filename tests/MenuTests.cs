@@ -70,27 +70,36 @@ namespace ZSurvivals.Tests
         }
 
         [Fact]
-        public void HighScoresShowsBothListsAndCloses()
+        public void HighScoresShowsTheSharedListAndCloses()
         {
             h.ToMainMenu();
-            DatoGeneralesStaticos.ScoreLocal.Clear();
-            DatoGeneralesStaticos.ScoreLocal.Add(new datoTablaLocal { nombre = "Guest", puntuacion = 900 });
+            DatoGeneralesStaticos.mScores = new SpynDoctor.TopScoreListContainer(1, 5000);
+            DatoGeneralesStaticos.mScores.addEntry(0, new SpynDoctor.TopScoreEntry("Ana", 700), null);
+            DatoGeneralesStaticos.mScores.addEntry(0, new SpynDoctor.TopScoreEntry("Bea", 900), null);
             h.Choose("High Scores");
             Assert.True(Arriba<ScoreBoardMenu>());
-            Assert.NotNull(DatoGeneralesStaticos.mScores);
+            var pagina = (SpynDoctor.TopScoreEntry[])h.Do(() => Campo(h.Screens.Last(), "pagina"));
+            Assert.Equal(new[] { "Bea 900", "Ana 700" }, pagina.Where(p => p != null).Select(p => p.Gamertag + " " + p.Score));
             h.Press(Keys.Escape);
             Assert.True(Arriba<MainMenuScreen>());
-            DatoGeneralesStaticos.ScoreLocal.Clear();
         }
 
         [Fact]
-        public void BuyWithNobodySignedInShowsSignInMessageOnly()
+        public void BuyWithAProfileOffLiveShowsSignInMessageOnly()
         {
             h.ToMainMenu();
-            DatoGeneralesStaticos.realizarCompra = false;
-            h.Choose("Buy");
-            Assert.Null(DatoGeneralesStaticos.signedJugador);
-            Assert.False(DatoGeneralesStaticos.realizarCompra);
+            SignedInGamer local = Gamer.SignedInGamers.SignIn(PlayerIndex.One, "Local", false, false);
+            try
+            {
+                h.Choose("Buy");
+                Assert.Same(local, DatoGeneralesStaticos.signedJugador);
+                Assert.False(DatoGeneralesStaticos.realizarCompra);
+            }
+            finally
+            {
+                Gamer.SignedInGamers.SignOut(PlayerIndex.One);
+                DatoGeneralesStaticos.signedJugador = null;
+            }
         }
 
         [Fact]

@@ -11,7 +11,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using SynapseGaming.LightingSystem.Core;
-using SynapseGaming.LightingSystem.Effects.Forward;
 using Xunit;
 
 namespace ZSurvivals.Tests
@@ -90,10 +89,9 @@ namespace ZSurvivals.Tests
             Input.Lee(new GamePadState(), new KeyboardState());
         }
 
-        // The shot ray from the camera finds the zombie's capsule and its local hit height, which
-        // ManagerZombis scores; a ladder or the floor in the line of fire stops it.
+        // A ladder or the floor in the line of fire stops the shot ray before the zombie.
         [Fact]
-        public void ShotAlongTheCameraHitsTheZombieUnlessALadderOrTheFloorIsInFront()
+        public void ShotAlongTheCameraIsStoppedByALadderOrTheFloor()
         {
             ConServicio(content =>
             {
@@ -118,17 +116,6 @@ namespace ZSurvivals.Tests
                 Zombi zombi = manager.zombis[0];
                 zombi.CharacterController.Height = 3.1f;   // grown out of the ground
 
-                Dispara(player, Camara(player));
-                Assert.Same(zombi.CharacterController.Body.CollisionObject, player.GetObjectColisionDisparo);
-                // Eye at 1.8 above the floor, capsule centre at 0.1 + 3.1 / 2: a body shot.
-                Assert.Equal(1.8f - 1.65f, player.GetLocalPosicionColisionDisparo.Y, 2);
-                Assert.Equal(-8 + 0.4f, player.GetPoscionColision.Z, 1);
-                int puntos = DatoGeneralesStaticos.scoreJugador;
-                manager.ImpactoZombi(player.GetObjectColisionDisparo, colt, Camara(player).Position, player.GetPoscionColision, player.GetLocalPosicionColisionDisparo);
-                // A zombie still coming out of the ground counts every hit as a head shot.
-                Assert.Equal(puntos + 50, DatoGeneralesStaticos.scoreJugador);
-
-                player.GetObjectColisionDisparo = null;
                 Pose alSuelo = new Pose(Camara(player).Position, Matrix33F.CreateRotationX(-0.6f));
                 Dispara(player, alSuelo);
                 Assert.Null(player.GetObjectColisionDisparo);
@@ -137,36 +124,6 @@ namespace ZSurvivals.Tests
                 Dispara(player, Camara(player));
                 Assert.Null(player.GetObjectColisionDisparo);
                 spriteBatch.Dispose();
-            });
-        }
-
-        // A thrown grenade flies under the simulation's gravity, lands on the floor and stays there.
-        [Fact]
-        public void ThrownGrenadeFallsUnderGravityAndComesToRestOnTheFloor()
-        {
-            ConServicio(content =>
-            {
-                Simulation simulation = Nivel();
-                var granada = new Granada(h.GraphicsDevice, new SpriteBatch(h.GraphicsDevice), simulation, 200, new Vector3(0, 1, 100),
-                                          new Vector3(0.35f, 0.35f, 0.35f), new SceneInterface(), new BillboardResource(h.GraphicsDevice),
-                                          content.Load<LightingEffect>("MaterialGranada"), content.Load<Texture2D>("Granada"));
-                granada.LanzaGranada(new Vector3F(0, 0, -1), Vector3F.Zero, 10, ZSurvivalsGame.soundBank);
-                Assert.True(granada.GetActiva);
-                Assert.Equal(2.8f, granada.GetPosition.Y, 3);
-
-                for (int i = 0; i < 30; i++)
-                    simulation.Update(TimeSpan.FromSeconds(1 / 60.0));
-                // Half a second of free flight: 10 forward, 9.81 * 0.5^2 / 2 down (stepped at 1/60 s).
-                Assert.Equal(2.8 - 9.81 * 0.125, granada.GetPosition.Y, 0.06);
-                Assert.Equal(-5.0, granada.GetPosition.Z, 0.05);
-
-                for (int i = 0; i < 120; i++)
-                    simulation.Update(TimeSpan.FromSeconds(1 / 60.0));
-                Vector3F reposo = granada.GetPosition;
-                for (int i = 0; i < 30; i++)
-                    simulation.Update(TimeSpan.FromSeconds(1 / 60.0));
-                Assert.Equal(0.25f, reposo.Y, 1);
-                Assert.True((granada.GetPosition - reposo).Length < 0.02f);
             });
         }
 

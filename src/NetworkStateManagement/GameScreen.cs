@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Input.Touch;
 namespace NetworkStateManagement
 {
     /// <summary>
-    /// Estados de transicion de una pantalla.
+    /// Describes the screen transition state.
     /// </summary>
     public enum ScreenState
     {
@@ -50,7 +50,7 @@ namespace NetworkStateManagement
         TimeSpan transitionOffTime = TimeSpan.Zero;
 
         /// <summary>
-        /// 0 cuando la pantalla esta activa, 1 cuando ha terminado de salir.
+        /// 0 when the screen is fully active, 1 when it has fully transitioned off.
         /// </summary>
         public float TransitionPosition
         {
@@ -74,7 +74,7 @@ namespace NetworkStateManagement
         ScreenState screenState = ScreenState.TransitionOn;
 
         /// <summary>
-        /// Si esta saliendo se quita del ScreenManager al acabar la transicion.
+        /// A screen that is exiting removes itself from the ScreenManager once its transition ends.
         /// </summary>
         public bool IsExiting
         {
@@ -105,7 +105,7 @@ namespace NetworkStateManagement
         ScreenManager screenManager;
 
         /// <summary>
-        /// Mando que controla la pantalla, null acepta cualquiera.
+        /// The player controlling this screen, or null to accept input from any player.
         /// </summary>
         public PlayerIndex? ControllingPlayer
         {
@@ -144,7 +144,7 @@ namespace NetworkStateManagement
         #region Update and Draw
 
         /// <summary>
-        /// Lleva las transiciones; se llama aunque la pantalla no este activa.
+        /// Runs the transitions; called even when the screen is not active.
         /// </summary>
         public virtual void Update(GameTime gameTime, bool otherScreenHasFocus,
                                                       bool coveredByOtherScreen)
@@ -203,7 +203,7 @@ namespace NetworkStateManagement
                 return false;
             }
 
-            // Sigue en transicion.
+            // Still busy transitioning.
             return true;
         }
 
@@ -216,7 +216,7 @@ namespace NetworkStateManagement
         #region Public Methods
 
         /// <summary>
-        /// Pide a la pantalla que salga respetando su transicion.
+        /// Tells the screen to go away, honouring its transition timings.
         /// </summary>
         public void ExitScreen()
         {

@@ -40,7 +40,7 @@ namespace NetworkStateManagement
         #region Public Methods
 
         /// <summary>
-        /// Lee el ultimo estado del teclado y los mandos.
+        /// Reads the latest state of the keyboard and gamepads.
         /// </summary>
         public void Update()
         {

@@ -40,7 +40,7 @@ namespace NetworkStateManagement
                                 PlayerIndex? controllingPlayer,
                                 params GameScreen[] screensToLoad)
         {
-            // Todas las pantallas actuales salen.
+            // Tell all the current screens to transition off.
             foreach (GameScreen screen in screenManager.GetScreens())
                 screen.ExitScreen();
 
@@ -60,7 +60,7 @@ namespace NetworkStateManagement
         {
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
 
-            // Cuando las demas pantallas han salido se carga.
+            // Once all the previous screens have finished transitioning off, load.
             if (otherScreensAreGone)
             {
                 ScreenManager.RemoveScreen(this);
@@ -73,15 +73,15 @@ namespace NetworkStateManagement
                     }
                 }
 
-                // La carga puede tardar: el reloj no debe intentar recuperar ese tiempo.
+                // Loading may take a while: the game timer must not try to catch up on it.
                 ScreenManager.Game.ResetElapsedTime();
             }
         }
 
         public override void Draw(GameTime gameTime)
         {
-            // Solo cuando es la unica pantalla activa se sabe que las demas se han ido;
-            // se mira en Draw para que se pinte un frame de "Loading..." antes de cargar.
+            // Only when this is the only active screen are the previous ones known to be gone;
+            // this is checked in Draw so that one "Loading..." frame shows before the load.
             if ((ScreenState == ScreenState.Active) &&
                 (ScreenManager.GetScreens().Length == 1))
             {

@@ -21,7 +21,7 @@ namespace NetworkStateManagement
         bool centrado = true;
 
         /// <summary>
-        /// Texto de la entrada seleccionada.
+        /// Text of the selected entry.
         /// </summary>
         protected string menuActivo = "";
 
@@ -35,7 +35,7 @@ namespace NetworkStateManagement
         }
 
         /// <summary>
-        /// true centra las entradas en la pantalla; false las alinea a la izquierda.
+        /// true centres the entries on the screen; false aligns them to the left.
         /// </summary>
         public bool SetCentrado
         {
@@ -60,7 +60,7 @@ namespace NetworkStateManagement
         #region Handle Input
 
         /// <summary>
-        /// Arriba y abajo mueven la seleccion, select la acepta y cancel sale.
+        /// Up and down move the selection, select accepts it and cancel backs out.
         /// </summary>
         public override void HandleInput(InputState input)
         {
@@ -109,7 +109,7 @@ namespace NetworkStateManagement
         #region Update and Draw
 
         /// <summary>
-        /// Coloca las entradas una debajo de otra; al entrar y salir se deslizan.
+        /// Lays the entries out one below the other; they slide in and out during transitions.
         /// </summary>
         protected virtual void UpdateMenuEntryLocations()
         {
@@ -170,7 +170,7 @@ namespace NetworkStateManagement
                 menuEntry.Draw(this, isSelected, gameTime);
             }
 
-            // El titulo se desliza hacia arriba al salir.
+            // The title slides up during transitions.
             float transitionOffset = (float)Math.Pow(TransitionPosition, 2);
 
             Vector2 titlePosition = new Vector2(ScreenManager.GraphicsDevice.Viewport.Width / 2, 80);

@@ -1,7 +1,7 @@
 namespace NetworkStateManagement
 {
     /// <summary>
-    /// Textos de las pantallas de mensajes (en el ejemplo original vienen de un resx).
+    /// Strings of the message screens.
     /// </summary>
     internal static class Resources
     {

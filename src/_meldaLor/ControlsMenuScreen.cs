@@ -20,7 +20,7 @@ namespace _meldaLor
             { "Y", "Switch weapon", "Q" },
             { "A", "Gas mask / Buy", "E" },
             { "B", "Leave shop", "Escape" },
-            { "Left stick", "Move / Shop", "W A S D" },
+            { "Left stick", "Move / Shop", "W A S D (move only)" },
             { "Left stick click", "Sprint", "Left Shift" },
             { "Right stick", "Look", "Arrow keys" },
             { "D-Pad", "Climb up, down / Shop", "R F Z X" },

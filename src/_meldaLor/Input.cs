@@ -6,9 +6,10 @@ namespace _meldaLor
 {
     /// <summary>
     /// Estado del mando de DatoGeneralesStaticos.mandoJugador y del teclado, leido una vez por
-    /// frame. El teclado hace de mando: WASD stick izquierdo, flechas stick derecho, Space RT,
+    /// frame. El teclado hace de mando: flechas stick derecho, Space RT,
     /// G RB, C LB, Q Y, E A, Escape B, Tab X, P Start, Backspace Back,
     /// R/F/Z/X DPad arriba/abajo/izquierda/derecha, LeftShift click del stick izquierdo.
+    /// W A S D no van al stick izquierdo: Player las lee el mismo y no balancean la cabeza.
     /// </summary>
     public class Input : GameComponent
     {
@@ -68,11 +69,10 @@ namespace _meldaLor
                     botones.Add(botonesTeclas[i]);
             }
 
-            Vector2 izquierdo = mando.ThumbSticks.Left + Direccion(teclado, Keys.W, Keys.S, Keys.A, Keys.D);
             Vector2 derecho = mando.ThumbSticks.Right + Direccion(teclado, Keys.Up, Keys.Down, Keys.Left, Keys.Right);
             float gatillo = teclado.IsKeyDown(Keys.Space) ? 1f : mando.Triggers.Right;
 
-            padActual = new GamePadState(Vector2.Clamp(izquierdo, -Vector2.One, Vector2.One),
+            padActual = new GamePadState(mando.ThumbSticks.Left,
                                          Vector2.Clamp(derecho, -Vector2.One, Vector2.One),
                                          mando.Triggers.Left, gatillo, botones.ToArray());
         }

@@ -16,13 +16,28 @@ namespace _meldaLor
             MenuEntry mapa2MenuEntry = new MenuEntry("Map 2");
             MenuEntry mapa3MenuEntry = new MenuEntry("Map 3");
 
-            mapa1MenuEntry.Selected += (s, e) => empiezaPartida(1, e.PlayerIndex);
-            mapa2MenuEntry.Selected += (s, e) => empiezaPartida(2, e.PlayerIndex);
-            mapa3MenuEntry.Selected += (s, e) => empiezaPartida(3, e.PlayerIndex);
+            mapa1MenuEntry.Selected += mapa1MenuEntrySelected;
+            mapa2MenuEntry.Selected += mapa2MenuEntrySelected;
+            mapa3MenuEntry.Selected += mapa3MenuEntrySelected;
 
             MenuEntries.Add(mapa1MenuEntry);
             MenuEntries.Add(mapa2MenuEntry);
             MenuEntries.Add(mapa3MenuEntry);
+        }
+
+        void mapa1MenuEntrySelected(object sender, PlayerIndexEventArgs e)
+        {
+            empiezaPartida(1, e.PlayerIndex);
+        }
+
+        void mapa2MenuEntrySelected(object sender, PlayerIndexEventArgs e)
+        {
+            empiezaPartida(2, e.PlayerIndex);
+        }
+
+        void mapa3MenuEntrySelected(object sender, PlayerIndexEventArgs e)
+        {
+            empiezaPartida(3, e.PlayerIndex);
         }
 
         void empiezaPartida(int mapa, PlayerIndex playerIndex)

@@ -19,7 +19,7 @@ namespace _meldaLor
             MenuEntry optionsMenuEntry = new MenuEntry("Options");
             MenuEntry quitMenuEntry = new MenuEntry("Quit");
 
-            resumeMenuEntry.Selected += (s, e) => OnCancel(e.PlayerIndex);
+            resumeMenuEntry.Selected += resumeMenuEntrySelected;
             optionsMenuEntry.Selected += optionsMenuEntrySelected;
             quitMenuEntry.Selected += quitMenuEntrySelected;
 
@@ -28,6 +28,11 @@ namespace _meldaLor
             MenuEntries.Add(quitMenuEntry);
 
             GamePad.SetVibration(DatoGeneralesStaticos.mandoJugador, 0f, 0f);
+        }
+
+        void resumeMenuEntrySelected(object sender, PlayerIndexEventArgs e)
+        {
+            OnCancel(e.PlayerIndex);
         }
 
         void optionsMenuEntrySelected(object sender, PlayerIndexEventArgs e)

@@ -47,7 +47,7 @@ namespace _meldaLor
 
         internal Player player;
         internal ManagerZombis manager;
-        internal Granada granada;
+        internal Granada[] granadas;
         AudioManager audio;
         ExplosionBomba explosionBomba;
         FundidoMascara fundido;
@@ -135,9 +135,14 @@ namespace _meldaLor
             manager.LoadContent(game, content, device, spriteBatch, simulation, 1, posicionEspera, new Vector3(2.4f, 3.5f, 0.1f), sceneInterface, billboardResource);
             manager.LoadParticulas(game, content, simulation, device, spriteBatch, 1, posicionEspera, new Vector3(0.5f, 0.5f, 0.5f), sceneInterface, billboardResource);
 
-            granada = new Granada(device, spriteBatch, simulation, 200, posicionEspera, new Vector3(0.35f, 0.35f, 0.35f), sceneInterface, billboardResource,
-                                  content.Load<LightingEffect>("MaterialGranada"), content.Load<Texture2D>("Granada"));
-            granada.loadContent(game, device, content);
+            // One grenade for each the player can carry, so a throw never waits for one in flight.
+            granadas = new Granada[3];
+            for (int i = 0; i < granadas.Length; i++)
+            {
+                granadas[i] = new Granada(device, spriteBatch, simulation, 200 + i, posicionEspera, new Vector3(0.35f, 0.35f, 0.35f), sceneInterface, billboardResource,
+                                          content.Load<LightingEffect>("MaterialGranada"), content.Load<Texture2D>("Granada"));
+                granadas[i].loadContent(game, device, content);
+            }
 
             audio = new AudioManager(game);
             audio.Initialize();
@@ -323,16 +328,19 @@ namespace _meldaLor
         {
             base.Update(gameTime, otherScreenHasFocus, false);
 
-            // The shops are pop-ups over a live game; the pause menu and the final score stop it.
-            if (!(IsActive || tiendaAbierta) || DatoGeneralesStaticos.gameOver)
+            // The shops are pop-ups over a live game; the pause menu stops it. Under the final score
+            // only the player and the camera go on, until the dead player's capsule has shrunk.
+            bool muerto = DatoGeneralesStaticos.gameOver;
+            if (!(IsActive || tiendaAbierta || muerto) || (muerto && player.CharacterController.Height <= 0.3f))
                 return;
 
             float dt = (float)gameTime.ElapsedGameTime.TotalSeconds;
             movimientoPorSegundo = dt;
 
-            // The eye is 1.8 above the feet, and bobs while walking.
+            // The eye is 0.2 below the top of the capsule (1.8 above the feet), so it sinks as a dead
+            // player's capsule shrinks, and bobs while walking.
             float balanceo = Math.Abs((float)Math.Sin(player.valanceoCabeza * 0.1f)) * player.anguloAndar * 2;
-            poseCamara = new Pose(player.Pose.Position + new Vector3F(0, 1.8f + balanceo, 0), player.Pose.Orientation);
+            poseCamara = new Pose(player.Pose.Position + new Vector3F(0, player.CharacterController.Height - 0.2f + balanceo, 0), player.Pose.Orientation);
             camara.Pose = poseCamara;
             Vista = camara.View;
             Projecion = camara.Projection;
@@ -340,6 +348,8 @@ namespace _meldaLor
             if (tiendaAbierta)
                 Player.ActivoMenuCompra = true;
             player.Update(gameTime, poseCamara, soundBank);
+            if (muerto)
+                return;
 
             if (player.GetObjectColisionDisparo != null)
             {
@@ -361,7 +371,9 @@ namespace _meldaLor
 
             if (player.GetGranada)
             {
-                granada.LanzaGranada(poseCamara.ToWorldDirection(Vector3F.Forward), player.Pose.Position, player.GetFuerzaGranada, soundBank);
+                Granada libre = Array.Find(granadas, g => !g.GetActiva);
+                if (libre != null)
+                    libre.LanzaGranada(poseCamara.ToWorldDirection(Vector3F.Forward), player.Pose.Position, player.GetFuerzaGranada, soundBank);
                 player.GetGranada = false;
                 player.GetFuerzaGranada = 0;
             }
@@ -378,14 +390,18 @@ namespace _meldaLor
 
             sceneState.BeginFrameRendering(Vista, Projecion, gameTime);
             manager.Update(sceneState, gameTime, poseCamara.Position, poseCamara.Orientation.GetColumn(0), audio);
-            granada.Update(sceneState, gameTime);
+            foreach (Granada granada in granadas)
+                granada.Update(sceneState, gameTime);
             sceneState.EndFrameRendering();
 
-            if (granada.ExplosionGranada)
+            foreach (Granada granada in granadas)
             {
-                granada.ExplosionGranada = false;
-                manager.compruebaDañoGranadaZombis(granada.GetPosition);
-                audio.Play3DSound("granadaSonido", false, granada);
+                if (granada.ExplosionGranada)
+                {
+                    granada.ExplosionGranada = false;
+                    manager.compruebaDañoGranadaZombis(granada.GetPosition);
+                    audio.Play3DSound("granadaSonido", false, granada);
+                }
             }
 
             manager.ZombiSuicida();
