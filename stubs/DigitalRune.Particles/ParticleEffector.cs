@@ -44,25 +44,5 @@ namespace DigitalRune.Particles
       base.InsertItem(index, item);
       item.ParticleSystem = _owner;
     }
-
-    protected override void SetItem(int index, ParticleEffector item)
-    {
-      this[index].ParticleSystem = null;
-      base.SetItem(index, item);
-      item.ParticleSystem = _owner;
-    }
-
-    protected override void RemoveItem(int index)
-    {
-      this[index].ParticleSystem = null;
-      base.RemoveItem(index);
-    }
-
-    protected override void ClearItems()
-    {
-      foreach (var item in this)
-        item.ParticleSystem = null;
-      base.ClearItems();
-    }
   }
 }

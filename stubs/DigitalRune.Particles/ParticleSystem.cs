@@ -214,13 +214,6 @@ namespace DigitalRune.Particles
       Attach(item);
     }
 
-    protected override void SetItem(int index, ParticleSystem item)
-    {
-      Detach(this[index]);
-      base.SetItem(index, item);
-      Attach(item);
-    }
-
     protected override void RemoveItem(int index)
     {
       Detach(this[index]);

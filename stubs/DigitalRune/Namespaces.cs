@@ -1,5 +1,5 @@
 // Stand-in markers for DigitalRune namespaces the game imports but uses no type from
-// (DigitalRune Mathematics, Geometry, Physics, Collections, Linq, Library.Graphics, Rendering).
+// (DigitalRune Mathematics, Geometry, Physics, Linq, Library.Graphics, Rendering).
 namespace DigitalRune.Mathematics.Interpolation { internal static class NamespaceMarker { } }
 namespace DigitalRune.Geometry.Partitioning { internal static class NamespaceMarker { } }
 namespace DigitalRune.Physics.Constraints { internal static class NamespaceMarker { } }

@@ -2,7 +2,6 @@
 // per-frame scene state. Nothing is rendered; the scene only keeps what is submitted to it.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using SynapseGaming.LightingSystem.Rendering;
@@ -25,8 +24,6 @@ namespace SynapseGaming.LightingSystem.Core
     public class ObjectManager
     {
         readonly List<SceneObject> objetos = new List<SceneObject>();
-
-        public ReadOnlyCollection<SceneObject> Objects { get { return objetos.AsReadOnly(); } }
 
         public void Submit(SceneObject obj)
         {

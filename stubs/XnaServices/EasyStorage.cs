@@ -11,7 +11,7 @@ namespace EasyStorage
 {
     public enum Language { Spanish }
 
-    public enum SaveDeviceEventResponse { Nothing, Force }
+    public enum SaveDeviceEventResponse { Force }
 
     public delegate void FileAction(Stream stream);
 

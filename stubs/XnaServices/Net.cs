@@ -12,8 +12,6 @@ namespace Microsoft.Xna.Framework.Net
 
     public class NetworkSessionJoinException : NetworkException
     {
-        public NetworkSessionJoinException(NetworkSessionJoinError joinError) { JoinError = joinError; }
-
         public NetworkSessionJoinError JoinError { get; private set; }
     }
 }

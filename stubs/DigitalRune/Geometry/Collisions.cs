@@ -27,7 +27,6 @@ namespace DigitalRune.Geometry.Collisions
     public bool Enabled { get; set; }
     internal CollisionDomain Domain { get; set; }
 
-    public CollisionObject() : this(null) { }
     public CollisionObject(IGeometricObject geometricObject)
     {
       GeometricObject = geometricObject;
@@ -48,7 +47,7 @@ namespace DigitalRune.Geometry.Collisions
     internal Vector3F PositionBWorld { get { return Position + Normal * (PenetrationDepth / 2); } }
   }
 
-  public class ContactSet : IEnumerable<Contact>
+  public class ContactSet
   {
     private readonly List<Contact> _contacts = new List<Contact>();
 
@@ -64,15 +63,12 @@ namespace DigitalRune.Geometry.Collisions
     }
 
     internal void Add(Contact contact) { _contacts.Add(contact); }
-    public IEnumerator<Contact> GetEnumerator() { return _contacts.GetEnumerator(); }
-    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
   }
 
   public interface ICollisionFilter
   {
     /// <summary>Enables or disables collisions between two collision groups.</summary>
     void Set(int groupA, int groupB, bool enabled);
-    bool Get(int groupA, int groupB);
     /// <summary>Whether the pair may collide (groups only; Enabled is checked by the domain).</summary>
     bool Filter(CollisionObject objectA, CollisionObject objectB);
   }
@@ -147,19 +143,6 @@ namespace DigitalRune.Geometry.Collisions
     {
       this[index].Domain = null;
       base.RemoveItem(index);
-    }
-
-    protected override void SetItem(int index, CollisionObject item)
-    {
-      RemoveItem(index);
-      InsertItem(index, item);
-    }
-
-    protected override void ClearItems()
-    {
-      foreach (var item in this)
-        item.Domain = null;
-      base.ClearItems();
     }
   }
 

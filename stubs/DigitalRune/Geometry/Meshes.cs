@@ -16,17 +16,6 @@ namespace DigitalRune.Geometry.Shapes
     {
       Vertex0 = vertex0; Vertex1 = vertex1; Vertex2 = vertex2;
     }
-
-    /// <summary>Unit normal (counter-clockwise winding), or zero for a degenerate triangle.</summary>
-    internal Vector3F Normal
-    {
-      get
-      {
-        Vector3F n = Vector3F.Cross(Vertex1 - Vertex0, Vertex2 - Vertex0);
-        n.TryNormalize();
-        return n;
-      }
-    }
   }
 }
 

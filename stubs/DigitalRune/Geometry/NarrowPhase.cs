@@ -1,8 +1,7 @@
 // Part of the DigitalRune.Geometry.Collisions stand-in (DigitalRune Geometry): contact computation between two
-// collision objects from their current poses (rays, spheres, capsules, boxes and triangle meshes).
+// collision objects from their current poses (rays, spheres, capsules and boxes).
 using System;
 using System.Collections.Generic;
-using DigitalRune.Geometry.Meshes;
 using DigitalRune.Geometry.Shapes;
 using DigitalRune.Mathematics.Algebra;
 
@@ -10,7 +9,7 @@ namespace DigitalRune.Geometry.Collisions
 {
   internal static class NarrowPhase
   {
-    private enum Kind { None, Segment, Box, Mesh, Ray }
+    private enum Kind { None, Segment, Box, Ray }
 
     /// <summary>A shape placed in world space. Spheres and capsules are a segment core (A-B) plus a radius.</summary>
     private struct Placed
@@ -55,11 +54,6 @@ namespace DigitalRune.Geometry.Collisions
         p.Kind = Kind.Box;
         p.Half = ((BoxShape)p.Shape).HalfExtent * Vector3F.Absolute(s);
         p.Bound = p.Half.Length;
-      }
-      else if (p.Shape is TriangleMeshShape)
-      {
-        p.Kind = Kind.Mesh;
-        p.Bound = p.Shape.BoundingRadius;
       }
       else if (p.Shape is RayShape)
       {
@@ -138,10 +132,7 @@ namespace DigitalRune.Geometry.Collisions
         depth = t;
         return true;
       }
-      if (b.Kind == Kind.Box)
-        hit = new BoxShape(b.Half.X * 2, b.Half.Y * 2, b.Half.Z * 2).RayCast(origin, localDirection, length, out t, out n);
-      else
-        hit = b.Shape.RayCast(origin, localDirection, length, out t, out n);
+      hit = new BoxShape(b.Half.X * 2, b.Half.Y * 2, b.Half.Z * 2).RayCast(origin, localDirection, length, out t, out n);
       if (!hit)
         return false;
       position = ray.A + direction * t;
@@ -168,7 +159,7 @@ namespace DigitalRune.Geometry.Collisions
       return true;
     }
 
-    // Two solids with a.Kind <= b.Kind (Segment < Box < Mesh). normal points from a to b.
+    // Two solids with a.Kind <= b.Kind (Segment < Box). normal points from a to b.
     private static bool Solid(Placed a, Placed b, out Vector3F position, out Vector3F normal, out float depth)
     {
       position = normal = Vector3F.Zero;
@@ -186,52 +177,10 @@ namespace DigitalRune.Geometry.Collisions
         position = pa + normal * (a.Radius - depth / 2);
         return true;
       }
+      // Segment core against a box: the closest point of the core.
       if (a.Kind == Kind.Segment)
-      {
-        // Segment core against a convex piece (box) or the triangles of a mesh: the closest point of the core.
-        if (b.Kind == Kind.Box)
-          return SegmentConvex(a, p => BoxClosest(b, p), out position, out normal, out depth);
-        bool any = false;
-        var mesh = ((TriangleMeshShape)b.Shape).Mesh;
-        for (int i = 0; i < mesh.NumberOfTriangles; i++)
-        {
-          Triangle tri = mesh.GetTriangle(i);
-          Vector3F v0 = b.Pose.ToWorldPosition(tri.Vertex0), v1 = b.Pose.ToWorldPosition(tri.Vertex1), v2 = b.Pose.ToWorldPosition(tri.Vertex2);
-          Vector3F faceNormal = Vector3F.Cross(v1 - v0, v2 - v0);
-          faceNormal.TryNormalize();
-          Vector3F p, n;
-          float dp;
-          if (SegmentConvex(a, q => TriangleClosest(q, v0, v1, v2, faceNormal), out p, out n, out dp) && dp > depth)
-          {
-            any = true;
-            position = p; normal = n; depth = dp;
-          }
-        }
-        return any;
-      }
-      if (a.Kind == Kind.Box && b.Kind == Kind.Box)
-        return Sat(BoxVertices(a), BoxAxes(a), BoxVertices(b), BoxAxes(b), out position, out normal, out depth);
-      if (a.Kind == Kind.Box && b.Kind == Kind.Mesh)
-      {
-        bool any = false;
-        var mesh = ((TriangleMeshShape)b.Shape).Mesh;
-        Vector3F[] boxVertices = BoxVertices(a), boxAxes = BoxAxes(a);
-        for (int i = 0; i < mesh.NumberOfTriangles; i++)
-        {
-          Triangle tri = mesh.GetTriangle(i);
-          var v = new[] { b.Pose.ToWorldPosition(tri.Vertex0), b.Pose.ToWorldPosition(tri.Vertex1), b.Pose.ToWorldPosition(tri.Vertex2) };
-          var axes = new[] { v[1] - v[0], v[2] - v[1], v[0] - v[2] };
-          Vector3F p, n;
-          float dp;
-          if (Sat(boxVertices, boxAxes, v, axes, out p, out n, out dp, Vector3F.Cross(axes[0], axes[1])) && dp > depth)
-          {
-            any = true;
-            position = p; normal = n; depth = dp;
-          }
-        }
-        return any;
-      }
-      return false;
+        return SegmentConvex(a, p => BoxClosest(b, p), out position, out normal, out depth);
+      return Sat(BoxVertices(a), BoxAxes(a), BoxVertices(b), BoxAxes(b), out position, out normal, out depth);
     }
 
     private static bool SegmentConvex(Placed a, Func<Vector3F, ConvexQuery> query, out Vector3F position, out Vector3F normal, out float depth)
@@ -310,40 +259,6 @@ namespace DigitalRune.Geometry.Collisions
       return result;
     }
 
-    private static ConvexQuery TriangleClosest(Vector3F p, Vector3F a, Vector3F b, Vector3F c, Vector3F faceNormal)
-    {
-      Vector3F closest = ClosestPointTriangle(p, a, b, c);
-      Vector3F d = p - closest;
-      float distance = d.Length;
-      var result = new ConvexQuery { Closest = closest, Distance = distance };
-      if (distance > 1e-6f)
-        result.Normal = d / distance;
-      else
-        result.Normal = faceNormal;
-      return result;
-    }
-
-    private static Vector3F ClosestPointTriangle(Vector3F p, Vector3F a, Vector3F b, Vector3F c)
-    {
-      Vector3F ab = b - a, ac = c - a, ap = p - a;
-      float d1 = Vector3F.Dot(ab, ap), d2 = Vector3F.Dot(ac, ap);
-      if (d1 <= 0 && d2 <= 0) return a;
-      Vector3F bp = p - b;
-      float d3 = Vector3F.Dot(ab, bp), d4 = Vector3F.Dot(ac, bp);
-      if (d3 >= 0 && d4 <= d3) return b;
-      float vc = d1 * d4 - d3 * d2;
-      if (vc <= 0 && d1 >= 0 && d3 <= 0) return a + ab * (d1 / (d1 - d3));
-      Vector3F cp = p - c;
-      float d5 = Vector3F.Dot(ab, cp), d6 = Vector3F.Dot(ac, cp);
-      if (d6 >= 0 && d5 <= d6) return c;
-      float vb = d5 * d2 - d1 * d6;
-      if (vb <= 0 && d2 >= 0 && d6 <= 0) return a + ac * (d2 / (d2 - d6));
-      float va = d3 * d6 - d5 * d4;
-      if (va <= 0 && (d4 - d3) >= 0 && (d5 - d6) >= 0) return b + (c - b) * ((d4 - d3) / ((d4 - d3) + (d5 - d6)));
-      float denominator = 1 / (va + vb + vc);
-      return a + ab * (vb * denominator) + ac * (vc * denominator);
-    }
-
     internal static void ClosestPointsSegments(Vector3F p1, Vector3F q1, Vector3F p2, Vector3F q2, out Vector3F c1, out Vector3F c2)
     {
       Vector3F d1 = q1 - p1, d2 = q2 - p2, r = p1 - p2;
@@ -399,14 +314,12 @@ namespace DigitalRune.Geometry.Collisions
     /// three axes serve as both). normal points from A to B; position is midway in the overlap.
     /// </summary>
     private static bool Sat(Vector3F[] verticesA, Vector3F[] axesA, Vector3F[] verticesB, Vector3F[] axesB,
-                            out Vector3F position, out Vector3F normal, out float depth, Vector3F? extraAxis = null)
+                            out Vector3F position, out Vector3F normal, out float depth)
     {
       position = normal = Vector3F.Zero;
       depth = float.MaxValue;
       var candidates = new List<Vector3F>(axesA);
       candidates.AddRange(axesB);
-      if (extraAxis.HasValue)
-        candidates.Add(extraAxis.Value);
       foreach (var ea in axesA)
         foreach (var eb in axesB)
           candidates.Add(Vector3F.Cross(ea, eb));

@@ -1,5 +1,4 @@
 // Stand-in for DigitalRune.Geometry Pose, IGeometricObject and GeometricObject (DigitalRune Geometry).
-using System;
 using DigitalRune.Geometry.Shapes;
 using DigitalRune.Mathematics.Algebra;
 using XnaMatrix = Microsoft.Xna.Framework.Matrix;
@@ -7,7 +6,7 @@ using XnaMatrix = Microsoft.Xna.Framework.Matrix;
 namespace DigitalRune.Geometry
 {
   /// <summary>Position and orientation (a rigid transform from local to world space).</summary>
-  public struct Pose : IEquatable<Pose>
+  public struct Pose
   {
     public Vector3F Position;
     public Matrix33F Orientation;
@@ -30,16 +29,6 @@ namespace DigitalRune.Geometry
     }
 
     public static implicit operator XnaMatrix(Pose pose) { return pose.ToXna(); }
-
-    public static Pose operator *(Pose a, Pose b)
-    {
-      return new Pose(a.Orientation * b.Position + a.Position, a.Orientation * b.Orientation);
-    }
-    public static bool operator ==(Pose a, Pose b) { return a.Position == b.Position && a.Orientation == b.Orientation; }
-    public static bool operator !=(Pose a, Pose b) { return !(a == b); }
-    public bool Equals(Pose other) { return this == other; }
-    public override bool Equals(object obj) { return obj is Pose && this == (Pose)obj; }
-    public override int GetHashCode() { return HashCode.Combine(Position, Orientation); }
   }
 
   public interface IGeometricObject

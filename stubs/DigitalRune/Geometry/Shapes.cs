@@ -1,5 +1,5 @@
-// Stand-in for DigitalRune.Geometry.Shapes (DigitalRune Geometry): Shape, BoxShape, SphereShape, CapsuleShape,
-// RayShape and TriangleMeshShape. Each shape is centred on its local origin; capsules lie along local Y.
+// Stand-in for DigitalRune.Geometry.Shapes (DigitalRune Geometry): Shape, BoxShape, SphereShape, CapsuleShape and
+// RayShape. Each shape is centred on its local origin; capsules lie along local Y.
 using System;
 using DigitalRune.Geometry.Meshes;
 using DigitalRune.Mathematics.Algebra;
@@ -17,9 +17,6 @@ namespace DigitalRune.Geometry.Shapes
     }
 
     internal abstract void BuildMesh(TriangleMesh mesh, int detail);
-
-    /// <summary>Radius of a sphere around the local origin that holds the shape (for quick rejection).</summary>
-    internal abstract float BoundingRadius { get; }
 
     internal virtual float Volume { get { return 0; } }
 
@@ -73,7 +70,6 @@ namespace DigitalRune.Geometry.Shapes
 
     public BoxShape(float widthX, float widthY, float widthZ) { WidthX = widthX; WidthY = widthY; WidthZ = widthZ; }
     internal Vector3F HalfExtent { get { return new Vector3F(WidthX / 2, WidthY / 2, WidthZ / 2); } }
-    internal override float BoundingRadius { get { return HalfExtent.Length; } }
     internal override float Volume { get { return WidthX * WidthY * WidthZ; } }
 
     internal override bool RayCast(Vector3F origin, Vector3F direction, float maxLength, out float t, out Vector3F normal)
@@ -125,13 +121,7 @@ namespace DigitalRune.Geometry.Shapes
 
     public SphereShape(float radius) { Radius = radius; }
 
-    internal override float BoundingRadius { get { return Radius; } }
     internal override float Volume { get { return 4f / 3f * ConstantsF.Pi * Radius * Radius * Radius; } }
-
-    internal override bool RayCast(Vector3F origin, Vector3F direction, float maxLength, out float t, out Vector3F normal)
-    {
-      return RaySphere(origin, direction, Vector3F.Zero, Radius, maxLength, out t, out normal);
-    }
 
     internal static bool RaySphere(Vector3F origin, Vector3F direction, Vector3F center, float radius, float maxLength, out float t, out Vector3F normal)
     {
@@ -167,7 +157,6 @@ namespace DigitalRune.Geometry.Shapes
     public CapsuleShape(float radius, float height) { Radius = radius; Height = height; }
 
     internal float HalfLength { get { return Math.Max(0, Height / 2 - Radius); } }
-    internal override float BoundingRadius { get { return HalfLength + Radius; } }
     internal override float Volume
     {
       get { return ConstantsF.Pi * Radius * Radius * (2 * HalfLength + 4f / 3f * Radius); }
@@ -252,70 +241,10 @@ namespace DigitalRune.Geometry.Shapes
       Length = length;
     }
 
-    internal override float BoundingRadius { get { return Origin.Length + Length; } }
-
     internal override void BuildMesh(TriangleMesh mesh, int detail)
     {
       Vector3F end = Origin + Direction * Length;
       mesh.Add(new Triangle(Origin, end, end));
-    }
-  }
-
-  /// <summary>A shape made of the triangles of a mesh (no inside; used for static level geometry).</summary>
-  public class TriangleMeshShape : Shape
-  {
-    public TriangleMesh Mesh { get; set; }
-
-    public TriangleMeshShape(TriangleMesh mesh) { Mesh = mesh; }
-
-    internal override float BoundingRadius
-    {
-      get
-      {
-        float r = 0;
-        foreach (var v in Mesh.Vertices)
-          r = Math.Max(r, v.Length);
-        return r;
-      }
-    }
-
-    internal override bool RayCast(Vector3F origin, Vector3F direction, float maxLength, out float t, out Vector3F normal)
-    {
-      bool hit = false;
-      t = maxLength;
-      normal = Vector3F.Zero;
-      for (int i = 0; i < Mesh.NumberOfTriangles; i++)
-      {
-        Triangle tri = Mesh.GetTriangle(i);
-        Vector3F e1 = tri.Vertex1 - tri.Vertex0, e2 = tri.Vertex2 - tri.Vertex0;
-        Vector3F p = Vector3F.Cross(direction, e2);
-        float det = Vector3F.Dot(e1, p);
-        if (Math.Abs(det) < 1e-12f)
-          continue;
-        Vector3F s = origin - tri.Vertex0;
-        float u = Vector3F.Dot(s, p) / det;
-        if (u < 0 || u > 1)
-          continue;
-        Vector3F q = Vector3F.Cross(s, e1);
-        float v = Vector3F.Dot(direction, q) / det;
-        if (v < 0 || u + v > 1)
-          continue;
-        float ti = Vector3F.Dot(e2, q) / det;
-        if (ti < 0 || ti > t)
-          continue;
-        hit = true;
-        t = ti;
-        normal = tri.Normal;
-        if (Vector3F.Dot(normal, direction) > 0)
-          normal = -normal;
-      }
-      return hit;
-    }
-
-    internal override void BuildMesh(TriangleMesh mesh, int detail)
-    {
-      for (int i = 0; i < Mesh.NumberOfTriangles; i++)
-        mesh.Add(Mesh.GetTriangle(i));
     }
   }
 }

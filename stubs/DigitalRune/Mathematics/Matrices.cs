@@ -4,7 +4,7 @@ using System;
 
 namespace DigitalRune.Mathematics.Algebra
 {
-  public struct QuaternionF : IEquatable<QuaternionF>
+  public struct QuaternionF
   {
     public float W;
     public float X;
@@ -88,15 +88,9 @@ namespace DigitalRune.Mathematics.Algebra
         a.W * b.Y - a.X * b.Z + a.Y * b.W + a.Z * b.X,
         a.W * b.Z + a.X * b.Y - a.Y * b.X + a.Z * b.W);
     }
-    public static bool operator ==(QuaternionF a, QuaternionF b) { return a.W == b.W && a.X == b.X && a.Y == b.Y && a.Z == b.Z; }
-    public static bool operator !=(QuaternionF a, QuaternionF b) { return !(a == b); }
-    public bool Equals(QuaternionF other) { return this == other; }
-    public override bool Equals(object obj) { return obj is QuaternionF && this == (QuaternionF)obj; }
-    public override int GetHashCode() { return HashCode.Combine(W, X, Y, Z); }
-    public override string ToString() { return "(" + W + "; (" + X + "; " + Y + "; " + Z + "))"; }
   }
 
-  public struct Matrix33F : IEquatable<Matrix33F>
+  public struct Matrix33F
   {
     public float M00, M01, M02;
     public float M10, M11, M12;
@@ -152,30 +146,6 @@ namespace DigitalRune.Mathematics.Algebra
                           m.M10 * v.X + m.M11 * v.Y + m.M12 * v.Z,
                           m.M20 * v.X + m.M21 * v.Y + m.M22 * v.Z);
     }
-
-    public static Matrix33F operator *(Matrix33F a, Matrix33F b)
-    {
-      Matrix33F r = new Matrix33F();
-      for (int i = 0; i < 3; i++)
-      {
-        Vector3F row = a.GetRow(i);
-        Vector3F value = new Vector3F(Vector3F.Dot(row, b.GetColumn(0)), Vector3F.Dot(row, b.GetColumn(1)), Vector3F.Dot(row, b.GetColumn(2)));
-        if (i == 0) { r.M00 = value.X; r.M01 = value.Y; r.M02 = value.Z; }
-        else if (i == 1) { r.M10 = value.X; r.M11 = value.Y; r.M12 = value.Z; }
-        else { r.M20 = value.X; r.M21 = value.Y; r.M22 = value.Z; }
-      }
-      return r;
-    }
-
-    public static bool operator ==(Matrix33F a, Matrix33F b)
-    {
-      return a.M00 == b.M00 && a.M01 == b.M01 && a.M02 == b.M02 && a.M10 == b.M10 && a.M11 == b.M11
-          && a.M12 == b.M12 && a.M20 == b.M20 && a.M21 == b.M21 && a.M22 == b.M22;
-    }
-    public static bool operator !=(Matrix33F a, Matrix33F b) { return !(a == b); }
-    public bool Equals(Matrix33F other) { return this == other; }
-    public override bool Equals(object obj) { return obj is Matrix33F && this == (Matrix33F)obj; }
-    public override int GetHashCode() { return HashCode.Combine(M00, M01, M02, M10, M11, M12, M20, HashCode.Combine(M21, M22)); }
   }
 
   public struct Matrix44F

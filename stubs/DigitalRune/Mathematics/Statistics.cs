@@ -44,7 +44,6 @@ namespace DigitalRune.Mathematics.Statistics
     public float MinValue { get; set; }
     public float MaxValue { get; set; }
 
-    public UniformDistributionF() : this(-1, 1) { }
     public UniformDistributionF(float minValue, float maxValue) { MinValue = minValue; MaxValue = maxValue; }
 
     public override float Next(Random random)
@@ -59,7 +58,6 @@ namespace DigitalRune.Mathematics.Statistics
     public int MinValue { get; set; }
     public int MaxValue { get; set; }
 
-    public Int32UniformDistribution() : this(0, 1) { }
     public Int32UniformDistribution(int minValue, int maxValue) { MinValue = minValue; MaxValue = maxValue; }
 
     public override int Next(Random random)

@@ -13,7 +13,7 @@ namespace DigitalRune.Mathematics.Algebra
     public const float PiOver2 = (float)(Math.PI / 2);
   }
 
-  public struct Vector2F : IEquatable<Vector2F>
+  public struct Vector2F
   {
     public float X;
     public float Y;
@@ -21,15 +21,6 @@ namespace DigitalRune.Mathematics.Algebra
     public Vector2F(float x, float y) { X = x; Y = y; }
 
     public XnaVector2 ToXna() { return new XnaVector2(X, Y); }
-    public static explicit operator XnaVector2(Vector2F v) { return new XnaVector2(v.X, v.Y); }
-    public static explicit operator Vector2F(XnaVector2 v) { return new Vector2F(v.X, v.Y); }
-
-    public static bool operator ==(Vector2F a, Vector2F b) { return a.X == b.X && a.Y == b.Y; }
-    public static bool operator !=(Vector2F a, Vector2F b) { return !(a == b); }
-    public bool Equals(Vector2F other) { return this == other; }
-    public override bool Equals(object obj) { return obj is Vector2F && this == (Vector2F)obj; }
-    public override int GetHashCode() { return HashCode.Combine(X, Y); }
-    public override string ToString() { return "(" + X + "; " + Y + ")"; }
   }
 
   public struct Vector3F : IEquatable<Vector3F>
@@ -43,8 +34,6 @@ namespace DigitalRune.Mathematics.Algebra
     public static readonly Vector3F UnitX = new Vector3F(1, 0, 0);
     public static readonly Vector3F UnitY = new Vector3F(0, 1, 0);
     public static readonly Vector3F UnitZ = new Vector3F(0, 0, 1);
-    public static readonly Vector3F Right = new Vector3F(1, 0, 0);
-    public static readonly Vector3F Left = new Vector3F(-1, 0, 0);
     public static readonly Vector3F Up = new Vector3F(0, 1, 0);
     public static readonly Vector3F Down = new Vector3F(0, -1, 0);
     public static readonly Vector3F Forward = new Vector3F(0, 0, -1);
@@ -125,6 +114,5 @@ namespace DigitalRune.Mathematics.Algebra
     public bool Equals(Vector3F other) { return this == other; }
     public override bool Equals(object obj) { return obj is Vector3F && this == (Vector3F)obj; }
     public override int GetHashCode() { return HashCode.Combine(X, Y, Z); }
-    public override string ToString() { return "(" + X + "; " + Y + "; " + Z + ")"; }
   }
 }

@@ -80,11 +80,5 @@ namespace DigitalRune.Physics.ForceEffects
       item.Simulation = _simulation;
       base.InsertItem(index, item);
     }
-
-    protected override void RemoveItem(int index)
-    {
-      this[index].Simulation = null;
-      base.RemoveItem(index);
-    }
   }
 }

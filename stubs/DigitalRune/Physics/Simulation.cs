@@ -5,7 +5,6 @@ using System;
 using System.Collections.ObjectModel;
 using DigitalRune.Geometry.Collisions;
 using DigitalRune.Geometry.Shapes;
-using DigitalRune.Mathematics.Algebra;
 using DigitalRune.Physics.ForceEffects;
 using Jitter2;
 using Jitter2.Collision;
@@ -35,18 +34,6 @@ namespace DigitalRune.Physics
       base.RemoveItem(index);
       _simulation.OnRemoved(item);
     }
-
-    protected override void SetItem(int index, RigidBody item)
-    {
-      RemoveItem(index);
-      InsertItem(index, item);
-    }
-
-    protected override void ClearItems()
-    {
-      while (Count > 0)
-        RemoveItem(Count - 1);
-    }
   }
 
   public class Simulation
@@ -68,11 +55,6 @@ namespace DigitalRune.Physics
       _world = new World();
       _world.Gravity = new Jitter2.LinearMath.JVector(0, 0, 0);
       _world.BroadPhaseFilter = new PairFilter(this);
-    }
-
-    public void Update(float deltaTime)
-    {
-      Update(TimeSpan.FromSeconds(deltaTime));
     }
 
     /// <summary>Advances the simulation in fixed time steps (at most MaxNumberOfSteps a call).</summary>
@@ -182,24 +164,6 @@ namespace DigitalRune.Physics
       {
         var capsule = (CapsuleShape)shape;
         yield return new J.CapsuleShape(Math.Max(1e-3f, capsule.Radius), capsule.HalfLength * 2);
-      }
-      else if (shape is TriangleMeshShape)
-      {
-        var source = ((TriangleMeshShape)shape).Mesh;
-        var triangles = new System.Collections.Generic.List<Jitter2.LinearMath.JTriangle>();
-        for (int i = 0; i < source.NumberOfTriangles; i++)
-        {
-          Triangle t = source.GetTriangle(i);
-          if (Vector3F.Cross(t.Vertex1 - t.Vertex0, t.Vertex2 - t.Vertex0).LengthSquared < 1e-12f)
-            continue;
-          triangles.Add(new Jitter2.LinearMath.JTriangle(JitterConvert.ToJ(t.Vertex0), JitterConvert.ToJ(t.Vertex1), JitterConvert.ToJ(t.Vertex2)));
-        }
-        if (triangles.Count > 0)
-        {
-          var mesh = new J.TriangleMesh(triangles, true);
-          foreach (var triangleShape in J.TriangleShape.CreateAllShapes(mesh))
-            yield return triangleShape;
-        }
       }
     }
 
