@@ -1,10 +1,18 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using _meldaLor;
 using DigitalRune.Mathematics.Algebra;
+using DigitalRune.Geometry;
+using DigitalRune.Particles;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using NetworkStateManagement;
+using SynapseGaming.LightingSystem.Core;
+using SynapseGaming.LightingSystem.Effects.Forward;
+using SynapseGaming.LightingSystem.Rendering;
 using Xunit;
 
 namespace ZSurvivals.Tests
@@ -59,6 +67,19 @@ namespace ZSurvivals.Tests
             Assert.Equal(500, DatoGeneralesStaticos.dineroJugador);
             Assert.False(h.Do(() => PressStart.musicStart.IsPlaying));
             Assert.IsType<WeaponColt>(h.Top<ZSurvivalsGame>().player.armaJugador);
+            // The zombie manager can be cleared and loaded again, and the game goes on.
+            h.Do(() =>
+            {
+                ZSurvivalsGame juego = h.Top<ZSurvivalsGame>();
+                ContentManager contenido = new ContentManager(h.Game.Services, "Content");
+                SceneInterface escena = new SceneInterface();
+                BillboardResource recurso = new BillboardResource(h.GraphicsDevice);
+                Vector3 espera = new Vector3(0, suelo + 1, 100);
+                juego.manager.clear();
+                juego.manager.LoadContent(h.Game, contenido, h.GraphicsDevice, h.ScreenManager.SpriteBatch, juego.simulation, 1, espera, new Vector3(2.4f, 3.5f, 0.1f), escena, recurso);
+                juego.manager.LoadParticulas(h.Game, contenido, juego.simulation, h.GraphicsDevice, h.ScreenManager.SpriteBatch, 1, espera, new Vector3(0.5f, 0.5f, 0.5f), escena, recurso);
+            });
+            h.Frames(5);
         }
 
         [Fact]
@@ -77,6 +98,19 @@ namespace ZSurvivals.Tests
             Assert.Equal(score + 550, DatoGeneralesStaticos.scoreJugador);
             Assert.Equal(dinero + 50, DatoGeneralesStaticos.dineroJugador);
             Assert.Null(h.Do(() => juego.player.GetObjectColisionDisparo));
+            // A meat piece of the burst turns its sprite about the box's own X axis.
+            h.Do(() =>
+            {
+                ContentManager contenido = new ContentManager(h.Game.Services, "Content");
+                parteExplosionZombi trozo = new parteExplosionZombi(h.GraphicsDevice, h.ScreenManager.SpriteBatch, 250, Vector3.Zero, Vector3.One, new SceneInterface(),
+                    new BillboardResource(h.GraphicsDevice), contenido.Load<LightingEffect>("TrozosCarne"), contenido.Load<Texture2D>("TrozoCarne"));
+                trozo.GetRigiBody.Pose = new Pose(Vector3F.Zero, Matrix33F.CreateRotationY(MathHelper.PiOver2));
+                trozo.Update(new SceneState(), new GameTime());
+                object animacion = typeof(parteExplosionZombi).GetField("_animacionTrozo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(trozo);
+                object billboard = typeof(AnimacionBillboard).GetField("billBoard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(animacion);
+                SceneObject objeto = (SceneObject)typeof(Billboard).GetField("_SceneObject", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(billboard);
+                Assert.True(objeto.World.Up.Z < 0);
+            });
         }
 
         [Fact]
@@ -136,6 +170,22 @@ namespace ZSurvivals.Tests
 
             h.Frames(30);
             Assert.Equal(10, h.Do(() => juego.player.salud));
+
+            // A second cloud of the same smoke: no fade is reported while the first still has
+            // particles, and each cloud stays where it was added.
+            humoZombis humo = new humoZombis();
+            h.Do(() => { humo.LoadContent(h.Game, h.GraphicsDevice, null); humo.AñadeHumoRadiactivo(new Vector3F(20, 0, 0)); });
+            Assert.True(h.Until(() => !humo.updateHumo() && humo.activo, 120));
+            h.Do(() => humo.AñadeHumoRadiactivo(new Vector3F(-20, 0, 0)));
+            Assert.False(h.Do(() => humo.updateHumo()));
+
+            ParticulasHumoRadiactivo nube = new ParticulasHumoRadiactivo();
+            nube.AñadeHumoRadiactivo(new Vector3F(20, 0, 0));
+            nube.AñadeHumoRadiactivo(new Vector3F(-20, 0, 0));
+            nube.Update(TimeSpan.FromSeconds(1));
+            ParticleSystem primera = nube.Children[0];
+            Assert.True(primera.NumberOfActiveParticles > 0);
+            Assert.All(primera.Parameters.Get<Vector3F>("Position").Values.Take(primera.NumberOfActiveParticles), p => Assert.True(p.X > 10));
 
             h.Do(() => DatoGeneralesStaticos.mascaraPuesta = false);
             Assert.True(h.Until(() => juego.player.salud < 10, 60));
@@ -213,6 +263,12 @@ namespace ZSurvivals.Tests
             Assert.True(h.Do(() => juego.manager.zombis[0].muerto && juego.manager.zombis[1].muerto));
             Assert.Equal(1000, DatoGeneralesStaticos.scoreJugador);
             Assert.True(h.Until(() => !DatoGeneralesStaticos.activaExplosionBomba, 300));
+            // The blast's particles grow with their age.
+            ParticleSystem anillo = paticulaExplosionBomba.create();
+            for (int i = 0; i < 10; i++)
+                anillo.Update(TimeSpan.FromSeconds(1 / 60.0));
+            float[] tamaños = anillo.Parameters.Get<float>("Size").Values.Take(anillo.NumberOfActiveParticles).ToArray();
+            Assert.True(tamaños.Min() < 1 && tamaños.Max() > 3);
         }
 
         [Fact]
@@ -293,6 +349,17 @@ namespace ZSurvivals.Tests
             h.Press(Keys.E);
             Assert.Equal(tiposArmasGenerales.GunB, DatoGeneralesStaticos.ArmaSecundaria);
             Assert.Equal(20000 - DatoGeneralesStaticos.PrecioArmasGenerales[6], DatoGeneralesStaticos.dineroJugador);
+
+            // Pushing the left stick to the left moves the cursor at once, from GunB round to the Laser.
+            h.Do(() =>
+            {
+                DatoGeneralesStaticos.armasBloqueadas[2] = 0;
+                Input.Lee(new GamePadState(new Vector2(-1, 0), Vector2.Zero, 0, 0, new Buttons[0]), new KeyboardState());
+                h.Top<GameScreen>().Update(new GameTime(), false, false);
+                Input.Lee(new GamePadState(new Vector2(-1, 0), Vector2.Zero, 0, 0, Buttons.A), new KeyboardState());
+                h.Top<GameScreen>().Update(new GameTime(), false, false);
+            });
+            Assert.Equal(tiposArmasGenerales.Laser, DatoGeneralesStaticos.ArmaPrincipal);
 
             h.Press(Keys.Escape);
             Assert.IsType<ZSurvivalsGame>(h.Top<GameScreen>());

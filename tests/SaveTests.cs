@@ -158,6 +158,13 @@ namespace ZSurvivals.Tests
                 h.Press(Keys.Escape);
                 h.Frames(2);
                 Assert.False(DatoGeneralesStaticos.mSyncManager.Enabled);
+
+                // Another Live profile takes the pad: sharing stays off.
+                Gamer.SignedInGamers.SignIn(PlayerIndex.One, "Otro", true, true);
+                MainMenuScreen.testDelJugador = true;
+                h.Frames(2);
+                Assert.Equal("Otro", DatoGeneralesStaticos.NombreGamertagJugador);
+                Assert.False(DatoGeneralesStaticos.mSyncManager.Enabled);
             }
             finally
             {

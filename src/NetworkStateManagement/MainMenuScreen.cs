@@ -106,6 +106,7 @@ namespace NetworkStateManagement
                 }
                 else
                 {
+                    DatoGeneralesStaticos.seHaCargadoDatos = true;
                     if (DatoGeneralesStaticos.mScores == null)
                     {
                         DatoGeneralesStaticos.mScores = new TopScoreListContainer(1, 5000);
@@ -296,7 +297,7 @@ namespace NetworkStateManagement
                             }
                         }
 
-                        if (DatoGeneralesStaticos.signedJugador.IsSignedInToLive && DatoGeneralesStaticos.signedJugador.Privileges.AllowOnlineSessions)
+                        if (DatoGeneralesStaticos.compartirPuntuaciones && DatoGeneralesStaticos.signedJugador.IsSignedInToLive && DatoGeneralesStaticos.signedJugador.Privileges.AllowOnlineSessions)
                         {
                             DatoGeneralesStaticos.GamerTagPermitidoP2P = true;
                             if (!DatoGeneralesStaticos.mSyncManager.isStopping())
@@ -493,6 +494,13 @@ namespace NetworkStateManagement
                 StarterGame.saveDevice.Save("meldaLor", "meldaLor", StarterGame.salvaDatosJuego);
             }
 
+            // The title music is stopped while its sound bank still exists.
+            if (PressStart.musicStart.IsPlaying)
+            {
+                PressStart.musicStart.Stop(AudioStopOptions.Immediate);
+            }
+            PressStart.musicStart = null;
+
             // The audio engine and banks are released and the statics set to null; anything that
             // runs afterwards must check for null.
             ZSurvivalsGame.engine.Dispose();
@@ -502,12 +510,6 @@ namespace NetworkStateManagement
             ZSurvivalsGame.soundBank = null;
             ZSurvivalsGame.waveBank.Dispose();
             ZSurvivalsGame.waveBank = null;
-
-            if (PressStart.musicStart.IsPlaying)
-            {
-                PressStart.musicStart.Stop(AudioStopOptions.Immediate);
-            }
-            PressStart.musicStart = null;
 
             if (DatoGeneralesStaticos.mSyncManager != null)
             {

@@ -121,8 +121,8 @@ namespace NetworkStateManagement
         /// </summary>
         public override void UnloadContent()
         {
-            // From the pause menu nothing is saved or unloaded; only actualizaSensivilidadMando is
-            // raised.
+            // From the pause menu nothing is saved; only actualizaSensivilidadMando is raised.
+            // This screen's own content is unloaded either way.
             if (!DatoGeneralesStaticos.inMenuPause)
             {
                 if (!Guide.IsTrialMode)
@@ -143,6 +143,7 @@ namespace NetworkStateManagement
             {
                 DatoGeneralesStaticos.actualizaSensivilidadMando = true;
             }
+            content.Unload();
         }
 
         #endregion

@@ -195,14 +195,14 @@ namespace _meldaLor
 
             }
             //90º
-            if (angleMonje >= 67.5 && angleMonje < 117.5)
+            if (angleMonje >= 67.5 && angleMonje < 112.5)
             {
 
                 posicionVistaAnimacionActual = 2;
 
             }
             //135º
-            if (angleMonje >= 117.5 && angleMonje < 157.5)
+            if (angleMonje >= 112.5 && angleMonje < 157.5)
             {
 
                 posicionVistaAnimacionActual = 3;

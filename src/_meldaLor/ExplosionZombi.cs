@@ -73,8 +73,10 @@ namespace _meldaLor
                 _activa = true;
 
 
-                // All four pieces start 1.8 units above the given position.
+                // All four pieces start 1.8 units above the given position, with the velocities
+                // left from the last burst cleared.
                 _parte1.GetRigiBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
+                _parte1.GetRigiBody.LinearVelocity = _parte1.GetRigiBody.AngularVelocity = Vector3F.Zero;
                 Vector3F dir = new Vector3F();
                 dir = Vector3F.Zero;
                 dir.X += 1;
@@ -90,6 +92,7 @@ namespace _meldaLor
 
 
                 _parte2.GetRigiBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
+                _parte2.GetRigiBody.LinearVelocity = _parte2.GetRigiBody.AngularVelocity = Vector3F.Zero;
                 dir = Vector3F.Zero;
                 dir.X -= 1;
                 dir.Y += 0.5f;
@@ -98,6 +101,7 @@ namespace _meldaLor
                 _parte2.GetRigiBody.ApplyLinearImpulse(dir * 2000);
 
                 _parte3.GetRigiBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
+                _parte3.GetRigiBody.LinearVelocity = _parte3.GetRigiBody.AngularVelocity = Vector3F.Zero;
                 dir = Vector3F.Zero;
                 dir.X += 1;
                 dir.Y -= 0.5f;
@@ -106,6 +110,7 @@ namespace _meldaLor
                 _parte3.GetRigiBody.ApplyLinearImpulse(dir * 2000);
 
                 _parte4.GetRigiBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
+                _parte4.GetRigiBody.LinearVelocity = _parte4.GetRigiBody.AngularVelocity = Vector3F.Zero;
                 dir = Vector3F.Zero;
                 dir.X -= 1;
                 dir.Y -= 0.5f;

@@ -307,7 +307,7 @@ namespace _meldaLor
 
             _explosionZombi.loadContent(game, device, content);
             // Blood content is loaded here. The Sangre object itself is created in the
-            // constructor.
+            // constructor and again in clear.
             sangre.LoadContent(game, device, content);
             // One explosion is added at 10000 on every axis during loading, far from play. No
             // player is near it.
@@ -409,10 +409,11 @@ namespace _meldaLor
             zombis = null;
 
             // The explosion manager and Sangre are released without Dispose; only the meat
-            // textures below are disposed.
+            // textures below are disposed. Sangre is replaced by an empty one, so LoadParticulas
+            // can load it again.
             _explosionZombi = null;
             // Modelos de sangre.
-            sangre = null;
+            sangre = new Sangre();
             _texturaTrozoCarne.Dispose();
             _texturaTrozoCarne = null;
             _texturaTrozoCarne2.Dispose();

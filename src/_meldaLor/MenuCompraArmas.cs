@@ -271,7 +271,7 @@ namespace _meldaLor
             }
 
             //Si se presiona hacia abajo se resetea el rojo para mostrrar donde está el índice actual y esperar una nueva acción
-            if ((Input.IsPressed(Buttons.DPadDown) || (Input.GamePadState.ThumbSticks.Left.Y > -0.5f && ypresion < -0.5f)))
+            if ((Input.IsPressed(Buttons.DPadDown) || (Input.GamePadState.ThumbSticks.Left.Y < -0.5f && ypresion > -0.5f)))
             {
                 pintaRojo = false;
                 // Wrapping depends on the column. Column 3 has only rows 0 and 1, so it wraps
@@ -343,7 +343,7 @@ namespace _meldaLor
                 sonidoSelectorCasillasCompra.Play();
             }
             //Si se presiona hacia la izquierda se resetea el rojo para mostrrar donde está el índice actual y esperar una nueva acción
-            if ((Input.IsPressed(Buttons.DPadLeft) || (Input.GamePadState.ThumbSticks.Left.X > -0.5f && xpresion < -0.5f)))
+            if ((Input.IsPressed(Buttons.DPadLeft) || (Input.GamePadState.ThumbSticks.Left.X < -0.5f && xpresion > -0.5f)))
             {
                 pintaRojo = false;
                 // Wraps from column 0 to the last column of the current row: 2 for row 2 and 3 for

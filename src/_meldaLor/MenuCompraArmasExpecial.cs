@@ -244,8 +244,8 @@ namespace _meldaLor
                 pintaRojo = false;
             }
 
-            // The stick moves right only on the frame it crosses 0.5, because xpresion still holds
-            // last frame's X. Columns wrap around: 2 → 0.
+            // The stick moves right (left) only on the frame it crosses 0.5 (-0.5), because xpresion
+            // still holds last frame's X. Columns wrap around: 2 → 0.
             if (Input.IsPressed(Buttons.DPadRight) || 
                 (Input.GamePadState.ThumbSticks.Left.X > 0.5f && xpresion < 0.5f))
             {
@@ -263,7 +263,7 @@ namespace _meldaLor
             }
 
             if(Input.IsPressed (Buttons.DPadLeft) || 
-                (Input.GamePadState.ThumbSticks.Left.X > -0.5f && xpresion < -0.5f))
+                (Input.GamePadState.ThumbSticks.Left.X < -0.5f && xpresion > -0.5f))
             {
                 pintaRojo = false;
                 indexOrizontal--;

@@ -39,6 +39,7 @@ namespace _meldaLor
         public override void UnloadContent()
         {
             backgroundTexture = null;
+            content.Unload();
             base.UnloadContent();
         }
 

@@ -20,10 +20,10 @@ namespace _meldaLor
 
         public void AñadeHumoRadiactivo(Vector3F posi)
         {
-            // The parent Pose is replaced on every call. A -90° X rotation turns local +Z into
-            // world +Y, so the smoke's UnitZ direction points up.
-            Pose = new Pose(posi, Matrix33F.CreateRotationX(-MathHelper.ToRadians(90f))); //--> esto es para ponerlo en la Z del mundo
+            // Each smoke child gets its own Pose, so earlier smoke stays where it was added. A -90°
+            // X rotation turns local +Z into world +Y, so the smoke's UnitZ direction points up.
             var smoke = CreateHumoRadiactivo();
+            smoke.Pose = new Pose(posi, Matrix33F.CreateRotationX(-MathHelper.ToRadians(90f))); //--> esto es para ponerlo en la Z del mundo
             // Emits 5 particles per second and stops after 1000 have been emitted, which takes 200
             // s.
             smoke.Effectors.Add(new StreamEmitter { DefaultEmissionRate = 5, EmissionLimit = 1000 });

@@ -656,8 +656,7 @@ namespace _meldaLor
 
                                                 // These two weapons cast five offset rays instead of
                                                 // leaving a single mark. Three rays are spread
-                                                // sideways (eje 0) and two vertically (eje 1). The
-                                                // last vertical offset is drawn from -0.3 to 0.2.
+                                                // sideways (eje 0) and two vertically (eje 1).
                                                 if (armaJugador is WeaponGunB || armaJugador is WeaponM18)
                                                 {
                                                     GeneraImpacto(RandomHelper.NextFloat(RandomHelper.Random, 0.2f, 0.3f),0, poseCamera);
@@ -667,7 +666,7 @@ namespace _meldaLor
                                                     GeneraImpacto(RandomHelper.NextFloat(RandomHelper.Random, -0.05f, 0.05f), 0, poseCamera);
 
                                                     GeneraImpacto(RandomHelper.NextFloat(RandomHelper.Random, 0.2f, 0.3f),1, poseCamera);
-                                                    GeneraImpacto(RandomHelper.NextFloat(RandomHelper.Random, -0.3f, 0.2f),1, poseCamera);
+                                                    GeneraImpacto(RandomHelper.NextFloat(RandomHelper.Random, -0.3f, -0.2f),1, poseCamera);
                                                 }
                                                 else
                                                 {
@@ -696,10 +695,7 @@ namespace _meldaLor
                                                         normals.Values[index] = normal;
 
                                                         var axis = impactosJugador._decals.Parameters.Get<Vector3F>("Axis");
-                                                        // The axis is only compared with Up. A normal
-                                                        // pointing straight down still gets Up as its axis,
-                                                        // which is parallel to that normal.
-                                                        axis.Values[index] = normal == Vector3F.Up ? Vector3F.Backward : Vector3F.Up; // Arbitrary axis that is not parallel to the normal.
+                                                        axis.Values[index] = normal == Vector3F.Up || normal == Vector3F.Down ? Vector3F.Backward : Vector3F.Up; // Arbitrary axis that is not parallel to the normal.
                                                     }
                                                 }
                                             }
@@ -990,7 +986,7 @@ namespace _meldaLor
                             normals.Values[index] = normal;
 
                             var axis = impactosJugador._decals.Parameters.Get<Vector3F>("Axis");
-                            axis.Values[index] = normal == Vector3F.Up ? Vector3F.Backward : Vector3F.Up; // Arbitrary axis that is not parallel to the normal.
+                            axis.Values[index] = normal == Vector3F.Up || normal == Vector3F.Down ? Vector3F.Backward : Vector3F.Up; // Arbitrary axis that is not parallel to the normal.
                         }
                     }
 

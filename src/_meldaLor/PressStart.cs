@@ -153,9 +153,8 @@ namespace _meldaLor
                 if (valorAlpha > 1 || valorAlpha < 0)
                     velocidadAlpha = -velocidadAlpha;
 
-                Vector2 measurepress = ScreenManager.Font.MeasureString("Press Start");
-                // Centred on x 640 of a 1280-wide layout. The measured text is "Press Start" but
-                // the drawn text is lowercase, so centring uses the other string's width.
+                Vector2 measurepress = ScreenManager.Font.MeasureString("press start");
+                // Centred on x 640 of a 1280-wide layout.
                 spriteBatch.DrawString(ScreenManager.Font, "press start", new Vector2(640 - measurepress.X / 2, 560), Color.White * valorAlpha);
             }
 

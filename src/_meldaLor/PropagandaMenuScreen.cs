@@ -112,6 +112,7 @@ namespace _meldaLor
 
             this.botonB.Dispose();
             botonB = null;
+            content.Unload();
         }
 
 

@@ -30,15 +30,15 @@ namespace _meldaLor
     };
 
     /// <summary>
-    /// Result = source × 0 + destination × (1 − 0.5), so each blended draw halves the brightness
-    /// already on screen where the body covers it.
+    /// Result = source × 0.5 + destination × (1 − 0.5), so each blended draw mixes the body's
+    /// colour half and half with what is already on screen.
     /// </summary>
     private readonly BlendState _alphaBlendState = new BlendState
     {
       AlphaBlendFunction = BlendFunction.Add,
       ColorBlendFunction = BlendFunction.Add,
-      AlphaSourceBlend = Blend.Zero,
-      ColorSourceBlend = Blend.Zero,
+      AlphaSourceBlend = Blend.BlendFactor,
+      ColorSourceBlend = Blend.BlendFactor,
       AlphaDestinationBlend = Blend.InverseBlendFactor,
       ColorDestinationBlend = Blend.InverseBlendFactor,
       BlendFactor = new Color(0.5f, 0.5f, 0.5f) // Sets the opacity of RigidBodies with CollisionObjectType = Sensor.

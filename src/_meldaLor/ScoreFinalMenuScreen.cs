@@ -179,6 +179,7 @@ namespace _meldaLor
         public override void UnloadContent()
         {
             barra = null;
+            content.Unload();
         }
 
         public override void Draw(GameTime gameTime)

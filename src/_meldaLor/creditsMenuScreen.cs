@@ -33,6 +33,7 @@ namespace _meldaLor
         {
             credits = null;
             botonB = null;
+            content.Unload();
         }
         public override void HandleInput(InputState input)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using DigitalRune.Particles;
@@ -47,7 +48,7 @@ namespace _meldaLor
         }
 
         /// <summary>
-        /// Returns true only on the call where activo is set and an enabled child has no particles
+        /// Returns true only on the call where activo is set and no enabled child has particles
         /// left. That call also removes the smoke and clears activo, so each cloud reports once.
         /// </summary>
         public Boolean updateHumo()
@@ -63,7 +64,7 @@ namespace _meldaLor
                      }
                      // Checked after the set above, so a child that has particles in this call
                      // cannot also clear activo in the same pass.
-                     if (activo && particleSystem.NumberOfActiveParticles == 0)
+                     if (activo && !this._humoRadiactivo.Children.Any(hijo => hijo.Enabled && hijo.NumberOfActiveParticles > 0))
                      {
                          activo = false;
                          quitaHuno();

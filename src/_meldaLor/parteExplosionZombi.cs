@@ -58,9 +58,9 @@ namespace _meldaLor
 
         public void Update(ISceneState sceneState, GameTime gameTime)
         {
-            // Row 0 of the body's orientation is its local X axis, so passing it as the right
+            // Column 0 of the body's orientation is its local X axis, so passing it as the right
             // vector makes the sprite turn with the box.
-            Vector3 right = _rigidBodyTrozo.Pose.Orientation.GetRow(0).ToXna();
+            Vector3 right = _rigidBodyTrozo.Pose.Orientation.GetColumn(0).ToXna();
 
             _animacionTrozo.Update(sceneState, gameTime, _rigidBodyTrozo.Pose.Position.ToXna(), right);
         }

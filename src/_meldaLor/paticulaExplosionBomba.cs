@@ -91,7 +91,7 @@ namespace _meldaLor
              particleSystem.Effectors.Add(new SingleLerpEffector
                  {
                      ValueParameter = "Size",
-                     FactorParameter = "Lifetime",
+                     FactorParameter = "NormalizedAge",
                      StartParameter = "StartSize",
                      EndParameter = "EndSize"
                  });
