@@ -34,6 +34,7 @@ namespace _meldaLor
         public override void UnloadContent()
         {
             botonB = null;
+            content.Unload();
         }
 
         public override void HandleInput(InputState input)
