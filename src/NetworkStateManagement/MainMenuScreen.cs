@@ -427,7 +427,7 @@ namespace NetworkStateManagement
         {           
             // Uses the profile of the controller that pressed Buy, which may differ from the
             // player found at startup.
-            DatoGeneralesStaticos.signedJugador = Gamer.SignedInGamers[(PlayerIndex)e.PlayerIndex];
+            DatoGeneralesStaticos.signedJugador = Gamer.SignedInGamers[e.PlayerIndex];
             // The Guide is not opened while it is already on screen.
             if(!Guide.IsVisible){
                 if (DatoGeneralesStaticos.signedJugador != null)

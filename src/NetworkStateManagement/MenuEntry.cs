@@ -135,7 +135,7 @@ namespace NetworkStateManagement
 
 
             // Modifica la tranparencia en el desvanecimiento.
-            color *= (float)screen.TransitionAlpha;
+            color *= screen.TransitionAlpha;
 
             // Pinta el texto
             ScreenManager screenManager = screen.ScreenManager;

@@ -55,7 +55,7 @@ namespace _meldaLor
            
             animacionPlay = new List<Animacion>();
 
-            timeFrameAnimacion = (float)0;
+            timeFrameAnimacion = 0;
             
             posicionVistaAnimacionActual = 0;
 
@@ -160,10 +160,8 @@ namespace _meldaLor
                 //el tiempo va pasando
                 timeFrameAnimacion -= time;
 
-            float angleViaje = 0.0f;
-
             // Heading of oriZombi in the XZ plane.
-            angleViaje = (float)Math.Atan2(oriZombi.Z, oriZombi.X);
+            float angleViaje = (float)Math.Atan2(oriZombi.Z, oriZombi.X);
 
             // Y-axis (pitch/heading) rotation
             QuaternionF quat = QuaternionF.CreateRotationY(angleViaje);
@@ -171,11 +169,9 @@ namespace _meldaLor
             //angle is positive to turn counter-clockwise, negative to turn clockwise
             oriJugador = quat.Rotate(oriJugador);
 
-            float angleMonje = 0.0f;
-
             // After the rotation, this is the player's angle relative to the zombie's heading. For
             // example, player at 90° and zombie at 30° gives 60°, which is view 1.
-            angleMonje = (float)Math.Atan2(oriJugador.Z, oriJugador.X);
+            float angleMonje = (float)Math.Atan2(oriJugador.Z, oriJugador.X);
 
             // Degrees in (-180, 180]. The bands below cover this whole range, so exactly one view
             // is picked.

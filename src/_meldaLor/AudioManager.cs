@@ -134,8 +134,8 @@ namespace _meldaLor
         {
 
             this.emitter.Position = activeSound.Emitter.Position;
-            this.emitter.Forward = (Vector3)activeSound.Emitter.Forward;
-            this.emitter.Up = (Vector3)activeSound.Emitter.Up;
+            this.emitter.Forward = activeSound.Emitter.Forward;
+            this.emitter.Up = activeSound.Emitter.Up;
             this.emitter.Velocity = activeSound.Emitter.Velocity;
 
             activeSound.Instance.Apply3D(listener, emitter);

@@ -143,17 +143,17 @@ namespace _meldaLor
         /// </summary>
         public void ActualizaTextura(Texture2D textura,int fila,int columna)
         {
-            (((SceneObject)_SceneObject).RenderableMeshes[0].Effect as BaseMaterialEffect).DiffuseMapTexture =
+            (_SceneObject.RenderableMeshes[0].Effect as BaseMaterialEffect).DiffuseMapTexture =
                          recortaTextura.RecortaFrame(textura, 64, 64,fila*64,columna*64);
-             (((SceneObject)_SceneObject).RenderableMeshes[0].Effect as BaseMaterialEffect).EmissiveColor = new Vector3(0.25f,0.25f,0.25f);
+             (_SceneObject.RenderableMeshes[0].Effect as BaseMaterialEffect).EmissiveColor = new Vector3(0.25f,0.25f,0.25f);
             
         }
 
 
         public void IntroduceTextura(Texture2D textura)
         {
-            (((SceneObject)_SceneObject).RenderableMeshes[0].Effect as BaseMaterialEffect).DiffuseMapTexture = textura;
-            (((SceneObject)_SceneObject).RenderableMeshes[0].Effect as BaseMaterialEffect).EmissiveColor = new Vector3(0.25f, 0.25f, 0.25f);
+            (_SceneObject.RenderableMeshes[0].Effect as BaseMaterialEffect).DiffuseMapTexture = textura;
+            (_SceneObject.RenderableMeshes[0].Effect as BaseMaterialEffect).EmissiveColor = new Vector3(0.25f, 0.25f, 0.25f);
             
         }
 

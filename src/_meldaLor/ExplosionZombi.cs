@@ -77,8 +77,7 @@ namespace _meldaLor
                 // left from the last burst cleared.
                 _parte1.GetRigiBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
                 _parte1.GetRigiBody.LinearVelocity = _parte1.GetRigiBody.AngularVelocity = Vector3F.Zero;
-                Vector3F dir = new Vector3F();
-                dir = Vector3F.Zero;
+                Vector3F dir = Vector3F.Zero;
                 dir.X += 1;
                 dir.Y += 0.5f;
                 // Each piece gets its own diagonal in local space (plus or minus 1 on X, plus or

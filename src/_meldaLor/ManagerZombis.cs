@@ -448,7 +448,7 @@ namespace _meldaLor
                     // money. For example, with Daño 30 a head shot takes 60 from durezaZombi and a
                     // body shot takes 30.
                     if (localPosicionDisparo.Y > 0.59f ||
-                        ((int)zombis[i].GetEstado == 0 && (int)zombis[i].GetAnimacionZombi < 11))
+                        (zombis[i].GetEstado == estadoActualRuta.salida && zombis[i].GetAnimacionZombi < 11))
                     {
                         DatoGeneralesStaticos.scoreJugador += 50;
                         DatoGeneralesStaticos.dineroJugador += 10;

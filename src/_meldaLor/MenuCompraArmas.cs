@@ -1186,7 +1186,7 @@ namespace _meldaLor
             {
                 // "Full" appears only on an exact match with the refill amount. Ammo above that
                 // amount shows "Ammo", although a refill would still be refused.
-                if (DatoGeneralesStaticos.municionArmaPrincipal == DatoGeneralesStaticos.recargaMunicionBalas[(int)armaprincipal])
+                if (DatoGeneralesStaticos.municionArmaPrincipal == DatoGeneralesStaticos.recargaMunicionBalas[armaprincipal])
                 {
                     //Se llena
                     ScreenManager.SpriteBatch.DrawString(spriteFontBlanco, "Full", new Vector2(432, 610), Color.Red);
@@ -1200,7 +1200,7 @@ namespace _meldaLor
             // both texts are drawn at the same place.
             if ((indexVertical == indexVerticalArmaSecundaria) && (indexOrizontal == indexOrizontalArmaSecundaria) && (armasecundaria != -1))
             {
-                if (DatoGeneralesStaticos.municionArmaSecundaria == DatoGeneralesStaticos.recargaMunicionBalas[(int)armasecundaria])
+                if (DatoGeneralesStaticos.municionArmaSecundaria == DatoGeneralesStaticos.recargaMunicionBalas[armasecundaria])
                 {
                     //Se llena
                     ScreenManager.SpriteBatch.DrawString(spriteFontBlanco, "Full", new Vector2(432, 610), Color.Red);

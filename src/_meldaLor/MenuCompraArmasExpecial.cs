@@ -340,13 +340,13 @@ namespace _meldaLor
                                         if (DatoGeneralesStaticos.llevaArmaPrincipal && DatoGeneralesStaticos.ArmaSecundaria != tiposArmasGenerales.ninguna)
                                         {
                                             DatoGeneralesStaticos.ArmaPrincipal = DatoGeneralesStaticos.ArmaActual;
-                                            DatoGeneralesStaticos.municionArmaPrincipal = (int)DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.GunB];
+                                            DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.GunB];
                                             DatoGeneralesStaticos.actualizaArmasJugador = true;
                                         }
                                         else
                                         {
                                             DatoGeneralesStaticos.ArmaSecundaria = DatoGeneralesStaticos.ArmaActual;
-                                            DatoGeneralesStaticos.municionArmaSecundaria = (int)DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.GunB];
+                                            DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.GunB];
                                             DatoGeneralesStaticos.actualizaArmasJugador = true;
                                         }
 
@@ -450,13 +450,13 @@ namespace _meldaLor
                                         if (DatoGeneralesStaticos.llevaArmaPrincipal && DatoGeneralesStaticos.ArmaSecundaria != tiposArmasGenerales.ninguna)
                                         {
                                             DatoGeneralesStaticos.ArmaPrincipal = DatoGeneralesStaticos.ArmaActual;
-                                            DatoGeneralesStaticos.municionArmaPrincipal = (int)DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Minigun];
+                                            DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Minigun];
                                             DatoGeneralesStaticos.actualizaArmasJugador = true;
                                         }
                                         else
                                         {
                                             DatoGeneralesStaticos.ArmaSecundaria = DatoGeneralesStaticos.ArmaActual;
-                                            DatoGeneralesStaticos.municionArmaSecundaria = (int)DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Minigun];
+                                            DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Minigun];
                                             DatoGeneralesStaticos.actualizaArmasJugador = true;
                                         }
 
@@ -552,13 +552,13 @@ namespace _meldaLor
                                         if (DatoGeneralesStaticos.llevaArmaPrincipal && DatoGeneralesStaticos.ArmaSecundaria != tiposArmasGenerales.ninguna)
                                         {
                                             DatoGeneralesStaticos.ArmaPrincipal = DatoGeneralesStaticos.ArmaActual;
-                                            DatoGeneralesStaticos.municionArmaPrincipal = (int)DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Laser];
+                                            DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Laser];
                                             DatoGeneralesStaticos.actualizaArmasJugador = true;
                                         }
                                         else
                                         {
                                             DatoGeneralesStaticos.ArmaSecundaria = DatoGeneralesStaticos.ArmaActual;
-                                            DatoGeneralesStaticos.municionArmaSecundaria = (int)DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Laser];
+                                            DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Laser];
                                             DatoGeneralesStaticos.actualizaArmasJugador = true;
                                         }
 

@@ -961,7 +961,6 @@ namespace _meldaLor
                 }
 
                 var collisionObject = (contactSet.ObjectA == rayCollisionObject) ? contactSet.ObjectB : contactSet.ObjectA;
-                Vector3F localPositionInCollisionObject = (contactSet.ObjectA == rayCollisionObject) ? contact.PositionBLocal : contact.PositionALocal;
 
                 var target = collisionObject.GeometricObject as RigidBody;
                 if (target != null)

@@ -92,7 +92,7 @@ namespace _meldaLor
        
             if(animacionActiva)
             {
-                time += (float)ZSurvivalsGame.movimientoPorSegundo;
+                time += ZSurvivalsGame.movimientoPorSegundo;
 
                 if (sonidoArma == null)               
                     sonidoArma = soundback.GetCue("brownig");

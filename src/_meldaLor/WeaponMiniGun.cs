@@ -80,7 +80,7 @@ namespace _meldaLor
 
             if (animacionActiva)
             {
-                time += (float)ZSurvivalsGame.movimientoPorSegundo;
+                time += ZSurvivalsGame.movimientoPorSegundo;
 
                 // An XNA Cue cannot be replayed once it has stopped, so a new one is fetched
                 // whenever the last one has ended while firing.

@@ -94,7 +94,7 @@ namespace _meldaLor
             }
             if (animacionActiva==true)
             {
-                time += (float)ZSurvivalsGame.movimientoPorSegundo;
+                time += ZSurvivalsGame.movimientoPorSegundo;
                  
                  // The first shot creates a cue, so the IsPlaying check below never sees null.
                  if (sonidoArma == null)

@@ -95,7 +95,7 @@ namespace _meldaLor
 
                     if (animacionActiva == true)
                     {
-                        time += (float)(ZSurvivalsGame.movimientoPorSegundo);
+                        time += ZSurvivalsGame.movimientoPorSegundo;
 
                         //controlamos el sonido 
                         if (this.sonidoArma == null)

@@ -319,7 +319,7 @@ namespace _meldaLor
 
                     // The spawn grunt plays once per route. sonidoSaliendo is cleared again when
                     // the zombie lands inside and when the zombie is reset.
-                    if ((int)rutaZombi.estado == (int)estadoActualRuta.salida)
+                    if (rutaZombi.estado == estadoActualRuta.salida)
                     {
                         if (!sonidoSaliendo)
                         {
@@ -328,7 +328,7 @@ namespace _meldaLor
                         }
                     } 
 
-                    if ((int)rutaZombi.estado != (int)estadoActualRuta.salida)
+                    if (rutaZombi.estado != estadoActualRuta.salida)
                     {
                         if (muerto == true)
                         {
@@ -494,7 +494,7 @@ namespace _meldaLor
                         }
                     }
 
-                    if ((int)rutaZombi.estado != (int)estadoActualRuta.salida)
+                    if (rutaZombi.estado != estadoActualRuta.salida)
                     {
                         // Above Y -14.48491, a zombie that is not chasing uses a 2.2 capsule.
                         // Otherwise it uses the full 3.1. This overrides any height set earlier in
@@ -821,7 +821,7 @@ namespace _meldaLor
 
                 // The salida state ends when the spawn animation finishes playing. The zombie then
                 // walks toward the node, with the heading recomputed on the next Update.
-                if ((int)rutaZombi.estado == (int)estadoActualRuta.salida)
+                if (rutaZombi.estado == estadoActualRuta.salida)
                 {
                     if (muerto == false)
                     {
