@@ -104,7 +104,7 @@ namespace ZSurvivals.Tests
                 ContentManager contenido = new ContentManager(h.Game.Services, "Content");
                 parteExplosionZombi trozo = new parteExplosionZombi(h.GraphicsDevice, h.ScreenManager.SpriteBatch, 250, Vector3.Zero, Vector3.One, new SceneInterface(),
                     new BillboardResource(h.GraphicsDevice), contenido.Load<LightingEffect>("TrozosCarne"), contenido.Load<Texture2D>("TrozoCarne"));
-                trozo.GetRigiBody.Pose = new Pose(Vector3F.Zero, Matrix33F.CreateRotationY(MathHelper.PiOver2));
+                trozo.GetRigidBody.Pose = new Pose(Vector3F.Zero, Matrix33F.CreateRotationY(MathHelper.PiOver2));
                 trozo.Update(new SceneState(), new GameTime());
                 object animacion = typeof(parteExplosionZombi).GetField("_animacionTrozo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(trozo);
                 object billboard = typeof(AnimacionBillboard).GetField("billBoard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(animacion);

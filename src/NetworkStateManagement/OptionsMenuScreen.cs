@@ -30,7 +30,7 @@ namespace NetworkStateManagement
         MenuEntry musicEntry;
         MenuEntry soundEntry;
         MenuEntry sensitivityEntry;
-        MenuEntry invertYExesEntry;
+        MenuEntry invertYAxisEntry;
         MenuEntry HighScoreP2PEntry;
         MenuEntry ControlsEntry;
 
@@ -56,7 +56,7 @@ namespace NetworkStateManagement
             musicEntry = new MenuEntry("Music");
             soundEntry = new MenuEntry("Sound");
             sensitivityEntry = new MenuEntry("Sensitivity");
-            invertYExesEntry = new MenuEntry("Invert Y Axis");
+            invertYAxisEntry = new MenuEntry("Invert Y Axis");
             HighScoreP2PEntry = new MenuEntry("High Score P2P");
             ControlsEntry = new MenuEntry("Controls");
 
@@ -65,7 +65,7 @@ namespace NetworkStateManagement
             musicEntry.Selected+=new EventHandler<PlayerIndexEventArgs>(musicEntrySelected);
             soundEntry.Selected += new EventHandler<PlayerIndexEventArgs>(soundEntrySelected);
             sensitivityEntry.Selected += new EventHandler<PlayerIndexEventArgs>(sensitivityEntrySelected);
-            invertYExesEntry.Selected += new EventHandler<PlayerIndexEventArgs>(invertYExesEntrySelected);
+            invertYAxisEntry.Selected += new EventHandler<PlayerIndexEventArgs>(invertYAxisEntrySelected);
             HighScoreP2PEntry.Selected += new EventHandler<PlayerIndexEventArgs>(HighScoreP2PEntrySelected);
             ControlsEntry.Selected += new EventHandler<PlayerIndexEventArgs>(ControlsEntrySelected);
 
@@ -73,7 +73,7 @@ namespace NetworkStateManagement
             MenuEntries.Add(musicEntry);
             MenuEntries.Add(soundEntry);
             MenuEntries.Add(sensitivityEntry);
-            MenuEntries.Add(invertYExesEntry);
+            MenuEntries.Add(invertYAxisEntry);
             MenuEntries.Add(HighScoreP2PEntry);
             MenuEntries.Add(ControlsEntry);
 
@@ -167,7 +167,7 @@ namespace NetworkStateManagement
         }
 
         // The event handler for the invert Y axis entry.
-        void invertYExesEntrySelected(object sender, PlayerIndexEventArgs e)
+        void invertYAxisEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             // Selecting the entry and pressing left or right in HandleInput both toggle the same
             // value.
@@ -341,9 +341,9 @@ namespace NetworkStateManagement
             ScreenManager.SpriteBatch.Begin();
             
             ScreenManager.SpriteBatch.DrawString(ScreenManager.Font, invertAxisValue ? "ON" : "OFF",
-                                                 new Vector2(875,invertYExesEntry.Position.Y),
-                                                 invertYExesEntry.GetColor, 0,
-                                                 invertYExesEntry.Origin, 1, SpriteEffects.None, 0);
+                                                 new Vector2(875,invertYAxisEntry.Position.Y),
+                                                 invertYAxisEntry.GetColor, 0,
+                                                 invertYAxisEntry.Origin, 1, SpriteEffects.None, 0);
 
             ScreenManager.SpriteBatch.DrawString(ScreenManager.Font, highScoreValue ? "ON" : "OFF",
                                                 new Vector2(875, HighScoreP2PEntry.Position.Y),

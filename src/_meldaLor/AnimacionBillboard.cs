@@ -46,7 +46,7 @@ namespace _meldaLor
 
         public Texture2D SetNewTextura { set { textura = value; } }
 
-        public AnimacionBillboard(int id,SceneInterface sceneinterface,GraphicsDevice device, BillboardResource resource, Effect effect,Texture2D tex,SpriteBatch spriteBath,Vector3 posicion,Vector3 escala)
+        public AnimacionBillboard(int id,SceneInterface sceneinterface,GraphicsDevice device, BillboardResource resource, Effect effect,Texture2D tex,SpriteBatch spriteBatch,Vector3 posicion,Vector3 escala)
         {
             
             finAnimacion = false;
@@ -59,7 +59,7 @@ namespace _meldaLor
             
             posicionVistaAnimacionActual = 0;
 
-            billBoard = new Billboard(id,spriteBath, tex, sceneinterface, device, resource, effect, posicion, escala);
+            billBoard = new Billboard(id,spriteBatch, tex, sceneinterface, device, resource, effect, posicion, escala);
 
         }
 
@@ -67,7 +67,7 @@ namespace _meldaLor
         /// Entries must be added in groups of eight, views 0 to 7 in order, or the view + animation
         /// * 8 indexing picks the wrong entry.
         /// </summary>
-        public void AñandeAnimacion(int maxFrames, int primerFrame,TypeAnimacion typeAnimacion,float duracion)
+        public void AñadeAnimacion(int maxFrames, int primerFrame,TypeAnimacion typeAnimacion,float duracion)
         {
             Animacion anim=new Animacion();
 
@@ -171,34 +171,34 @@ namespace _meldaLor
 
             // After the rotation, this is the player's angle relative to the zombie's heading. For
             // example, player at 90° and zombie at 30° gives 60°, which is view 1.
-            float angleMonje = (float)Math.Atan2(oriJugador.Z, oriJugador.X);
+            float angleJugador = (float)Math.Atan2(oriJugador.Z, oriJugador.X);
 
             // Degrees in (-180, 180]. The bands below cover this whole range, so exactly one view
             // is picked.
-            angleMonje = MathHelper.ToDegrees(angleMonje);
+            angleJugador = MathHelper.ToDegrees(angleJugador);
 
             //23º
-            if (angleMonje >= -22.5 && angleMonje < 22.5)
+            if (angleJugador >= -22.5 && angleJugador < 22.5)
             {
 
                 posicionVistaAnimacionActual = 0;
             }
             //45º
-            if (angleMonje >= 22.5 && angleMonje < 67.5)
+            if (angleJugador >= 22.5 && angleJugador < 67.5)
             {
 
                 posicionVistaAnimacionActual = 1;
 
             }
             //90º
-            if (angleMonje >= 67.5 && angleMonje < 112.5)
+            if (angleJugador >= 67.5 && angleJugador < 112.5)
             {
 
                 posicionVistaAnimacionActual = 2;
 
             }
             //135º
-            if (angleMonje >= 112.5 && angleMonje < 157.5)
+            if (angleJugador >= 112.5 && angleJugador < 157.5)
             {
 
                 posicionVistaAnimacionActual = 3;
@@ -206,21 +206,21 @@ namespace _meldaLor
             }
 
             //180º
-            if (angleMonje >= 157.5 || angleMonje < -157.5)
+            if (angleJugador >= 157.5 || angleJugador < -157.5)
             {
 
                 posicionVistaAnimacionActual = 4;
 
             }
             //-135º
-            if (angleMonje >= -157.5 && angleMonje < -112.5)
+            if (angleJugador >= -157.5 && angleJugador < -112.5)
             {
 
                 posicionVistaAnimacionActual = 5;
 
             }
             //-90º
-            if (angleMonje >= -112.5 && angleMonje < -67.5)
+            if (angleJugador >= -112.5 && angleJugador < -67.5)
             {
 
                 posicionVistaAnimacionActual = 6;
@@ -228,7 +228,7 @@ namespace _meldaLor
             }
 
             //-45º
-            if (angleMonje >= -67.5 && angleMonje < -22.5)
+            if (angleJugador >= -67.5 && angleJugador < -22.5)
             {
 
                 posicionVistaAnimacionActual = 7;

@@ -34,12 +34,12 @@ namespace _meldaLor
         /// The quad is submitted to the scene here. Call introduceObjeto only after remueveObjeto,
         /// to put it back.
         /// </summary>
-        public Billboard(int id,SpriteBatch spriteBath,Texture2D tex,SceneInterface sceneinterface,GraphicsDevice device,BillboardResource resource, Effect effect,Vector3 position,Vector3 scale)
+        public Billboard(int id,SpriteBatch spriteBatch,Texture2D tex,SceneInterface sceneinterface,GraphicsDevice device,BillboardResource resource, Effect effect,Vector3 position,Vector3 scale)
         {
             // Creamos el recortador de la textura
             recortaTextura = new RecortaTextura();
            
-            recortaTextura.IniciaRenderTexture(device,spriteBath,tex);
+            recortaTextura.IniciaRenderTexture(device,spriteBatch,tex);
 
             this._Position = position;
 
@@ -99,11 +99,11 @@ namespace _meldaLor
         }
 
         // actualiza un quad de billboard
-        public void Update(ISceneState scenestate, GameTime gametime, Vector3 posicionJugador)
+        public void Update(ISceneState scenestate, GameTime gametime, Vector3 posicion)
         {	
             
 				// the screen's billboard orientation
-				this.billboardtransform = Matrix.CreateConstrainedBillboard(posicionJugador,scenestate.ViewToWorld.Translation, 
+				this.billboardtransform = Matrix.CreateConstrainedBillboard(posicion,scenestate.ViewToWorld.Translation, 
                                                                                             Vector3.Up, null, null);
 				
                 // calculate transform for scale
@@ -116,15 +116,15 @@ namespace _meldaLor
 
 
         /// <summary>
-        /// Overwrites the World set in the constructor, so the quad is placed at posicionJugador
+        /// Overwrites the World set in the constructor, so the quad is placed at posicion
         /// and _Position has no further effect. The quad turns toward the camera position only
         /// around the axis (rotacion.X, 1, rotacion.Z).
         /// </summary>
-        public void Update(ISceneState scenestate, GameTime gametime, Vector3 posicionJugador,Vector3 rotacion)
+        public void Update(ISceneState scenestate, GameTime gametime, Vector3 posicion,Vector3 rotacion)
         {
 
             // the screen's billboard orientation
-            this.billboardtransform = Matrix.CreateConstrainedBillboard(posicionJugador, scenestate.ViewToWorld.Translation,
+            this.billboardtransform = Matrix.CreateConstrainedBillboard(posicion, scenestate.ViewToWorld.Translation,
                                                                                         new Vector3(rotacion.X,1f,rotacion.Z), null, null);
 
             // calculate transform for scale

@@ -47,14 +47,14 @@ namespace _meldaLor
         DigitalRune.Mathematics.Algebra.Vector3F posicionAntigua4 = new Vector3F();
 
 
-        public ExplosionZombi(Simulation simuGame, GraphicsDevice device, SpriteBatch spriteBath, int indentificacion, Vector3 posicionInicio, Vector3 escala, SceneInterface sceneInterface, BillboardResource resource, Effect effect, Effect effect2, Effect effect3, Effect effect4, Texture2D textura, Texture2D textura2, Texture2D textura3, Texture2D textura4)
+        public ExplosionZombi(Simulation simuGame, GraphicsDevice device, SpriteBatch spriteBatch, int identificacion, Vector3 posicionInicio, Vector3 escala, SceneInterface sceneInterface, BillboardResource resource, Effect effect, Effect effect2, Effect effect3, Effect effect4, Texture2D textura, Texture2D textura2, Texture2D textura3, Texture2D textura4)
         {
             sangre = new Sangre();
             _simu = simuGame;
-            _parte1 = new parteExplosionZombi(device, spriteBath, 200, new Vector3(0, 0, 0), new Vector3(0.6f, 0.6f, 0.6f),sceneInterface,resource,effect,textura);
-            _parte2 = new parteExplosionZombi(device, spriteBath, 200, new Vector3(0, 0, 0), new Vector3(0.6f, 0.6f, 0.6f), sceneInterface,resource,effect2,textura2);
-            _parte3 = new parteExplosionZombi(device, spriteBath, 200, new Vector3(0, 0, 0), new Vector3(0.6f, 0.6f, 0.6f), sceneInterface,resource,effect3,textura3);
-            _parte4 = new parteExplosionZombi(device, spriteBath, 200, new Vector3(0, 0, 0), new Vector3(0.6f, 0.6f, 0.6f), sceneInterface, resource, effect4,textura4);
+            _parte1 = new parteExplosionZombi(device, spriteBatch, 200, new Vector3(0, 0, 0), new Vector3(0.6f, 0.6f, 0.6f),sceneInterface,resource,effect,textura);
+            _parte2 = new parteExplosionZombi(device, spriteBatch, 200, new Vector3(0, 0, 0), new Vector3(0.6f, 0.6f, 0.6f), sceneInterface,resource,effect2,textura2);
+            _parte3 = new parteExplosionZombi(device, spriteBatch, 200, new Vector3(0, 0, 0), new Vector3(0.6f, 0.6f, 0.6f), sceneInterface,resource,effect3,textura3);
+            _parte4 = new parteExplosionZombi(device, spriteBatch, 200, new Vector3(0, 0, 0), new Vector3(0.6f, 0.6f, 0.6f), sceneInterface, resource, effect4,textura4);
         }
 
         public void loadContent(Game game, GraphicsDevice device, ContentManager content)
@@ -75,8 +75,8 @@ namespace _meldaLor
 
                 // All four pieces start 1.8 units above the given position, with the velocities
                 // left from the last burst cleared.
-                _parte1.GetRigiBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
-                _parte1.GetRigiBody.LinearVelocity = _parte1.GetRigiBody.AngularVelocity = Vector3F.Zero;
+                _parte1.GetRigidBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
+                _parte1.GetRigidBody.LinearVelocity = _parte1.GetRigidBody.AngularVelocity = Vector3F.Zero;
                 Vector3F dir = Vector3F.Zero;
                 dir.X += 1;
                 dir.Y += 0.5f;
@@ -87,49 +87,49 @@ namespace _meldaLor
 
                 // The impulse goes in before the body joins the simulation. Length is about 1.118
                 // times 2000, so about 2236 per piece.
-                _parte1.GetRigiBody.ApplyLinearImpulse(dir * 2000);
+                _parte1.GetRigidBody.ApplyLinearImpulse(dir * 2000);
 
 
-                _parte2.GetRigiBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
-                _parte2.GetRigiBody.LinearVelocity = _parte2.GetRigiBody.AngularVelocity = Vector3F.Zero;
+                _parte2.GetRigidBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
+                _parte2.GetRigidBody.LinearVelocity = _parte2.GetRigidBody.AngularVelocity = Vector3F.Zero;
                 dir = Vector3F.Zero;
                 dir.X -= 1;
                 dir.Y += 0.5f;
                 dir = orientacion.Rotate(dir);
 
-                _parte2.GetRigiBody.ApplyLinearImpulse(dir * 2000);
+                _parte2.GetRigidBody.ApplyLinearImpulse(dir * 2000);
 
-                _parte3.GetRigiBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
-                _parte3.GetRigiBody.LinearVelocity = _parte3.GetRigiBody.AngularVelocity = Vector3F.Zero;
+                _parte3.GetRigidBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
+                _parte3.GetRigidBody.LinearVelocity = _parte3.GetRigidBody.AngularVelocity = Vector3F.Zero;
                 dir = Vector3F.Zero;
                 dir.X += 1;
                 dir.Y -= 0.5f;
                 dir = orientacion.Rotate(dir);
 
-                _parte3.GetRigiBody.ApplyLinearImpulse(dir * 2000);
+                _parte3.GetRigidBody.ApplyLinearImpulse(dir * 2000);
 
-                _parte4.GetRigiBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
-                _parte4.GetRigiBody.LinearVelocity = _parte4.GetRigiBody.AngularVelocity = Vector3F.Zero;
+                _parte4.GetRigidBody.Pose = new Pose(new Vector3F(posicion.X, posicion.Y + 1.8f, posicion.Z));
+                _parte4.GetRigidBody.LinearVelocity = _parte4.GetRigidBody.AngularVelocity = Vector3F.Zero;
                 dir = Vector3F.Zero;
                 dir.X -= 1;
                 dir.Y -= 0.5f;
                 dir = orientacion.Rotate(dir);
 
-                _parte4.GetRigiBody.ApplyLinearImpulse(dir * 2000);
+                _parte4.GetRigidBody.ApplyLinearImpulse(dir * 2000);
 
 
                 // Bodies are added only at burst time and removed when the timer runs out, so idle
                 // pieces cost nothing in the simulation.
-                _simu.RigidBodies.Add(_parte1.GetRigiBody);
+                _simu.RigidBodies.Add(_parte1.GetRigidBody);
                 _parte1.Visible();
 
-                _simu.RigidBodies.Add(_parte2.GetRigiBody);
+                _simu.RigidBodies.Add(_parte2.GetRigidBody);
                 _parte2.Visible();
 
-                _simu.RigidBodies.Add(_parte3.GetRigiBody);
+                _simu.RigidBodies.Add(_parte3.GetRigidBody);
                 _parte3.Visible();
 
-                _simu.RigidBodies.Add(_parte4.GetRigiBody);
+                _simu.RigidBodies.Add(_parte4.GetRigidBody);
                 _parte4.Visible();
 
             }
@@ -143,39 +143,39 @@ namespace _meldaLor
                 time -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
 
-                if (_simu.CollisionDomain.HasContact(_parte1.GetRigiBody.CollisionObject))
+                if (_simu.CollisionDomain.HasContact(_parte1.GetRigidBody.CollisionObject))
                 {
                     // Splashes only while a piece in contact is still moving. A piece resting on
                     // the ground keeps the same position and stops spawning blood every frame.
-                    if (posicionAntigua1 != _parte1.GetRigiBody.Pose.Position)
+                    if (posicionAntigua1 != _parte1.GetRigidBody.Pose.Position)
                     {
-                        sangre.salpica(_parte1.GetRigiBody.Pose.Position);
+                        sangre.salpica(_parte1.GetRigidBody.Pose.Position);
                     }
-                    posicionAntigua1 = _parte1.GetRigiBody.Pose.Position;
+                    posicionAntigua1 = _parte1.GetRigidBody.Pose.Position;
                 }
-                if (_simu.CollisionDomain.HasContact(_parte2.GetRigiBody.CollisionObject))
+                if (_simu.CollisionDomain.HasContact(_parte2.GetRigidBody.CollisionObject))
                 {
-                    if (posicionAntigua2 != _parte2.GetRigiBody.Pose.Position)
+                    if (posicionAntigua2 != _parte2.GetRigidBody.Pose.Position)
                     {
-                        sangre.salpica(_parte2.GetRigiBody.Pose.Position);
+                        sangre.salpica(_parte2.GetRigidBody.Pose.Position);
                     }
-                    posicionAntigua2 = _parte2.GetRigiBody.Pose.Position;
+                    posicionAntigua2 = _parte2.GetRigidBody.Pose.Position;
                 }
-                if (_simu.CollisionDomain.HasContact(_parte3.GetRigiBody.CollisionObject))
+                if (_simu.CollisionDomain.HasContact(_parte3.GetRigidBody.CollisionObject))
                 {
-                    if (posicionAntigua3 != _parte3.GetRigiBody.Pose.Position)
+                    if (posicionAntigua3 != _parte3.GetRigidBody.Pose.Position)
                     {
-                        sangre.salpica(_parte3.GetRigiBody.Pose.Position);
+                        sangre.salpica(_parte3.GetRigidBody.Pose.Position);
                     }
-                    posicionAntigua3 = _parte3.GetRigiBody.Pose.Position;
+                    posicionAntigua3 = _parte3.GetRigidBody.Pose.Position;
                 }
-                if (_simu.CollisionDomain.HasContact(_parte4.GetRigiBody.CollisionObject))
+                if (_simu.CollisionDomain.HasContact(_parte4.GetRigidBody.CollisionObject))
                 {
-                    if (posicionAntigua4 != _parte4.GetRigiBody.Pose.Position)
+                    if (posicionAntigua4 != _parte4.GetRigidBody.Pose.Position)
                     {
-                        sangre.salpica(_parte4.GetRigiBody.Pose.Position);
+                        sangre.salpica(_parte4.GetRigidBody.Pose.Position);
                     }
-                    posicionAntigua4 = _parte4.GetRigiBody.Pose.Position;
+                    posicionAntigua4 = _parte4.GetRigidBody.Pose.Position;
                 }
 
 
@@ -186,16 +186,16 @@ namespace _meldaLor
                     // Resetting the timer and the flag here lets the same instance be fired again.
                     time = 3000;
                     _activa = false;
-                    _simu.RigidBodies.Remove(_parte1.GetRigiBody);
+                    _simu.RigidBodies.Remove(_parte1.GetRigidBody);
                     _parte1.NoVisible();
 
-                    _simu.RigidBodies.Remove(_parte2.GetRigiBody);
+                    _simu.RigidBodies.Remove(_parte2.GetRigidBody);
                     _parte2.NoVisible();
 
-                    _simu.RigidBodies.Remove(_parte3.GetRigiBody);
+                    _simu.RigidBodies.Remove(_parte3.GetRigidBody);
                     _parte3.NoVisible();
 
-                    _simu.RigidBodies.Remove(_parte4.GetRigiBody);
+                    _simu.RigidBodies.Remove(_parte4.GetRigidBody);
                     _parte4.NoVisible();
                     // Stored positions go back to zero so the first contact of the next burst
                     // always splashes, unless a piece lands exactly at the origin.

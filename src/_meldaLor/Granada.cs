@@ -93,7 +93,7 @@ namespace _meldaLor
         public float tiempo;
         Explosiones explosion;
 
-        public Granada(GraphicsDevice device, SpriteBatch spriteBath, Simulation _simu, int indentificacion, Vector3 posicionInicio, Vector3 escala,
+        public Granada(GraphicsDevice device, SpriteBatch spriteBatch, Simulation _simu, int identificacion, Vector3 posicionInicio, Vector3 escala,
             SceneInterface sceneInterface, BillboardResource resource, Effect effect, Texture2D textura)
         {
             explosionGranadaActiva = false;
@@ -101,7 +101,7 @@ namespace _meldaLor
             _granadaActiva = false;
             granadaShape = new BoxShape(0.5f, 0.5f, 0.5f);
 
-            animacionGranada = new AnimacionBillboard(200, sceneInterface, device, resource, effect, textura, spriteBath, posicionInicio, new Vector3(0.35f, 0.35f, 0.35f));
+            animacionGranada = new AnimacionBillboard(200, sceneInterface, device, resource, effect, textura, spriteBatch, posicionInicio, new Vector3(0.35f, 0.35f, 0.35f));
             animacionGranada.Visible = false;
 
             _simulacion = _simu;
@@ -130,7 +130,7 @@ namespace _meldaLor
         /// A throw is ignored while one is in flight, so each instance holds at most one live
         /// grenade. It spawns 2.8 units above posicion.
         /// </summary>
-        public void LanzaGranada(Vector3F direccion, Vector3F posicion, float fuerza, SoundBank soundback)
+        public void LanzaGranada(Vector3F direccion, Vector3F posicion, float fuerza, SoundBank soundBank)
         {
             if (!(_granadaActiva))
             {

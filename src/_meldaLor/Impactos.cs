@@ -75,9 +75,9 @@ namespace _meldaLor
         public void creaEfectoArmamento(Vector3F posicion){
             // Each effect is a separate system from ParticulasArmamentoExpecial. It is placed at
             // the hit position and then registered so Draw renders it.
-            ParticleSystem _burst = this.ParticulasArmamentoExpecial.Obtain();
-            _burst.Pose = new Pose(posicion);
-            this.ParticleSystemService.ParticleSystems.Add(_burst);
+            ParticleSystem burst = this.ParticulasArmamentoExpecial.Obtain();
+            burst.Pose = new Pose(posicion);
+            this.ParticleSystemService.ParticleSystems.Add(burst);
         }
     }
 }

@@ -32,8 +32,8 @@ namespace _meldaLor
         public ManagerExplosionZombis(
             Simulation simuGame,
             GraphicsDevice device,
-            SpriteBatch spriteBath,
-            int indentificacion,
+            SpriteBatch spriteBatch,
+            int identificacion,
             Vector3 posicionInicio,
             Vector3 escala,
             SceneInterface sceneInterface,
@@ -55,7 +55,7 @@ namespace _meldaLor
             {
                 // Every pooled explosion is built with id 1 and the same fixed scale (2.4, 3.5,
                 // 0.1).
-                explosionZombi[i] = new ExplosionZombi(simuGame, device, spriteBath, 1, 
+                explosionZombi[i] = new ExplosionZombi(simuGame, device, spriteBatch, 1, 
                 posicionInicio, new Vector3(2.4f, 3.5f, 0.1f), sceneInterface, resource, effect, effect2, effect3, effect4,
                textura,textura2,textura3,textura4);
             }

@@ -45,7 +45,7 @@ namespace _meldaLor
         Texture2D zombiTextura4; // Textura del zombi
         Texture2D zombiTexturaInviSible; // Textura del zombi Invisible
         Texture2D zombiTexturaMonje; // Textura del zombi monge
-        Texture2D zombiRadioactivo; // Textura del zombi radioactivo
+        Texture2D zombiTexturaRadiactivo; // Textura del zombi radioactivo
 
         public Zombi[] zombis;            // Los zombis del juego
 
@@ -103,9 +103,9 @@ namespace _meldaLor
             Microsoft.Xna.Framework.Game game,
             ContentManager content,
             GraphicsDevice device,
-            SpriteBatch spriteBath,
+            SpriteBatch spriteBatch,
             Simulation _simu,
-            int indentificacion,
+            int identificacion,
             Vector3 posicionInicio,
             Vector3 escala,
             SceneInterface sceneInterface,
@@ -138,7 +138,7 @@ namespace _meldaLor
             zombiTextura2 = content.Load<Texture2D>("Zombie2");
             zombiTextura3 = content.Load<Texture2D>("Zombie3");
             zombiTextura4 = content.Load<Texture2D>("Zombie4");
-            zombiRadioactivo = content.Load<Texture2D>("Zombie5");
+            zombiTexturaRadiactivo = content.Load<Texture2D>("Zombie5");
             zombiTexturaInviSible = content.Load<Texture2D>("Zombie6");
             zombiTexturaMonje = content.Load<Texture2D>("Zombie7");
 
@@ -150,7 +150,7 @@ namespace _meldaLor
             // Each slot gets its own material from MaterialZombi1 to 20. The four base textures
             // repeat in turn, so slot i uses texture (i % 4) + 1.
             zombis[0] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect, zombiTextura);
             // Zombies are created inactive, with their character controller off, until
             // PreparaNuevoZombi turns them on.
@@ -158,115 +158,115 @@ namespace _meldaLor
             zombis[0].CharacterController.Enabled = false;
 
             zombis[1] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect2, zombiTextura2);
             zombis[1].zombiActivo = false;
             zombis[1].CharacterController.Enabled = false;
 
             zombis[2] = new Zombi(game, content, device,
-                       spriteBath, _simu, 1, posicionInicio,
+                       spriteBatch, _simu, 1, posicionInicio,
                        new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect3, zombiTextura3);
             zombis[2].zombiActivo = false;
             zombis[2].CharacterController.Enabled = false;
 
             zombis[3] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect4, zombiTextura4);
             zombis[3].zombiActivo = false;
             zombis[3].CharacterController.Enabled = false;
 
             zombis[4] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect5, zombiTextura);
             zombis[4].zombiActivo = false;
             zombis[4].CharacterController.Enabled = false;
 
             zombis[5] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect6, zombiTextura2);
             zombis[5].zombiActivo = false;
             zombis[5].CharacterController.Enabled = false;
 
             zombis[6] = new Zombi(game, content, device,
-                       spriteBath, _simu, 1, posicionInicio,
+                       spriteBatch, _simu, 1, posicionInicio,
                        new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect7, zombiTextura3);
             zombis[6].zombiActivo = false;
             zombis[6].CharacterController.Enabled = false;
 
             zombis[7] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect8, zombiTextura4);
             zombis[7].zombiActivo = false;
             zombis[7].CharacterController.Enabled = false;
 
             zombis[8] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect9, zombiTextura);
             zombis[8].zombiActivo = false;
             zombis[8].CharacterController.Enabled = false;
 
             zombis[9] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect10, zombiTextura2);
             zombis[9].zombiActivo = false;
             zombis[9].CharacterController.Enabled = false;
 
             zombis[10] = new Zombi(game, content, device,
-                       spriteBath, _simu, 1, posicionInicio,
+                       spriteBatch, _simu, 1, posicionInicio,
                        new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect11, zombiTextura3);
             zombis[10].zombiActivo = false;
             zombis[10].CharacterController.Enabled = false;
 
             zombis[11] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect12, zombiTextura4);
             zombis[11].zombiActivo = false;
             zombis[11].CharacterController.Enabled = false;
 
             zombis[12] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect13, zombiTextura);
             zombis[12].zombiActivo = false;
             zombis[12].CharacterController.Enabled = false;
 
             zombis[13] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect14, zombiTextura2);
             zombis[13].zombiActivo = false;
             zombis[13].CharacterController.Enabled = false;
 
             zombis[14] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect15, zombiTextura3);
             zombis[14].zombiActivo = false;
             zombis[14].CharacterController.Enabled = false;
 
             zombis[15] = new Zombi(game, content, device,
-                       spriteBath, _simu, 1, posicionInicio,
+                       spriteBatch, _simu, 1, posicionInicio,
                        new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect16, zombiTextura4);
             zombis[15].zombiActivo = false;
             zombis[15].CharacterController.Enabled = false;
 
             zombis[16] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect17, zombiTextura);
             zombis[16].zombiActivo = false;
             zombis[16].CharacterController.Enabled = false;
 
             zombis[17] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect18, zombiTextura2);
             zombis[17].zombiActivo = false;
             zombis[17].CharacterController.Enabled = false;
 
             zombis[18] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect19, zombiTextura3);
             zombis[18].zombiActivo = false;
             zombis[18].CharacterController.Enabled = false;
 
             zombis[19] = new Zombi(game, content, device,
-                        spriteBath, _simu, 1, posicionInicio,
+                        spriteBatch, _simu, 1, posicionInicio,
                         new Vector3(2.4f, 3.5f, 0.1f) /*escala del cuerpo*/, sceneInterface, resource, effect20, zombiTextura4);
             zombis[19].zombiActivo = false;
             zombis[19].CharacterController.Enabled = false;
@@ -280,8 +280,8 @@ namespace _meldaLor
             ContentManager content,
             Simulation simuGame,
             GraphicsDevice device,
-            SpriteBatch spriteBath,
-            int indentificacion,
+            SpriteBatch spriteBatch,
+            int identificacion,
             Vector3 posicionInicio,
             Vector3 escala,
             SceneInterface sceneInterface,
@@ -301,7 +301,7 @@ namespace _meldaLor
             // The explosion manager gets the four meat materials and four meat textures. The scale
             // passed here applies to the meat pieces, not to the zombie bodies.
             _explosionZombi = new ManagerExplosionZombis(simuGame, device,
-                        spriteBath, 1, posicionInicio,
+                        spriteBatch, 1, posicionInicio,
                         escala /*escala del cuerpo*/, sceneInterface, resource, modelocarne, modelocarne2, modelocarne3, modelocarne4, _texturaTrozoCarne, _texturaTrozoCarne2,
                         _texturaTrozoCarne3, _texturaTrozoCarne4);
 
@@ -401,8 +401,8 @@ namespace _meldaLor
             zombiTexturaMonje.Dispose();
             zombiTexturaMonje = null;
 
-            zombiRadioactivo.Dispose();
-            zombiRadioactivo = null;
+            zombiTexturaRadiactivo.Dispose();
+            zombiTexturaRadiactivo = null;
             
             // Only the array reference is dropped here. The zombies themselves get no Dispose
             // call.
@@ -442,13 +442,13 @@ namespace _meldaLor
                         sangre.salpica(posicionImpacto);
                     }
                     // A hit counts as a head shot when the local impact height is above 0.59, or
-                    // when the zombie is in state 0 with an animation index below 11, whatever the
+                    // when the zombie is in state salida with an animation frame below 11, whatever the
                     // height. A head shot removes twice the weapon damage and pays 50 points and
                     // 10 money. A body hit removes the plain damage and pays 25 points and 5
                     // money. For example, with Daño 30 a head shot takes 60 from durezaZombi and a
                     // body shot takes 30.
                     if (localPosicionDisparo.Y > 0.59f ||
-                        (zombis[i].GetEstado == estadoActualRuta.salida && zombis[i].GetAnimacionZombi < 11))
+                        (zombis[i].GetEstado == estadoActualRuta.salida && zombis[i].GetFrameAnimacionZombi < 11))
                     {
                         DatoGeneralesStaticos.scoreJugador += 50;
                         DatoGeneralesStaticos.dineroJugador += 10;
@@ -722,7 +722,7 @@ namespace _meldaLor
         /// The monk and radioactive flags are cleared before the new textures are applied. The
         /// active limit goes back to 15.
         /// </summary>
-        public void CambiaZombiNomal()
+        public void CambiaZombiNormal()
         {
             resetEstadoZombi();
              
@@ -865,26 +865,26 @@ namespace _meldaLor
             zombis[17].SetZombiRadiactivo = true;
             zombis[18].SetZombiRadiactivo = true;
             zombis[19].SetZombiRadiactivo = true;
-            zombis[0].SetNewTextura = zombiRadioactivo;
-            zombis[1].SetNewTextura = zombiRadioactivo;
-            zombis[2].SetNewTextura = zombiRadioactivo;
-            zombis[3].SetNewTextura = zombiRadioactivo;
-            zombis[4].SetNewTextura = zombiRadioactivo;
-            zombis[5].SetNewTextura = zombiRadioactivo;
-            zombis[6].SetNewTextura = zombiRadioactivo;
-            zombis[7].SetNewTextura = zombiRadioactivo;
-            zombis[8].SetNewTextura = zombiRadioactivo;
-            zombis[9].SetNewTextura = zombiRadioactivo;
-            zombis[10].SetNewTextura = zombiRadioactivo;
-            zombis[11].SetNewTextura = zombiRadioactivo;
-            zombis[12].SetNewTextura = zombiRadioactivo;
-            zombis[13].SetNewTextura = zombiRadioactivo;
-            zombis[14].SetNewTextura = zombiRadioactivo;
-            zombis[15].SetNewTextura = zombiRadioactivo;
-            zombis[16].SetNewTextura = zombiRadioactivo;
-            zombis[17].SetNewTextura = zombiRadioactivo;
-            zombis[18].SetNewTextura = zombiRadioactivo;
-            zombis[19].SetNewTextura = zombiRadioactivo;
+            zombis[0].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[1].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[2].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[3].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[4].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[5].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[6].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[7].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[8].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[9].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[10].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[11].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[12].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[13].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[14].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[15].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[16].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[17].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[18].SetNewTextura = zombiTexturaRadiactivo;
+            zombis[19].SetNewTextura = zombiTexturaRadiactivo;
 
 
             maximosZombis = 15;

@@ -62,7 +62,7 @@ namespace _meldaLor
         int indexVertical = 0;
         //La posición actual del index del arma principal, para indicar en cada índice con los elementos azules y hacer solo una vez las acciones
         int indexOrizontalArmaPrincipal = 0;
-        int indexVerticalArmaPricipal = 0;
+        int indexVerticalArmaPrincipal = 0;
         //La posición actual del index del arma secundaria, para indicar en cada índice con los elementos azules y hacer solo una vez las acciones
         int indexOrizontalArmaSecundaria = 0;
         int indexVerticalArmaSecundaria = 0;
@@ -184,12 +184,12 @@ namespace _meldaLor
                 if (armaprincipal > 3)
                 {
                     indexOrizontalArmaPrincipal = armaprincipal - 4;
-                    indexVerticalArmaPricipal = 1;
+                    indexVerticalArmaPrincipal = 1;
                 }
                 else
                 {
                     indexOrizontalArmaPrincipal = armaprincipal;
-                    indexVerticalArmaPricipal = 0;
+                    indexVerticalArmaPrincipal = 0;
                 }
             }
             else
@@ -197,7 +197,7 @@ namespace _meldaLor
                 // Column -1 keeps the green "owned" marker and the ammo-refill path off every cell
                 // for guns outside the grid.
                 indexOrizontalArmaPrincipal = -1;
-                indexVerticalArmaPricipal = 0;
+                indexVerticalArmaPrincipal = 0;
             }
 
             if (armasecundaria < 6)
@@ -382,12 +382,12 @@ namespace _meldaLor
                     if (armaprincipal > 3)
                     {
                         indexOrizontalArmaPrincipal = armaprincipal - 4;
-                        indexVerticalArmaPricipal = 1;
+                        indexVerticalArmaPrincipal = 1;
                     }
                     else
                     {
                         indexOrizontalArmaPrincipal = armaprincipal;
-                        indexVerticalArmaPricipal = 0;
+                        indexVerticalArmaPrincipal = 0;
                     }
                 }
                 
@@ -419,14 +419,14 @@ namespace _meldaLor
                         //Colt
                     case 0:
                         //Si es la principal o secundaria, no se puede comprar para no regalar munición de regalo
-                        if ((indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
+                        if ((indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
                             //Comprueba puntuación suficiente para recargar la munición
                             if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[0])
                             {
                                 // When the cell matches both slots, the primary slot is refilled.
-                                if (indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal)
+                                if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
                                     if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[0])
                                     {
@@ -510,12 +510,12 @@ namespace _meldaLor
                     case 1:
                         // This case follows the same refill-or-buy rules as case 0, using index 1
                         // in each price and ammo table.
-                        if ((indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
+                        if ((indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
                             if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[1])
                             {
-                                if (indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal)
+                                if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
                                     if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[1])
                                     {
@@ -589,12 +589,12 @@ namespace _meldaLor
                         //Sten
                     case 2:
                         // This case follows the same rules as case 0, using index 2.
-                        if ((indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
+                        if ((indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
                             if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[2])
                             {
-                                if (indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal)
+                                if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
                                     if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[2])
                                     {
@@ -668,13 +668,13 @@ namespace _meldaLor
                         //thompson
                     case 3:
                         // This case follows the same rules as case 0, using index 3.
-                        if ((indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
+                        if ((indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
                             if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[3])
                             {
 
-                                if (indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal)
+                                if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
                                     if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[3])
                                     {
@@ -749,13 +749,13 @@ namespace _meldaLor
                     case 4:
                         // This case follows the same rules as case 0, using index 4. This is cell
                         // 4, column 0 of row 1.
-                        if ((indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
+                        if ((indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
                             if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[4])
                             {
 
-                                if (indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal)
+                                if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
                                     if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[4])
                                     {
@@ -830,13 +830,13 @@ namespace _meldaLor
                     case 5:
                         // This case follows the same rules as case 0, using index 5. This is cell
                         // 5, column 1 of row 1.
-                        if ((indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
+                        if ((indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
                             if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[5])
                             {
 
-                                if (indexVertical == indexVerticalArmaPricipal && indexOrizontal == indexOrizontalArmaPrincipal)
+                                if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
                                     if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[5])
                                     {
@@ -1100,7 +1100,7 @@ namespace _meldaLor
             //Dibuja el selector verde de arma principal y el secundaria
             if ((armaprincipal < 6) && (armaprincipal != -1))
             {
-                ScreenManager.SpriteBatch.Draw(selectorVerde, new Rectangle(posicionInicioX + indexOrizontalArmaPrincipal * offsetX, posicionInicioY + indexVerticalArmaPricipal * offsetY, 252, 176), Color.White);
+                ScreenManager.SpriteBatch.Draw(selectorVerde, new Rectangle(posicionInicioX + indexOrizontalArmaPrincipal * offsetX, posicionInicioY + indexVerticalArmaPrincipal * offsetY, 252, 176), Color.White);
             }
             if ((armasecundaria < 6) && (armasecundaria != -1))
             {
@@ -1163,7 +1163,7 @@ namespace _meldaLor
             //Texto puntos del jugador
             ScreenManager.SpriteBatch.DrawString(spriteFontBlanco, "$ "+ DatoGeneralesStaticos.dineroJugador, new Vector2(140, 610), Color.White);
             //Texto descripción del arma en el que se encuentra
-            if((indexVertical != indexVerticalArmaPricipal )|| (indexOrizontal != indexOrizontalArmaPrincipal ))
+            if((indexVertical != indexVerticalArmaPrincipal )|| (indexOrizontal != indexOrizontalArmaPrincipal ))
             {
                 if((indexVertical != indexVerticalArmaSecundaria) || (indexOrizontal != indexOrizontalArmaSecundaria))
                 {
@@ -1182,7 +1182,7 @@ namespace _meldaLor
             }
             // The != -1 test keeps -1 out of the recargaMunicionBalas index. Guns of 6 and above
             // leave the marker at column -1, so they never reach this branch.
-            if ((indexVertical == indexVerticalArmaPricipal) && (indexOrizontal == indexOrizontalArmaPrincipal)&&(armaprincipal != -1))
+            if ((indexVertical == indexVerticalArmaPrincipal) && (indexOrizontal == indexOrizontalArmaPrincipal)&&(armaprincipal != -1))
             {
                 // "Full" appears only on an exact match with the refill amount. Ammo above that
                 // amount shows "Ammo", although a refill would still be refused.

@@ -55,7 +55,7 @@ namespace _meldaLor
         /// equipped weapon" tests need no separate null check.
         /// </summary>
         int indexOrizontalArmaPrincipal;
-        int indexVerticalArmaPricipal;
+        int indexVerticalArmaPrincipal;
         int indexOrizontalArmaSecundaria;
         int indexVerticalArmaSecundaria;
 
@@ -166,18 +166,18 @@ namespace _meldaLor
                 if (armaprincipal > 5)
                 {
                     indexOrizontalArmaPrincipal = armaprincipal - 6;
-                    indexVerticalArmaPricipal = 2;
+                    indexVerticalArmaPrincipal = 2;
                 }
                 else
                 {
                     indexOrizontalArmaPrincipal = -1;
-                    indexVerticalArmaPricipal = 2;
+                    indexVerticalArmaPrincipal = 2;
                 }
             }
             else
             {
                 indexOrizontalArmaPrincipal = -1;
-                indexVerticalArmaPricipal = 2;
+                indexVerticalArmaPrincipal = 2;
             }
 
             //Se inicia el arma secundaria
@@ -292,7 +292,7 @@ namespace _meldaLor
             if (armaprincipal > 5)
             { 
                 indexOrizontalArmaPrincipal = armaprincipal - 6;
-                indexVerticalArmaPricipal = 2;
+                indexVerticalArmaPrincipal = 2;
             }
             else
             {
@@ -706,7 +706,7 @@ namespace _meldaLor
             {
                 ScreenManager.SpriteBatch.Draw(selectorVerde,
                     new Rectangle(posicionInicioX + indexOrizontalArmaPrincipal * offsetX,
-                        posicionInicioY + indexVerticalArmaPricipal * offsetY, 252, 176), Color.White);
+                        posicionInicioY + indexVerticalArmaPrincipal * offsetY, 252, 176), Color.White);
             }
             if (armasecundaria > 5 && armasecundaria != -1)
             {

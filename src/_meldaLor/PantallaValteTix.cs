@@ -17,7 +17,7 @@ namespace _meldaLor
         /// Seconds counted since the splash component finished; stays 0 until then.
         /// </summary>
         float tiempo=0;
-        TimeSpan timeApha = TimeSpan.FromSeconds(0.5);
+        TimeSpan timeAlpha = TimeSpan.FromSeconds(0.5);
         TimeSpan espera = new TimeSpan(0,0,3);
 
         public PantallaValteTix()

@@ -137,7 +137,7 @@ namespace _meldaLor
         private void ThrowIfReadOnly()
         {
             if (_isReadOnly)
-                throw new InvalidOperationException("Cannot change property. This ParticleBillboarOrientation instance is read-only.");
+                throw new InvalidOperationException("Cannot change property. This ParticleBillboardOrientation instance is read-only.");
         }
 
         /// <summary>

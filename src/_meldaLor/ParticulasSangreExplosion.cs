@@ -34,7 +34,7 @@ namespace _meldaLor
         {
             ParticleSystem ps = new ParticleSystem()
             {
-                Name = "HotCore",
+                Name = "SangreExplosion",
                 MaxNumberOfParticles = 20, // Max!!!
                 Random = Random,
             };

@@ -97,12 +97,12 @@ namespace _meldaLor
             get { return _cambiarArma; }
         }
 
-        public bool SetMuestrsArma
+        public bool SetMuestraArma
         {
             set { _muestraArma = value; }
         }
 
-        public bool GerMuerte
+        public bool GetMuerte
         {
             get { return muere; }
         }
@@ -145,7 +145,7 @@ namespace _meldaLor
 		private float _pitch;
         GamePadState actualEstado;
 
-        Cue sonidoAtaul;
+        Cue sonidoAtaud;
         Cue sonidoImpacto;
 
         Cue sonidoSinBalas;
@@ -183,7 +183,7 @@ namespace _meldaLor
         CollisionObject colisionDisparoObject;
 
 
-        public Vector3F GetPoscionColision
+        public Vector3F GetPosicionColision
         {
             get { return posicionColision; }
         }
@@ -196,7 +196,7 @@ namespace _meldaLor
         Vector3F posicionColision = Vector3F.Zero;
         Vector3F localPosicionColisionDisparo = Vector3F.Zero;
 
-        float max = 0;
+        float recorridoRetroceso = 0;
 
         float maxLimiteVuelta = 0;
         bool vueltaRetroceso;
@@ -319,8 +319,8 @@ namespace _meldaLor
 		/// </summary>
 		/// <param name="gameTime">The game time.</param>
 		/// <param name="poseCamera">The pose of the camera.</param>
-		/// <param name="soundback">The sound bank.</param>
-		public void Update(GameTime gameTime, Pose poseCamera,SoundBank soundback)
+		/// <param name="soundBank">The sound bank.</param>
+		public void Update(GameTime gameTime, Pose poseCamera,SoundBank soundBank)
         {
             if (DatoGeneralesStaticos.actualizaSensivilidadMando)
             {
@@ -361,7 +361,7 @@ namespace _meldaLor
 
                 if (armaJugador!=null)
                 {
-                    armaJugador.UpdateAnimacion(gameTime,anguloAndar,soundback);
+                    armaJugador.UpdateAnimacion(gameTime,anguloAndar,soundBank);
                 }
                 //en este caso el usuario quiere cambiar el lado de arma
                 if (Input.IsPressed(Buttons.Y)&&!_cambiarArma&&!_escondeArma&&!_muestraArma&&DatoGeneralesStaticos.ArmaSecundaria!=tiposArmasGenerales.ninguna)
@@ -623,8 +623,8 @@ namespace _meldaLor
 
 
 
-                                                        sonidoAtaul = soundback.GetCue("bisagra");
-                                                        sonidoAtaul.Play();
+                                                        sonidoAtaud = soundBank.GetCue("bisagra");
+                                                        sonidoAtaud.Play();
 
                                                         DatoGeneralesStaticos.armamentoExpecialActivo = true;
                                                     }
@@ -639,15 +639,15 @@ namespace _meldaLor
 
                                                     if (tipoSonido == 0)
                                                     {
-                                                        sonidoImpacto = soundback.GetCue("ricochet1");
+                                                        sonidoImpacto = soundBank.GetCue("ricochet1");
                                                     }
                                                     if (tipoSonido == 1)
                                                     {
-                                                        sonidoImpacto = soundback.GetCue("ricochet2");
+                                                        sonidoImpacto = soundBank.GetCue("ricochet2");
                                                     }
                                                     if (tipoSonido == 2)
                                                     {
-                                                        sonidoImpacto = soundback.GetCue("ricochet3");
+                                                        sonidoImpacto = soundBank.GetCue("ricochet3");
                                                     }
 
 
@@ -716,7 +716,7 @@ namespace _meldaLor
                             {
                                 if (armaJugador.Balas<=0)
                                 {
-                                    sonidoSinBalas = soundback.GetCue("sonidoSinMunicion");
+                                    sonidoSinBalas = soundBank.GetCue("sonidoSinMunicion");
                                     if (!sonidoSinBalasActivo)
                                     {
                                         sonidoSinBalas.Play();
@@ -1036,8 +1036,8 @@ namespace _meldaLor
             _pitch = MathHelper.Clamp(_pitch, -MathHelper.PiOver4, MathHelper.PiOver4);
             
 
-            // Recoil grows by 0.01 per frame until max passes 0.03, which is 3 or 4 frames. It
-            // then returns at -0.005 per frame until max falls below 0, which ends the recoil.
+            // Recoil grows by 0.01 per frame until recorridoRetroceso passes 0.03, which is 3 or 4 frames. It
+            // then returns at -0.005 per frame until recorridoRetroceso falls below 0, which ends the recoil.
             _zTretroceso += retroceso;
 
             // The return phase is checked first, so the frame that switches into return does not
@@ -1047,10 +1047,10 @@ namespace _meldaLor
                 retroceso = -0.005f;
 
                 retrocesoAcumulado = retrocesoAcumulado - 0.01f * (float)gametime.ElapsedGameTime.TotalSeconds;
-                max -= 0.005f;
-                if (max < 0)
+                recorridoRetroceso -= 0.005f;
+                if (recorridoRetroceso < 0)
                 {
-                    max = 0;
+                    recorridoRetroceso = 0;
                     retroceso = 0f;
                     retrocesoAcumulado = 0;
                     vueltaRetroceso = false;
@@ -1062,11 +1062,11 @@ namespace _meldaLor
             if (retrocesoActivo && !vueltaRetroceso)
             {
                 retroceso = 0.01f;
-                max += 0.01f;
+                recorridoRetroceso += 0.01f;
 
-                if (max > 0.03f)
+                if (recorridoRetroceso > 0.03f)
                 {
-                    max -= 0.01f;
+                    recorridoRetroceso -= 0.01f;
                     vueltaRetroceso = true;
                     retrocesoAcumulado = retroceso;
                     retroceso = 0;

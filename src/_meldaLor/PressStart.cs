@@ -18,7 +18,7 @@ namespace _meldaLor
        Texture2D backgroundTexture;
        Texture2D textureTitulo;
 
-       TimeSpan timeApha = TimeSpan.FromSeconds(.5);
+       TimeSpan timeAlpha = TimeSpan.FromSeconds(.5);
        float velocidadAlpha = .5f;
        float valorAlpha;
 
@@ -148,7 +148,7 @@ namespace _meldaLor
                 // Each frame adds elapsed over 500 ms times the speed. At 0.5 speed, alpha moves
                 // 1.0 per second. The speed flips once alpha leaves the 0 to 1 range, giving a
                 // pulse.
-                float aux = (float)(gameTime.ElapsedGameTime.TotalMilliseconds / timeApha.TotalMilliseconds);
+                float aux = (float)(gameTime.ElapsedGameTime.TotalMilliseconds / timeAlpha.TotalMilliseconds);
                 valorAlpha += aux * velocidadAlpha;
                 if (valorAlpha > 1 || valorAlpha < 0)
                     velocidadAlpha = -velocidadAlpha;

@@ -21,7 +21,7 @@ namespace _meldaLor
   public class RigidBodyRenderer
   {
     /// <summary>
-    /// Applied only while _drawWireFrame is false; Draw resets the rasterizer to counter-clockwise
+    /// Applied only while _drawSolid is false; Draw resets the rasterizer to counter-clockwise
     /// culling at the end.
     /// </summary>
     private readonly RasterizerState _wireFrameRenderingState = new RasterizerState
@@ -52,7 +52,7 @@ namespace _meldaLor
     /// <summary>
     /// Wireframe is drawn while this is false, so rendering starts solid and each M press flips it.
     /// </summary>
-    private  bool _drawWireFrame = true;
+    private  bool _drawSolid = true;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="RigidBodyRenderer"/> class.
@@ -123,7 +123,7 @@ namespace _meldaLor
 
       // Toggle wireframe.
       if (Input.IsPressed(Keys.M))
-        _drawWireFrame = !_drawWireFrame;
+        _drawSolid = !_drawSolid;
     }
 
     /// <summary>
@@ -135,7 +135,7 @@ namespace _meldaLor
       _basicEffect.View = ZSurvivalsGame.Vista;
       _basicEffect.Projection = ZSurvivalsGame.Projecion;
 
-      if (!_drawWireFrame)
+      if (!_drawSolid)
         _device.RasterizerState = _wireFrameRenderingState;
       // Depth testing is set every frame so bodies occlude one another whatever state earlier
       // drawing left on the device.

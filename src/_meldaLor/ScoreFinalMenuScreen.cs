@@ -24,12 +24,12 @@ namespace _meldaLor
         public bool puedeSalir;
         float tiempo;
         Cue sonido;
-        SoundBank sounBank;
+        SoundBank soundBank;
         bool sonido1 = true, sonido2 = true, sonido3 = true, sonido4 = true, sonido5 = true;
 
         public ScoreFinalMenuScreen(SoundBank s)
         {
-            sounBank = s;
+            soundBank = s;
             TransitionOnTime = TimeSpan.FromSeconds(0.5);
             TransitionOffTime = TimeSpan.FromSeconds(0.5);
             // The total is rebuilt from zero, so creating this screen again does not count
@@ -82,16 +82,16 @@ namespace _meldaLor
         {
             #region guardamos en gamercade
 
-            SpynDoctor.TopScoreEntry gamerScetntry;
+            SpynDoctor.TopScoreEntry gamerScoreEntry;
             // Guest sessions never post to the shared leaderboard.
             if (DatoGeneralesStaticos.NombreGamertagJugador != "Guest")
             {
-                gamerScetntry = new SpynDoctor.TopScoreEntry(DatoGeneralesStaticos.NombreGamertagJugador, DatoGeneralesStaticos.totalScoreJugador);
+                gamerScoreEntry = new SpynDoctor.TopScoreEntry(DatoGeneralesStaticos.NombreGamertagJugador, DatoGeneralesStaticos.totalScoreJugador);
                 // Posting also needs the board to be loaded and both the gamertag and sharing
                 // flags to be true.
                 if (DatoGeneralesStaticos.mScores != null && DatoGeneralesStaticos.GamerTagPermitidoP2P == true && DatoGeneralesStaticos.compartirPuntuaciones == true)
                 {
-                    DatoGeneralesStaticos.mScores.addEntry(0, gamerScetntry, DatoGeneralesStaticos.mSyncManager);
+                    DatoGeneralesStaticos.mScores.addEntry(0, gamerScoreEntry, DatoGeneralesStaticos.mSyncManager);
                 }
             }
             #endregion
@@ -204,7 +204,7 @@ namespace _meldaLor
                 // Each flag makes its cue play only once, when its row first appears.
                 if(sonido1==true)
                 {
-                    sonido = sounBank.GetCue("minigun");
+                    sonido = soundBank.GetCue("minigun");
                     sonido.Play();
                     sonido1 = false;
                 }
@@ -217,7 +217,7 @@ namespace _meldaLor
             {
                 if (sonido2 == true)
                 {
-                    sonido = sounBank.GetCue("minigun");
+                    sonido = soundBank.GetCue("minigun");
                     sonido.Play();
                     sonido2 = false;
                 }
@@ -229,7 +229,7 @@ namespace _meldaLor
             {
                 if (sonido3 == true)
                 {
-                    sonido = sounBank.GetCue("minigun");
+                    sonido = soundBank.GetCue("minigun");
                     sonido.Play();
                     sonido3 = false;
                 }
@@ -241,7 +241,7 @@ namespace _meldaLor
             {
                 if (sonido4 == true)
                 {
-                    sonido = sounBank.GetCue("minigun");
+                    sonido = soundBank.GetCue("minigun");
                     sonido.Play();
                     sonido4 = false;
                 }
@@ -253,7 +253,7 @@ namespace _meldaLor
             {
                 if (sonido5 == true)
                 {
-                   sonido = sounBank.GetCue("equipamientoCompra");
+                   sonido = soundBank.GetCue("equipamientoCompra");
                    sonido.Play();
                     sonido5 = false;
                 }

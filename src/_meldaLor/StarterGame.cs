@@ -195,12 +195,12 @@ namespace _meldaLor
                 DatoGeneralesStaticos.movimientoInvertido = reader.ReadBoolean();
                 DatoGeneralesStaticos.sensivilidadMando = reader.ReadInt32();
 
-                int num = reader.ReadInt32();
+                int numeroArmasDesbloqueadas = reader.ReadInt32();
 
-                if (num > 0)
+                if (numeroArmasDesbloqueadas > 0)
                 {
                     ArmasDesbloqueadas datoArmaDesbloqueada;
-                    for (int cogerArmaDesbloqueada = 0; cogerArmaDesbloqueada < num; cogerArmaDesbloqueada++)
+                    for (int cogerArmaDesbloqueada = 0; cogerArmaDesbloqueada < numeroArmasDesbloqueadas; cogerArmaDesbloqueada++)
                     {
 
                         datoArmaDesbloqueada.nombreJugador = reader.ReadString();
@@ -237,11 +237,11 @@ namespace _meldaLor
                     }
                 }
 
-                int num2 = reader.ReadInt32();
-                if (num2 > 0)
+                int numeroPuntosTabla = reader.ReadInt32();
+                if (numeroPuntosTabla > 0)
                 {
                     datoTablaLocal datoTabla = default(datoTablaLocal);
-                    for (int cogerPuntosTabla = 0; cogerPuntosTabla < num2; cogerPuntosTabla++)
+                    for (int cogerPuntosTabla = 0; cogerPuntosTabla < numeroPuntosTabla; cogerPuntosTabla++)
                     {
                         datoTabla.nombre = reader.ReadString();
                         datoTabla.puntuacion = reader.ReadInt32();

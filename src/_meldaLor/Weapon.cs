@@ -87,7 +87,7 @@ namespace _meldaLor
         {
 
         }
-        public virtual void UpdateAnimacion(GameTime gametime, float movimientoArma, SoundBank soundback) { }
+        public virtual void UpdateAnimacion(GameTime gametime, float movimientoArma, SoundBank soundBank) { }
         public virtual void draw(SpriteBatch spriteBatch) { }
         public virtual void reiniciaSonido() { }
     }

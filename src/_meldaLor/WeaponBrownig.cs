@@ -71,7 +71,7 @@ namespace _meldaLor
                 sonidoArma.Stop(AudioStopOptions.Immediate);
         }
 
-        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundback)
+        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundBank)
         {           
             if (estaAndando)
             {
@@ -95,13 +95,13 @@ namespace _meldaLor
                 time += ZSurvivalsGame.movimientoPorSegundo;
 
                 if (sonidoArma == null)               
-                    sonidoArma = soundback.GetCue("brownig");
+                    sonidoArma = soundBank.GetCue("brownig");
                 
                 // An XNA Cue cannot be replayed once it has stopped, so a new one is fetched
                 // whenever the loop has ended while firing.
                 if (!sonidoArma.IsPlaying)
                 {
-                    sonidoArma = soundback.GetCue("brownig");
+                    sonidoArma = soundBank.GetCue("brownig");
                     sonidoArma.Play();
                 }
 

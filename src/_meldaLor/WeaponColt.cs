@@ -45,7 +45,7 @@ namespace _meldaLor
        /// <summary>
        /// este metodo se encarga de cargar las texturas de este arma
        /// </summary>
-        public static void Load(ContentManager content,SoundBank soundback)
+        public static void Load(ContentManager content,SoundBank soundBank)
         {
             if (content != null)
             {
@@ -82,7 +82,7 @@ namespace _meldaLor
             }
         }
 
-        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundback)
+        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundBank)
         {
                     if(estaAndando==true)
                     {
@@ -107,13 +107,13 @@ namespace _meldaLor
 
                         //controlamos el sonido 
                         if (this.sonidoPistola == null)
-                            this.sonidoPistola = soundback.GetCue("pistol");
+                            this.sonidoPistola = soundBank.GetCue("pistol");
                         // This is checked on every update while animacionActiva is true, so a cue
                         // shorter than the animation starts again within the same shot. Because a
                         // Cue plays only once, a new one is fetched for each Play.
                         if (this.sonidoPistola.IsPlaying == false)
                         {
-                            this.sonidoPistola = soundback.GetCue("pistol");
+                            this.sonidoPistola = soundBank.GetCue("pistol");
                             sonidoPistola.Play();
                         }
 

@@ -66,7 +66,7 @@ namespace _meldaLor
                 sonidoGarand.Stop(AudioStopOptions.Immediate);
             }
         }
-        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundback)
+        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundBank)
         {
             if (estaAndando)
             {
@@ -91,12 +91,12 @@ namespace _meldaLor
                 time += (float)gameTime.ElapsedGameTime.TotalSeconds;
                 if (sonidoGarand == null)
                 {
-                    sonidoGarand = soundback.GetCue("garand");
+                    sonidoGarand = soundBank.GetCue("garand");
                 }
                 // An XACT cue plays only once, so a fresh cue is fetched each time the previous
                 // one has finished.
                 if (!sonidoGarand.IsPlaying) { 
-                    sonidoGarand = soundback.GetCue("garand");
+                    sonidoGarand = soundBank.GetCue("garand");
                     sonidoGarand.Play();
                 }
 

@@ -92,7 +92,7 @@ namespace _meldaLor
             Position = new Vector2(640, 720-texturasArma[0].Height / 2);
         }
 
-        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundback)
+        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundBank)
         {
             if (estaAndando == true)
             {
@@ -121,12 +121,12 @@ namespace _meldaLor
                     if (frameActual == 0)
                     {
                         if (this.sonidoDisparo == null)
-                            this.sonidoDisparo = soundback.GetCue("laserEscopeta");
+                            this.sonidoDisparo = soundBank.GetCue("laserEscopeta");
                         // A Cue plays only once, so a new one is fetched only after the previous
                         // one has stopped.
                         if (this.sonidoDisparo.IsPlaying == false)
                         {
-                            this.sonidoDisparo = soundback.GetCue("laserEscopeta");
+                            this.sonidoDisparo = soundBank.GetCue("laserEscopeta");
                             sonidoDisparo.Play();
                         }
                     }
@@ -135,12 +135,12 @@ namespace _meldaLor
                     if (frameActual > 5)
                     {                      
                         if (this.sonidoCarga == null)
-                            this.sonidoCarga = soundback.GetCue("Shotgun reload");
+                            this.sonidoCarga = soundBank.GetCue("Shotgun reload");
                         // This is checked on every frame advance past 5, so a reload cue shorter
                         // than the reload starts again before frame 17.
                         if (this.sonidoCarga.IsPlaying == false)
                         {
-                            this.sonidoCarga = soundback.GetCue("Shotgun reload");
+                            this.sonidoCarga = soundBank.GetCue("Shotgun reload");
                             sonidoCarga.Play();
                         }
                     }

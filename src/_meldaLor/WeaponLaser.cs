@@ -87,7 +87,7 @@ namespace _meldaLor
             Position = new Vector2(1280 / 2, 720 - texturasArma[0].Height / 2);
         }
 
-        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundback)
+        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundBank)
         {
             if (estaAndando)
             {
@@ -114,11 +114,11 @@ namespace _meldaLor
                 // whenever the previous one is no longer playing.
                 if (sonidoPistola == null)
                 {
-                    sonidoPistola = soundback.GetCue("pistolaLaser");
+                    sonidoPistola = soundBank.GetCue("pistolaLaser");
                 }
                 if (sonidoPistola.IsPlaying == false)
                 {
-                    sonidoPistola = soundback.GetCue("pistolaLaser");
+                    sonidoPistola = soundBank.GetCue("pistolaLaser");
                     sonidoPistola.Play();
                 }
 

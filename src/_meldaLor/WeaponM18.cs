@@ -76,7 +76,7 @@ namespace _meldaLor
             Position = new Vector2(640, 720 - texturasArma[0].Height / 2);
         }
 
-        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundback)
+        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundBank)
         {
             if (estaAndando == true)
             {
@@ -101,12 +101,12 @@ namespace _meldaLor
                     // A Cue plays only once, so a fresh one is fetched for each shot and each pump.
                     if (frameActual == 0)
                     {
-                        this.sonidoDisparo = soundback.GetCue("garand");
+                        this.sonidoDisparo = soundBank.GetCue("garand");
                         sonidoDisparo.Play();
                     }
                     if (frameActual == 8)
                     {
-                        this.sonidoCarga = soundback.GetCue("Shotgun reload");
+                        this.sonidoCarga = soundBank.GetCue("Shotgun reload");
                         sonidoCarga.Play();
                     }
 

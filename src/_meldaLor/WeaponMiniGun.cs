@@ -62,7 +62,7 @@ namespace _meldaLor
                 sonidoArma.Stop(AudioStopOptions.Immediate);
         }
 
-        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundback)
+        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundBank)
         {
             if (estaAndando)
             {
@@ -86,7 +86,7 @@ namespace _meldaLor
                 // whenever the last one has ended while firing.
                 if (sonidoArma == null || !sonidoArma.IsPlaying)
                 {
-                    sonidoArma = soundback.GetCue("minigun");
+                    sonidoArma = soundBank.GetCue("minigun");
                     sonidoArma.Play();
                 }
 

@@ -72,7 +72,7 @@ namespace _meldaLor
         }
            
 
-        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundback)
+        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundBank)
         {
             if (estaAndando==true)
             {
@@ -99,7 +99,7 @@ namespace _meldaLor
                  // The first shot creates a cue, so the IsPlaying check below never sees null.
                  if (sonidoArma == null)
                  {
-                    sonidoArma = soundback.GetCue("sten");
+                    sonidoArma = soundBank.GetCue("sten");
                  }
                 
 
@@ -107,7 +107,7 @@ namespace _meldaLor
                   // each time the sound must start again.
                   if (sonidoArma.IsPlaying!=true)
                   {
-                    sonidoArma = soundback.GetCue("sten");
+                    sonidoArma = soundBank.GetCue("sten");
                     sonidoArma.Play();
                   }
 

@@ -74,7 +74,7 @@ namespace _meldaLor
             }
         }
 
-        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundback)
+        public override void UpdateAnimacion(GameTime gameTime, float aniArmaAndar, SoundBank soundBank)
         {
                     if (estaAndando == true)
                     {
@@ -99,12 +99,12 @@ namespace _meldaLor
 
                         //controlamos el sonido 
                         if (this.sonidoArma == null)
-                            this.sonidoArma = soundback.GetCue("thompson");
+                            this.sonidoArma = soundBank.GetCue("thompson");
                         // A Cue plays only once, so a new one is fetched before each Play. No new
                         // cue starts while the last one is still playing, so sounds never stack.
                         if (this.sonidoArma.IsPlaying == false)
                         {
-                            this.sonidoArma = soundback.GetCue("thompson");
+                            this.sonidoArma = soundBank.GetCue("thompson");
                             sonidoArma.Play();
                         }
 

@@ -353,7 +353,7 @@ namespace _meldaLor
 
             if (player.GetObjectColisionDisparo != null)
             {
-                manager.ImpactoZombi(player.GetObjectColisionDisparo, player.armaJugador, poseCamara.Position, player.GetPoscionColision, player.GetLocalPosicionColisionDisparo);
+                manager.ImpactoZombi(player.GetObjectColisionDisparo, player.armaJugador, poseCamara.Position, player.GetPosicionColision, player.GetLocalPosicionColisionDisparo);
                 player.GetObjectColisionDisparo = null;
             }
 
@@ -365,7 +365,7 @@ namespace _meldaLor
                 {
                     if (player.armaJugador != null)
                         player.armaJugador.SetPositionY = 920;
-                    player.SetMuestrsArma = true;
+                    player.SetMuestraArma = true;
                 }
             }
 
@@ -408,7 +408,7 @@ namespace _meldaLor
             dañoJugador(dt);
             actualizaOleadas(dt);
 
-            if (player.GerMuerte)
+            if (player.GetMuerte)
             {
                 DatoGeneralesStaticos.gameOver = true;
                 GamePad.SetVibration(DatoGeneralesStaticos.mandoJugador, 0f, 0f);
@@ -498,7 +498,7 @@ namespace _meldaLor
             if (oleada % 2 == 1)
             {
                 manager.TipoZombi = typeZombiStyle.normal;
-                manager.CambiaZombiNomal();
+                manager.CambiaZombiNormal();
             }
             else if (oleada % 6 == 2)
             {

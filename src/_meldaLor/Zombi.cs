@@ -164,7 +164,7 @@ namespace _meldaLor
 
         public bool zombiSuizida;
 
-        public Zombi(Game game, ContentManager content, GraphicsDevice device, SpriteBatch spriteBath, Simulation _simu, int indentificacion, Vector3 posicionInicio, Vector3 escala, SceneInterface sceneInterface, BillboardResource resource, Effect effect, Texture2D textura)
+        public Zombi(Game game, ContentManager content, GraphicsDevice device, SpriteBatch spriteBatch, Simulation _simu, int identificacion, Vector3 posicionInicio, Vector3 escala, SceneInterface sceneInterface, BillboardResource resource, Effect effect, Texture2D textura)
         {
             _humoZombis = new humoZombis();
             _humoZombis.LoadContent(game, device, content);
@@ -175,46 +175,46 @@ namespace _meldaLor
             durezaZombi = 1;
             rutaZombi = new Ruta();
 
-            id = indentificacion;
+            id = identificacion;
             animacionActual = 0;
-            animacion = new AnimacionBillboard(id, sceneInterface, device, resource, effect, textura, spriteBath, posicionInicio, escala);
+            animacion = new AnimacionBillboard(id, sceneInterface, device, resource, effect, textura, spriteBatch, posicionInicio, escala);
             animacion.Visible = false;
 
-            animacion.AñandeAnimacion(4, 8, TypeAnimacion.PinPon, 0.2f); // 0 = andar frontal
-            animacion.AñandeAnimacion(4, 36, TypeAnimacion.PinPon, 0.2f); // 1 = andar trasera
-            animacion.AñandeAnimacion(4, 32, TypeAnimacion.PinPon, 0.2f); // 2 = andar derecha
-            animacion.AñandeAnimacion(4, 28, TypeAnimacion.PinPon, 0.2f); // 3 = andar izquierda
-            animacion.AñandeAnimacion(4, 24, TypeAnimacion.PinPon, 0.2f); // 4 = andar frontal derecha
-            animacion.AñandeAnimacion(4, 20, TypeAnimacion.PinPon, 0.2f); // 5 = andar frontal izquierda
-            animacion.AñandeAnimacion(4, 16, TypeAnimacion.PinPon, 0.2f); // 6 = andar trasera izquierda
-            animacion.AñandeAnimacion(4, 12, TypeAnimacion.PinPon, 0.2f); // 7 = andar derecha derecha
+            animacion.AñadeAnimacion(4, 8, TypeAnimacion.PinPon, 0.2f); // 0 = andar frontal
+            animacion.AñadeAnimacion(4, 36, TypeAnimacion.PinPon, 0.2f); // 1 = andar trasera
+            animacion.AñadeAnimacion(4, 32, TypeAnimacion.PinPon, 0.2f); // 2 = andar derecha
+            animacion.AñadeAnimacion(4, 28, TypeAnimacion.PinPon, 0.2f); // 3 = andar izquierda
+            animacion.AñadeAnimacion(4, 24, TypeAnimacion.PinPon, 0.2f); // 4 = andar frontal derecha
+            animacion.AñadeAnimacion(4, 20, TypeAnimacion.PinPon, 0.2f); // 5 = andar frontal izquierda
+            animacion.AñadeAnimacion(4, 16, TypeAnimacion.PinPon, 0.2f); // 6 = andar trasera izquierda
+            animacion.AñadeAnimacion(4, 12, TypeAnimacion.PinPon, 0.2f); // 7 = andar derecha derecha
 
-            animacion.AñandeAnimacion(7, 40, TypeAnimacion.stop, 0.1f); // 8 =  zombie salta frontal
-            animacion.AñandeAnimacion(7, 68, TypeAnimacion.stop, 0.1f); // 9 =  zombie salta trasera
-            animacion.AñandeAnimacion(7, 61, TypeAnimacion.stop, 0.1f); // 10 =  zombie salta derecha
-            animacion.AñandeAnimacion(7, 68, TypeAnimacion.stop, 0.1f); // 11 =  zombie salta izquierda
-            animacion.AñandeAnimacion(7, 40, TypeAnimacion.stop, 0.1f); // 12 =  zombie salta frontal derecha
-            animacion.AñandeAnimacion(7, 47, TypeAnimacion.stop, 0.1f); // 13 =  zombie salta frontal izquierda
-            animacion.AñandeAnimacion(7, 54, TypeAnimacion.stop, 0.1f); // 14 =  zombie salta trasera izquierda
-            animacion.AñandeAnimacion(7, 47, TypeAnimacion.stop, 0.1f); // 15 =  zombie salta derecha derecha
+            animacion.AñadeAnimacion(7, 40, TypeAnimacion.stop, 0.1f); // 8 =  zombie salta frontal
+            animacion.AñadeAnimacion(7, 68, TypeAnimacion.stop, 0.1f); // 9 =  zombie salta trasera
+            animacion.AñadeAnimacion(7, 61, TypeAnimacion.stop, 0.1f); // 10 =  zombie salta derecha
+            animacion.AñadeAnimacion(7, 68, TypeAnimacion.stop, 0.1f); // 11 =  zombie salta izquierda
+            animacion.AñadeAnimacion(7, 40, TypeAnimacion.stop, 0.1f); // 12 =  zombie salta frontal derecha
+            animacion.AñadeAnimacion(7, 47, TypeAnimacion.stop, 0.1f); // 13 =  zombie salta frontal izquierda
+            animacion.AñadeAnimacion(7, 54, TypeAnimacion.stop, 0.1f); // 14 =  zombie salta trasera izquierda
+            animacion.AñadeAnimacion(7, 47, TypeAnimacion.stop, 0.1f); // 15 =  zombie salta derecha derecha
 
-            animacion.AñandeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 16 = muerre frontal
-            animacion.AñandeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 17 = muerre trasera
-            animacion.AñandeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 18 = muerre derecha
-            animacion.AñandeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 19 = muerre izquierda
-            animacion.AñandeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 20 = muerre frontal derecha
-            animacion.AñandeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 21 = muerre frontal izquierda
-            animacion.AñandeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 22 = muerre trasera izquierda
-            animacion.AñandeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 23 = muerre derecha derecha
+            animacion.AñadeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 16 = muerre frontal
+            animacion.AñadeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 17 = muerre trasera
+            animacion.AñadeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 18 = muerre derecha
+            animacion.AñadeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 19 = muerre izquierda
+            animacion.AñadeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 20 = muerre frontal derecha
+            animacion.AñadeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 21 = muerre frontal izquierda
+            animacion.AñadeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 22 = muerre trasera izquierda
+            animacion.AñadeAnimacion(6, 94, TypeAnimacion.stop, 0.2f); // 23 = muerre derecha derecha
 
-            animacion.AñandeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 24 = explota frontal
-            animacion.AñandeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 25 = explota trasera
-            animacion.AñandeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 26 = explota derecha
-            animacion.AñandeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 27 = explota izquierda
-            animacion.AñandeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 28 = explota frontal derecha
-            animacion.AñandeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 29 = explota frontal izquierda
-            animacion.AñandeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 30 = explota trasera izquierda
-            animacion.AñandeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 31 = epplota derecha derecha
+            animacion.AñadeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 24 = explota frontal
+            animacion.AñadeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 25 = explota trasera
+            animacion.AñadeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 26 = explota derecha
+            animacion.AñadeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 27 = explota izquierda
+            animacion.AñadeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 28 = explota frontal derecha
+            animacion.AñadeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 29 = explota frontal izquierda
+            animacion.AñadeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 30 = explota trasera izquierda
+            animacion.AñadeAnimacion(19, 75, TypeAnimacion.stop, 0.2f); // 31 = epplota derecha derecha
 
             _simulation = _simu;
 
@@ -253,7 +253,7 @@ namespace _meldaLor
             rutaZombi.estado = estadoActualRuta.salida;
         }
 
-        public int GetAnimacionZombi
+        public int GetFrameAnimacionZombi
         {
             get
             {
@@ -339,8 +339,8 @@ namespace _meldaLor
                         
                             paso = 0;
                             Vector3F posicion = new Vector3F(rutaZombi.entrada.X, rutaZombi.entrada.Y, rutaZombi.entrada.Z);
-                            d = posicion - Pose.Position;
-                            distancia = d.Length;
+                            direccionObjetivo = posicion - Pose.Position;
+                            distancia = direccionObjetivo.Length;
                         
                             guardaPosicionJugador = posicionJugador;
 
@@ -430,12 +430,12 @@ namespace _meldaLor
                             LinearVelocityMagnitude = velocidadActualZombi;
 
                             Vector3F posicion = new Vector3F(rutaZombi.nodo.X, rutaZombi.nodo.Y, rutaZombi.nodo.Z);
-                            d = posicion - Pose.Position;
-                            distanciaTest = d.Length;
+                            direccionObjetivo = posicion - Pose.Position;
+                            distanciaTest = direccionObjetivo.Length;
 
                             // The node counts as reached within 0.5 units. After that, steering
                             // goes to the entrance.
-                            if (d.Length <= 0.5f)
+                            if (direccionObjetivo.Length <= 0.5f)
                             {
                                 rutaZombi.estado = estadoActualRuta.entrada;
                             }
@@ -446,8 +446,8 @@ namespace _meldaLor
                         {
                             LinearVelocityMagnitude = velocidadActualZombi;
                             molestaJugadorVentana = false;
-                            d = posicionJugador - Pose.Position;
-                            distancia = d.Length;
+                            direccionObjetivo = posicionJugador - Pose.Position;
+                            distancia = direccionObjetivo.Length;
 
                             // While chasing, a monk with no active bullet fires with a chance of
                             // about 1 in 500 on each frame. An active bullet is updated here
@@ -509,13 +509,13 @@ namespace _meldaLor
                         }
                     }
 
-                    // The heading toward d is recomputed only when paso is 0. The node and
+                    // The heading toward direccionObjetivo is recomputed only when paso is 0. The node and
                     // entrance states force paso to 0 every frame. While chasing, the heading is
                     // refreshed once every maximosPaso + 1 frames. For example, with maximosPaso 5
                     // it turns every 6th frame.
                     if (paso == 0)
                     {
-                        var yaw = (float)Math.Atan2(d.X, d.Z);
+                        var yaw = (float)Math.Atan2(direccionObjetivo.X, direccionObjetivo.Z);
                             orientation = QuaternionF.CreateRotationY(yaw);
                     }
                     paso++;
@@ -525,7 +525,7 @@ namespace _meldaLor
                         paso = 0;
                     }
                     // The move direction is local +Z rotated by the heading. This matches the yaw
-                    // from Atan2(d.X, d.Z).
+                    // from Atan2(direccionObjetivo.X, direccionObjetivo.Z).
                     Vector3F move = Vector3F.Zero;
                     move.Z += 1.0f;
                     move = orientation.Rotate(move);
@@ -681,7 +681,7 @@ namespace _meldaLor
                 audioManager3D.Play3DSound("carne", false, this);
         }
 
-        private Vector3F d;
+        private Vector3F direccionObjetivo;
         int paso;
 
         bool saltorealizado;
@@ -689,13 +689,13 @@ namespace _meldaLor
         float salto;
 
         /// <summary>
-        /// d holds the offset to the player from the last chase frame. The shot direction is that
+        /// direccionObjetivo holds the offset to the player from the last chase frame. The shot direction is that
         /// offset lowered by 3 on Y. The bullet starts 2 units above the zombie and uses its
         /// current heading.
         /// </summary>
         public void EfectuaDisparo()
         {
-            moveDireccionBala = new Vector3F(d.X, d.Y - 3.0f, d.Z);
+            moveDireccionBala = new Vector3F(direccionObjetivo.X, direccionObjetivo.Y - 3.0f, direccionObjetivo.Z);
             bala.inicializa(new Vector3F(Pose.Position.X, Pose.Position.Y + 2.0f, Pose.Position.Z), orientation);
             balaActiva = true;
             _humoZombis.AñadeEfectoBala(bala.GetPose);
@@ -706,7 +706,7 @@ namespace _meldaLor
             if (humoLanzadoRadiactivo)
             {
                 humoLanzadoRadiactivo = false;
-                _humoZombis.quitaHuno();
+                _humoZombis.quitaHumo();
             }
         }
 

@@ -33,7 +33,7 @@ namespace _meldaLor
         #endregion
 
 
-        #region ----- Lifetime maanagemet -----
+        #region ----- Lifetime management -----
         //--------------------------------------------------------------
         #region Creation & Cleanup
 
@@ -58,11 +58,11 @@ namespace _meldaLor
         public void AñadeFuego(Vector3F posi)
         {
             // Each call adds a new system to the service, so repeated calls accumulate systems.
-            DigitalRune.Particles.ParticleSystem hola = ParticulasFuegoBidones.CreateFuegoBidones();
+            DigitalRune.Particles.ParticleSystem fuego = ParticulasFuegoBidones.CreateFuegoBidones();
             // The effect is placed through the pose, not the particle positions.
-            hola.Pose = new Pose(posi);
+            fuego.Pose = new Pose(posi);
 
-            ParticleSystemService.ParticleSystems.Add(hola);
+            ParticleSystemService.ParticleSystems.Add(fuego);
         }
 
       

@@ -67,7 +67,7 @@ namespace _meldaLor
                      if (activo && !this._humoRadiactivo.Children.Any(hijo => hijo.Enabled && hijo.NumberOfActiveParticles > 0))
                      {
                          activo = false;
-                         quitaHuno();
+                         quitaHumo();
                          return true;                        
                      }
                  }
@@ -120,7 +120,7 @@ namespace _meldaLor
             _humoRadiactivo.AñadeHumoRadiactivo(posi);
         }
 
-        public void quitaHuno()
+        public void quitaHumo()
         {
             _humoRadiactivo.QuitaHumo();
         }

@@ -20,17 +20,17 @@ namespace _meldaLor
         private RigidBody _rigidBodyTrozo;
         private AnimacionBillboard _animacionTrozo;
 
-        public RigidBody GetRigiBody
+        public RigidBody GetRigidBody
         {
             get { return _rigidBodyTrozo; }
         }
 
-        public parteExplosionZombi(GraphicsDevice device, SpriteBatch spriteBath, int indentificacion, Vector3 posicionInicio,Vector3 escala, SceneInterface sceneInterface, BillboardResource resource, Effect effect, Texture2D textura)
+        public parteExplosionZombi(GraphicsDevice device, SpriteBatch spriteBatch, int identificacion, Vector3 posicionInicio,Vector3 escala, SceneInterface sceneInterface, BillboardResource resource, Effect effect, Texture2D textura)
         {
             // Same 0.6 size as the sprite, so the box and the drawing match.
             _shapeTrozo = new BoxShape(0.6f, 0.6f, 0.6f);
             _animacionTrozo = new AnimacionBillboard(250, sceneInterface, device, resource, effect, textura,
-                spriteBath, posicionInicio, new Vector3(0.6f, 0.6f, 0.6f));
+                spriteBatch, posicionInicio, new Vector3(0.6f, 0.6f, 0.6f));
             // The sprite stays hidden until Visible() is called.
             _animacionTrozo.Visible = false;
 

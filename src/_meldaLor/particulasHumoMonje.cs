@@ -3,8 +3,6 @@ using DigitalRune.Particles;
 using DigitalRune.Particles.Effectors;
 using DigitalRune.Mathematics.Algebra;
 using DigitalRune.Mathematics.Statistics;
-using Vector3 = DigitalRune.Mathematics.Algebra.Vector3F;
-using Color = DigitalRune.Mathematics.Algebra.Vector3F;
 
 
 namespace _meldaLor
@@ -17,10 +15,10 @@ namespace _meldaLor
     {
         public particulasHumoMonje()
         {
-            var an = new ParticleSystemCollection();
+            var myParticleSystemCollection = new ParticleSystemCollection();
 
-            an.Add(CreateHumoMonje());
-            Children = an;
+            myParticleSystemCollection.Add(CreateHumoMonje());
+            Children = myParticleSystemCollection;
            
         }
 
@@ -41,10 +39,10 @@ namespace _meldaLor
 
             humoMonje.Parameters.AddUniform<float>("Lifetime").DefaultValue = 0.8f;
 
-            humoMonje.Parameters.AddVarying<Vector3>("Position");
-            humoMonje.Effectors.Add(new StartPositionEffector { Parameter = "Position", DefaultValue = Vector3.Zero });
+            humoMonje.Parameters.AddVarying<Vector3F>("Position");
+            humoMonje.Effectors.Add(new StartPositionEffector { Parameter = "Position", DefaultValue = Vector3F.Zero });
 
-            humoMonje.Parameters.AddVarying<Vector3>("Direction");
+            humoMonje.Parameters.AddVarying<Vector3F>("Direction");
             // Inner and outer radius are both 1, so every direction has unit length and
             // LinearSpeed alone sets how fast a particle moves.
             humoMonje.Effectors.Add(new StartDirectionEffector
@@ -129,7 +127,7 @@ namespace _meldaLor
 
             
             // RGB (0.2, 0.2, 0.8) gives the smoke its bluish tint.
-            humoMonje.Parameters.AddUniform<Color>("Color").DefaultValue = new Color(0.2f,0.2f,0.8f);
+            humoMonje.Parameters.AddUniform<Vector3F>("Color").DefaultValue = new Vector3F(0.2f,0.2f,0.8f);
             humoMonje.Parameters.AddVarying<float>("Alpha");
             // With a 0.8 s lifetime, the fade below reaches full alpha at 0.28 s, holds until 0.4
             // s, then fades out to 0.8 s.

@@ -31,7 +31,7 @@ namespace _meldaLor
         {
             ParticleSystem ps = new ParticleSystem()
             {
-                Name = "HotCore",
+                Name = "Sangre",
                 MaxNumberOfParticles =10, // Max!!!
                 Random = Random,
             };
