@@ -41,7 +41,7 @@ namespace _meldaLor
       ColorSourceBlend = Blend.BlendFactor,
       AlphaDestinationBlend = Blend.InverseBlendFactor,
       ColorDestinationBlend = Blend.InverseBlendFactor,
-      BlendFactor = new Color(0.5f, 0.5f, 0.5f) // Sets the opacity of RigidBodies with CollisionObjectType = Sensor.
+      BlendFactor = new Color(0.5f, 0.5f, 0.5f) // Sets the opacity of RigidBodies with CollisionObjectType = Trigger.
     };
 
 
@@ -141,11 +141,11 @@ namespace _meldaLor
       // drawing left on the device.
       _device.DepthStencilState = DepthStencilState.Default;
 
-      // Draw objects with CollisionObjectType != Sensor.
+      // Draw objects with CollisionObjectType != Trigger.
         foreach (var body in _simulation.RigidBodies)
         {
             DrawableShape shape = body.UserData as DrawableShape;
-            if (shape != null && body.CollisionObject.Type != CollisionObjectType.Sensor)
+            if (shape != null && body.CollisionObject.Type != CollisionObjectType.Trigger)
             {
                 Color color = Color.Gray;
                 if (body.MotionType == MotionType.Static)
@@ -156,18 +156,18 @@ namespace _meldaLor
             }
         }
 
-      // This second pass covers every body, sensors included, with the blend state above; sensors
+      // This second pass covers every body, triggers included, with the blend state above; triggers
       // appear only in this pass.
       _device.BlendState = _alphaBlendState;
 
-      // Draw all objects blended, CollisionObjects with CollisionObjectType == Sensor in dark red.
+      // Draw all objects blended, CollisionObjects with CollisionObjectType == Trigger in dark red.
         foreach (var body in _simulation.RigidBodies)
         {
             DrawableShape shape = body.UserData as DrawableShape;
             if (shape != null)
             {
                 Color color = Color.Gray;
-                if (body.CollisionObject.Type == CollisionObjectType.Sensor)
+                if (body.CollisionObject.Type == CollisionObjectType.Trigger)
                 {
                     color = Color.DarkRed;
                 }

@@ -116,7 +116,7 @@ namespace _meldaLor
 
 
 
-        #region IAudioListener Members
+        #region IAudioEmitter Members
         private Vector3 forward;
         public Vector3 Forward
         {

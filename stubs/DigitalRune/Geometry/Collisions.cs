@@ -15,8 +15,6 @@ namespace DigitalRune.Geometry.Collisions
     Default,
     /// <summary>Reports contacts but never pushes bodies.</summary>
     Trigger,
-    /// <summary>Like Trigger; used for sensor volumes.</summary>
-    Sensor,
   }
 
   public class CollisionObject
