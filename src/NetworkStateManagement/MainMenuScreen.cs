@@ -96,13 +96,13 @@ namespace NetworkStateManagement
             // container is made and the first three weapons are set to 1.
             if (!DatoGeneralesStaticos.seHaCargadoDatos)
             {
-                if (StarterGame.saveDevice.FileExists("meldaLor", "meldaLor"))
+                if (StarterGame.saveDevice.FileExists(DatoGeneralesStaticos.archivoDatos, DatoGeneralesStaticos.archivoDatos))
                 {
                     DatoGeneralesStaticos.seHaCargadoDatos = true;
                     // The load completes through the LeerDatosJuego callback, so the data may
                     // still be arriving after this call returns; seHaCargadoDatos is set before it
                     // to keep this branch from running twice.
-                    StarterGame.saveDevice.Load("meldaLor", "meldaLor", StarterGame.LeerDatosJuego);
+                    StarterGame.saveDevice.Load(DatoGeneralesStaticos.archivoDatos, DatoGeneralesStaticos.archivoDatos, StarterGame.LeerDatosJuego);
                 }
                 else
                 {
@@ -374,9 +374,9 @@ namespace NetworkStateManagement
             {
                 DatoGeneralesStaticos.seHaCargadoDatos = true;
 
-                if (StarterGame.saveDevice.FileExists("meldaLor", "meldaLor") && !Guide.IsTrialMode)
+                if (StarterGame.saveDevice.FileExists(DatoGeneralesStaticos.archivoDatos, DatoGeneralesStaticos.archivoDatos) && !Guide.IsTrialMode)
                 {
-                    StarterGame.saveDevice.Load("meldaLor", "meldaLor", StarterGame.LeerDatosJuego);
+                    StarterGame.saveDevice.Load(DatoGeneralesStaticos.archivoDatos, DatoGeneralesStaticos.archivoDatos, StarterGame.LeerDatosJuego);
                 }
                 else
                 {
@@ -395,9 +395,9 @@ namespace NetworkStateManagement
             {
                 DatoGeneralesStaticos.seHaCargadoDatos = true;
 
-                if (StarterGame.saveDevice.FileExists("meldaLor", "meldaLor") && !Guide.IsTrialMode)
+                if (StarterGame.saveDevice.FileExists(DatoGeneralesStaticos.archivoDatos, DatoGeneralesStaticos.archivoDatos) && !Guide.IsTrialMode)
                 {
-                    StarterGame.saveDevice.Load("meldaLor", "meldaLor", StarterGame.LeerDatosJuego);
+                    StarterGame.saveDevice.Load(DatoGeneralesStaticos.archivoDatos, DatoGeneralesStaticos.archivoDatos, StarterGame.LeerDatosJuego);
                 }
                 else
                 {
@@ -491,7 +491,7 @@ namespace NetworkStateManagement
             // Trial mode never saves progress.
             if (!Guide.IsTrialMode)
             {
-                StarterGame.saveDevice.Save("meldaLor", "meldaLor", StarterGame.salvaDatosJuego);
+                StarterGame.saveDevice.Save(DatoGeneralesStaticos.archivoDatos, DatoGeneralesStaticos.archivoDatos, StarterGame.salvaDatosJuego);
             }
 
             // The title music is stopped while its sound bank still exists.

@@ -129,7 +129,7 @@ namespace NetworkStateManagement
                 {
                     // Settings are written when this screen unloads, not on each change, and never
                     // in trial mode.
-                    StarterGame.saveDevice.Save("meldaLor", "meldaLor", StarterGame.salvaDatosJuego);
+                    StarterGame.saveDevice.Save(DatoGeneralesStaticos.archivoDatos, DatoGeneralesStaticos.archivoDatos, StarterGame.salvaDatosJuego);
                 }
 
 

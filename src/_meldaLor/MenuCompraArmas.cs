@@ -423,18 +423,18 @@ namespace _meldaLor
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
                             //Comprueba puntuación suficiente para recargar la munición
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[0])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Colt])
                             {
                                 // When the cell matches both slots, the primary slot is refilled.
                                 if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[0])
+                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Colt])
                                     {
                                         // The refill sets ammo to the full amount instead of
                                         // adding to it, so the price is the same however much ammo
                                         // is left.
-                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[0];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[0];
+                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Colt];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Colt];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -447,10 +447,10 @@ namespace _meldaLor
                                 }
                                 else
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[0])
+                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Colt])
                                     {
-                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[0];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[0];
+                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Colt];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Colt];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -472,7 +472,7 @@ namespace _meldaLor
                         else
                         {
                             //Comprueba si tiene suficientes puntos
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[0])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Colt])
                             {
                                 //Comprueba cual es la primaria y secundaria actual y evalúa donde se pondrá la nueva arma
                                 DatoGeneralesStaticos.ArmaActual = tiposArmasGenerales.Colt;
@@ -483,17 +483,17 @@ namespace _meldaLor
                                 if (DatoGeneralesStaticos.llevaArmaPrincipal && (DatoGeneralesStaticos.ArmaSecundaria != tiposArmasGenerales.ninguna))
                                 {
                                     DatoGeneralesStaticos.ArmaPrincipal = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[0];
+                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Colt];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 else
                                 {
                                     DatoGeneralesStaticos.ArmaSecundaria = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[0];
+                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Colt];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 //Actualiza puntos del jugador
-                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[0];
+                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Colt];
                                 sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                 sonidoEquipamientoCompra.Play();
                             }
@@ -513,14 +513,14 @@ namespace _meldaLor
                         if ((indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[1])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Garand])
                             {
                                 if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[1])
+                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Garand])
                                     {
-                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[1];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[1];
+                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Garand];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Garand];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -533,10 +533,10 @@ namespace _meldaLor
                                 }
                                 else
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[1])
+                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Garand])
                                     {
-                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[1];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[1];
+                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Garand];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Garand];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -558,23 +558,23 @@ namespace _meldaLor
                         else
                         {
 
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[1])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Garand])
                             {
                                 DatoGeneralesStaticos.ArmaActual = tiposArmasGenerales.Garand;
                                 if (DatoGeneralesStaticos.llevaArmaPrincipal && (DatoGeneralesStaticos.ArmaSecundaria != tiposArmasGenerales.ninguna))
                                 {
                                     DatoGeneralesStaticos.ArmaPrincipal = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[1];
+                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Garand];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 else
                                 {
                                     DatoGeneralesStaticos.ArmaSecundaria = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[1];
+                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Garand];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 //Actualiza puntos
-                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[1];
+                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Garand];
                                 sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                 sonidoEquipamientoCompra.Play();
                             }
@@ -592,14 +592,14 @@ namespace _meldaLor
                         if ((indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[2])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Sten])
                             {
                                 if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[2])
+                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Sten])
                                     {
-                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[2];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[2];
+                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Sten];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Sten];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -612,10 +612,10 @@ namespace _meldaLor
                                 }
                                 else
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[2])
+                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Sten])
                                     {
-                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[2];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[2];
+                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Sten];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Sten];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -637,23 +637,23 @@ namespace _meldaLor
                         else
                         {
 
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[2])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Sten])
                             {
                                 DatoGeneralesStaticos.ArmaActual = tiposArmasGenerales.Sten;
                                 if (DatoGeneralesStaticos.llevaArmaPrincipal && (DatoGeneralesStaticos.ArmaSecundaria != tiposArmasGenerales.ninguna))
                                 {
                                     DatoGeneralesStaticos.ArmaPrincipal = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[2];
+                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Sten];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 else
                                 {
                                     DatoGeneralesStaticos.ArmaSecundaria = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[2];
+                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Sten];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 //Actualiza puntos
-                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[2];
+                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Sten];
                                 sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                 sonidoEquipamientoCompra.Play();
                             }
@@ -671,15 +671,15 @@ namespace _meldaLor
                         if ((indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[3])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Thompson])
                             {
 
                                 if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[3])
+                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Thompson])
                                     {
-                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[3];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[3];
+                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Thompson];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Thompson];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -692,10 +692,10 @@ namespace _meldaLor
                                 }
                                 else
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[3])
+                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Thompson])
                                     {
-                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[3];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[3];
+                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Thompson];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Thompson];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -717,23 +717,23 @@ namespace _meldaLor
                         else
                         {
 
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[3])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Thompson])
                             {
                                 DatoGeneralesStaticos.ArmaActual = tiposArmasGenerales.Thompson;
                                 if (DatoGeneralesStaticos.llevaArmaPrincipal && (DatoGeneralesStaticos.ArmaSecundaria != tiposArmasGenerales.ninguna))
                                 {
                                     DatoGeneralesStaticos.ArmaPrincipal = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[3];
+                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Thompson];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 else
                                 {
                                     DatoGeneralesStaticos.ArmaSecundaria = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[3];
+                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Thompson];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 //Actualiza puntos
-                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[3];
+                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Thompson];
                                 sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                 sonidoEquipamientoCompra.Play();
                             }
@@ -752,15 +752,15 @@ namespace _meldaLor
                         if ((indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[4])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.M18])
                             {
 
                                 if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[4])
+                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.M18])
                                     {
-                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[4];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[4];
+                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.M18];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.M18];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -773,10 +773,10 @@ namespace _meldaLor
                                 }
                                 else
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[4])
+                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.M18])
                                     {
-                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[4];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[4];
+                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.M18];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.M18];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -798,23 +798,23 @@ namespace _meldaLor
                         else
                         {
 
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[4])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.M18])
                             {
                                 DatoGeneralesStaticos.ArmaActual = tiposArmasGenerales.M18;
                                 if (DatoGeneralesStaticos.llevaArmaPrincipal && (DatoGeneralesStaticos.ArmaSecundaria != tiposArmasGenerales.ninguna))
                                 {
                                     DatoGeneralesStaticos.ArmaPrincipal = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[4];
+                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.M18];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 else
                                 {
                                     DatoGeneralesStaticos.ArmaSecundaria = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[4];
+                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.M18];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 //Actualiza puntos
-                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[4];
+                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.M18];
                                 sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                 sonidoEquipamientoCompra.Play();
                             }
@@ -833,15 +833,15 @@ namespace _meldaLor
                         if ((indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal) ||
                             (indexVertical == indexVerticalArmaSecundaria && indexOrizontal == indexOrizontalArmaSecundaria))
                         {
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[5])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Brownig])
                             {
 
                                 if (indexVertical == indexVerticalArmaPrincipal && indexOrizontal == indexOrizontalArmaPrincipal)
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[5])
+                                    if (DatoGeneralesStaticos.municionArmaPrincipal < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Brownig])
                                     {
-                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[5];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[5];
+                                        DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Brownig];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Brownig];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -854,10 +854,10 @@ namespace _meldaLor
                                 }
                                 else
                                 {
-                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[5])
+                                    if (DatoGeneralesStaticos.municionArmaSecundaria < DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Brownig])
                                     {
-                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[5];
-                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[5];
+                                        DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Brownig];
+                                        DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Brownig];
                                         sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                         sonidoEquipamientoCompra.Play();
                                     }
@@ -880,23 +880,23 @@ namespace _meldaLor
                         else
                         {
 
-                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[5])
+                            if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Brownig])
                             {
                                 DatoGeneralesStaticos.ArmaActual = tiposArmasGenerales.Brownig;
                                 if (DatoGeneralesStaticos.llevaArmaPrincipal && (DatoGeneralesStaticos.ArmaSecundaria != tiposArmasGenerales.ninguna))
                                 {
                                     DatoGeneralesStaticos.ArmaPrincipal = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[5];
+                                    DatoGeneralesStaticos.municionArmaPrincipal = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Brownig];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 else
                                 {
                                     DatoGeneralesStaticos.ArmaSecundaria = DatoGeneralesStaticos.ArmaActual;
-                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[5];
+                                    DatoGeneralesStaticos.municionArmaSecundaria = DatoGeneralesStaticos.recargaMunicionBalas[(int)tiposArmasGenerales.Brownig];
                                     DatoGeneralesStaticos.actualizaArmasJugador = true;
                                 }
                                 //Actualiza puntos
-                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[5];
+                                DatoGeneralesStaticos.dineroJugador -= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Brownig];
                                 sonidoEquipamientoCompra = ZSurvivalsGame.soundBank.GetCue("equipamientoCompra");
                                 sonidoEquipamientoCompra.Play();
                             }
@@ -966,7 +966,7 @@ namespace _meldaLor
                     case 8:
                         // The small kit is sold only once, and only while health is below 10. Each
                         // kit has its own flag, so buying one does not block the other.
-                        if (((!DatoGeneralesStaticos.botiquiPequeño) && (DatoGeneralesStaticos.informacionSaludJugador < 10)))
+                        if (((!DatoGeneralesStaticos.botiquiPequeño) && (DatoGeneralesStaticos.informacionSaludJugador < DatoGeneralesStaticos.maximaSaludGrande)))
                         {
                             if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioProductosGenerales[2])
                             {
@@ -998,7 +998,7 @@ namespace _meldaLor
                         break;
                         //Botiquin Grande
                     case 9:
-                        if (((!DatoGeneralesStaticos.botiquiGrande) && (DatoGeneralesStaticos.informacionSaludJugador < 10)))
+                        if (((!DatoGeneralesStaticos.botiquiGrande) && (DatoGeneralesStaticos.informacionSaludJugador < DatoGeneralesStaticos.maximaSaludGrande)))
                         {
                             if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioProductosGenerales[3])
                             {
@@ -1071,26 +1071,26 @@ namespace _meldaLor
             ScreenManager.SpriteBatch.Draw(tienda, new Rectangle(0, 0, 1280, 720),Color.White);
 
             //Dibuja Precios del primer botón
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[0], new Vector2(194, 70), Color.White);
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[1], new Vector2(450, 70), Color.White);
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[2], new Vector2(706, 70), Color.White);
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[3], new Vector2(962, 70), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Colt], new Vector2(194, 70), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Garand], new Vector2(450, 70), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Sten], new Vector2(706, 70), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Thompson], new Vector2(962, 70), Color.White);
 
             //Dibuja Precios del segundo botón
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[0], new Vector2(194, 70+44), Color.White);
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[1], new Vector2(450, 70+44), Color.White);
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[2], new Vector2(706, 70+44), Color.White);
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[3], new Vector2(962, 70 + 44), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Colt], new Vector2(194, 70+44), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Garand], new Vector2(450, 70+44), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Sten], new Vector2(706, 70+44), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Thompson], new Vector2(962, 70 + 44), Color.White);
 
             //Dibuja Precios del tercer botón
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[4], new Vector2(194, 250), Color.White);
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[5], new Vector2(450, 250), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.M18], new Vector2(194, 250), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Brownig], new Vector2(450, 250), Color.White);
             ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioProductosGenerales[0], new Vector2(706, 250), Color.White);
             ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioProductosGenerales[1], new Vector2(962, 250), Color.White);
 
             //Dibuja Precios del tercer botón
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[4], new Vector2(194, 294), Color.White);
-            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[5], new Vector2(450, 294), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.M18], new Vector2(194, 294), Color.White);
+            ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Brownig], new Vector2(450, 294), Color.White);
             //Dibuja Precios del cuarto botón
             ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioProductosGenerales[2], new Vector2(194, 430), Color.White);
             ScreenManager.SpriteBatch.DrawString(spriteFontVerde, "" + DatoGeneralesStaticos.PrecioProductosGenerales[3], new Vector2(450, 430), Color.White);

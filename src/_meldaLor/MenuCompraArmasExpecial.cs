@@ -330,10 +330,7 @@ namespace _meldaLor
                                 // flash and sound, and no money is taken.
                                 if (DatoGeneralesStaticos.armasBloqueadas[0] == 0)
                                 {
-                                    // The affordability test reads the price by fixed index 6,
-                                    // while the charge below reads it through the enum cast. The
-                                    // two only agree while GunB casts to 6.
-                                    if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[6])
+                                    if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.GunB])
                                     {
                                         DatoGeneralesStaticos.ArmaActual = tiposArmasGenerales.GunB;
                                         //Preguntamos si lleva principal o no para añadirlo en una parte o en otra
@@ -443,7 +440,7 @@ namespace _meldaLor
                             {
                                 if (DatoGeneralesStaticos.armasBloqueadas[1] == 0)
                                 {
-                                    if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[7])
+                                    if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Minigun])
                                     {
                                         DatoGeneralesStaticos.ArmaActual = tiposArmasGenerales.Minigun;
                                         //Preguntamos si lleva principal o no para añadirlo en una parte o en otra
@@ -545,7 +542,7 @@ namespace _meldaLor
                             {
                                 if (DatoGeneralesStaticos.armasBloqueadas[2] == 0)
                                 {
-                                    if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[8])
+                                    if (DatoGeneralesStaticos.dineroJugador >= DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Laser])
                                     {
                                         DatoGeneralesStaticos.ArmaActual = tiposArmasGenerales.Laser;
                                         //Preguntamos si lleva principal o no para añadirlo en una parte o en otra
@@ -660,26 +657,26 @@ namespace _meldaLor
             //Pintamos todos los precios de las armas comprables
             #region Armas
             ScreenManager.SpriteBatch.DrawString(
-                spriteFontVerde, DatoGeneralesStaticos.PrecioArmasGenerales[6].ToString(),
+                spriteFontVerde, DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.GunB].ToString(),
                 new Vector2(128+66, 393+37), Color.White);
             ScreenManager.SpriteBatch.DrawString(
-                spriteFontVerde, DatoGeneralesStaticos.PrecioArmasGenerales[7].ToString(),
+                spriteFontVerde, DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Minigun].ToString(),
                 new Vector2(128 + 322, 393 + 37), Color.White);
             ScreenManager.SpriteBatch.DrawString(
-                spriteFontVerde, DatoGeneralesStaticos.PrecioArmasGenerales[8].ToString(),
+                spriteFontVerde, DatoGeneralesStaticos.PrecioArmasGenerales[(int)tiposArmasGenerales.Laser].ToString(),
                 new Vector2(128 + 578, 393 + 37), Color.White);
             #endregion
 
             //Pintamos todos los precios de la munición de cada arma
             #region Balas
             ScreenManager.SpriteBatch.DrawString(
-                spriteFontVerde, DatoGeneralesStaticos.PrecioMunicionGenerales[6].ToString(),
+                spriteFontVerde, DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.GunB].ToString(),
                 new Vector2(128 + 66, 437 + 37), Color.White);
             ScreenManager.SpriteBatch.DrawString(
-                spriteFontVerde, DatoGeneralesStaticos.PrecioMunicionGenerales[7].ToString(),
+                spriteFontVerde, DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Minigun].ToString(),
                 new Vector2(128 + 322, 437 + 37), Color.White);
             ScreenManager.SpriteBatch.DrawString(
-                spriteFontVerde, DatoGeneralesStaticos.PrecioMunicionGenerales[8].ToString(),
+                spriteFontVerde, DatoGeneralesStaticos.PrecioMunicionGenerales[(int)tiposArmasGenerales.Laser].ToString(),
                 new Vector2(128 + 578, 437 + 37), Color.White);
             #endregion
 

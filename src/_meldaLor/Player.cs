@@ -780,8 +780,8 @@ namespace _meldaLor
                     // player is not crouching.
                     if(estadoControlArriba.Buttons.LeftStick==ButtonState.Pressed)
                     {
-                        maximoLinearVelocityMagnitude = ThumbStickFactor;
-                        LinearVelocityMagnitude = ThumbStickFactor;
+                        maximoLinearVelocityMagnitude = 15;
+                        LinearVelocityMagnitude = 15;
                         anguloAndar = 0.1f;
                         velocidadValanceo = 2;
                     }

@@ -67,8 +67,8 @@ namespace _meldaLor
                     // In trial mode nothing is written to storage, although the tables still
                     // change in memory.
                     if (!Guide.IsTrialMode)
-                        StarterGame.saveDevice.Save("meldaLor",
-                  "meldaLor", StarterGame.salvaDatosJuego);//salvamos datos aqui
+                        StarterGame.saveDevice.Save(DatoGeneralesStaticos.archivoDatos,
+                  DatoGeneralesStaticos.archivoDatos, StarterGame.salvaDatosJuego);//salvamos datos aqui
 
                     LoadingScreen.Load(ScreenManager, false, null, new PressStart(), new MainMenuScreen()); 
                     ZSurvivalsGame.LoadSonidoJuego();                  
