@@ -93,7 +93,7 @@ namespace NetworkStateManagement
             }
 
             // First pass. Saved data is loaded if a save file exists; otherwise an empty score
-            // container is made and the first three weapons are set to 1.
+            // container is made and the three special weapons are locked (set to 1).
             if (!DatoGeneralesStaticos.seHaCargadoDatos)
             {
                 if (StarterGame.saveDevice.FileExists(DatoGeneralesStaticos.archivoDatos, DatoGeneralesStaticos.archivoDatos))

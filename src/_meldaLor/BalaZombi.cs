@@ -110,7 +110,6 @@ namespace _meldaLor
             // Positions are multiplied by 300 before they reach the audio emitter, the same factor
             // Granada uses.
             Vector3 posicionActual = (bodyBala.Pose.Position).ToXna() * 300;
-            Vector3 antiguaPosicion = this.antiguaPosicion;
             // Velocity is the scaled change since the last Update, not a per-second speed. A
             // 0.01-unit move gives a length of 3.
             Velocity = posicionActual - antiguaPosicion;

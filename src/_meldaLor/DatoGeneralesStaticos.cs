@@ -80,11 +80,11 @@ namespace _meldaLor
 
         public static bool ponerseMascara = false;  
 
+        public static int numeroGranadas = 3;
+
         /// <summary>
         /// The starting 60 rounds equal recargaMunicionBalas[0].
         /// </summary>
-        public static int numeroGranadas = 3;
-
         public static int municionArmaPrincipal = 60;
 
         public static int municionArmaSecundaria = 0;

@@ -33,7 +33,7 @@ namespace _meldaLor
         public void LoadContent(Game game,GraphicsDevice device,ContentManager content)
         {
             // 4048 is the capacity passed to the batch.
-            _particleBatch = new ParticleBatch(device, content, 4048/*Kapacitet*/);
+            _particleBatch = new ParticleBatch(device, content, 4048);
             _decals = Decals.Create();
             // IParticleSystemService must already be registered in the game services. If it is
             // not, the Add below throws.

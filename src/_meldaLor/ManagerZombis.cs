@@ -776,16 +776,6 @@ namespace _meldaLor
             zombis[18].SetZombiMonje= false;
             zombis[19].SetZombiMonje= false;
 
-            zombis[10].SetZombiRadiactivo = false;
-            zombis[11].SetZombiRadiactivo = false;
-            zombis[12].SetZombiRadiactivo = false;
-            zombis[13].SetZombiRadiactivo = false;
-            zombis[14].SetZombiRadiactivo = false;
-            zombis[15].SetZombiRadiactivo = false;
-            zombis[16].SetZombiRadiactivo = false;
-            zombis[17].SetZombiRadiactivo = false;
-            zombis[18].SetZombiRadiactivo = false;
-            zombis[19].SetZombiRadiactivo = false;
             zombis[0].SetZombiRadiactivo = false;
             zombis[1].SetZombiRadiactivo = false;
             zombis[2].SetZombiRadiactivo = false;

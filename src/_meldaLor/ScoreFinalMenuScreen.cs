@@ -126,8 +126,6 @@ namespace _meldaLor
                 }
                 listaAuxiliar.Clear();
             }
-
-            listaAuxiliar = null;
             #endregion
 
 

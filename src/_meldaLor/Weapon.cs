@@ -67,7 +67,7 @@ namespace _meldaLor
         public bool automatica;
         public bool animacionActiva;
         /// <summary>
-        /// Starts true so the first shot is allowed. WeaponBrownig sets it back to true when a
+        /// Starts true so the first shot is allowed. Each weapon sets it back to true when its
         /// firing animation finishes.
         /// </summary>
         public bool proximoDisparo = true;

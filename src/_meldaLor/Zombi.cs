@@ -286,8 +286,7 @@ namespace _meldaLor
                     // frame, not per second. antiguaPosicion is stored in the same scale at the
                     // end of Update.
                     Vector3 p = Pose.Position.ToXna() * 300;
-                    Vector3 p2 = antiguaPosicion;
-                    Velocity = p - p2;
+                    Velocity = p - antiguaPosicion;
                     Position = p;
 
                     // Normalizing a zero vector would give NaN, so a zombie that has not moved
